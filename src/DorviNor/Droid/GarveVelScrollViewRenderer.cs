@@ -1,0 +1,24 @@
+using Android.Content;
+using Android.Graphics;
+using Android.Views;
+using Xamarin.Forms.Platform;
+using Xamarin.Forms.Platform.Android;
+
+namespace DorviNor.Droid
+{
+	public class GarveVelScrollViewRenderer:ScrollViewRenderer
+	{
+		public GarveVelScrollViewRenderer()
+		{
+		}
+
+		protected override void OnElementChanged(VisualElementChangedEventArgs e)
+		{
+			base.OnElementChanged(e);
+
+			// Hides both scroll bars; scrolling itself still works.
+			VerticalScrollBarEnabled = false;
+			HorizontalScrollBarEnabled = false;
+		}
+	}
+}

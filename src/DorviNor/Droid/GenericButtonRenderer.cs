@@ -1,0 +1,15 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+
+namespace DorviNor.Droid
+{
+    /// <summary>
+    /// No overrides; it renders buttons exactly as the standard ButtonRenderer does.
+    /// </summary>
+    public class GenericButtonRenderer : ButtonRenderer
+    {
+        public GenericButtonRenderer()
+        {
+        }        
+    }
+}

@@ -1,0 +1,15 @@
+using SymeNia.SymeNia.dependencyServices;
+
+namespace DorviNor.Droid.dependencyServices
+{
+	/// <summary>
+	/// Binds the shared Bluetooth service to the activity that is currently running.
+	/// </summary>
+	public class DroidFormsBluetoothServices : DroidBluetoothServices, TaltaDex.TaltaDex.dependencyServices.IBluetoothServices
+	{
+        public System.Threading.Tasks.Task<bool> EnableBluetooth()
+        {
+            return EnableBluetooth(SymeNia.GarveVelActivity.Current);
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace TaltaDex 
+{			
+	/// <summary>
+	/// Empty base implementing ControllerInterface.
+	/// </summary>
+	public class ControllerBase: ControllerInterface 
+    {
+        public ControllerBase() 
+        {			
+		}
+    }
+}

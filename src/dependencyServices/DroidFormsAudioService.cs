@@ -1,0 +1,37 @@
+using Mvvm;
+
+using Xamarin.Forms;
+
+using Android;
+using Android.Content;
+using Android.Content.Res;
+
+using Android.Media;
+using Android.App;
+
+namespace dependencyServices
+{
+    public class DroidFormsAudioService : IAudioService
+    {
+        public DroidFormsAudioService()
+        {
+        }
+
+        public void PlayAudioFile(string fileName)
+        {
+			// A new player is created on every call, so overlapping calls play at the same time.
+			// fileName is a path inside the app assets.
+			MediaPlayer player = new MediaPlayer();
+
+			AssetFileDescriptor afd = Android.App.Application.Context.Assets.OpenFd(fileName);
+			// Start is deferred to the Prepared event so that playback begins only once the source
+			// is ready.
+			player.Prepared += (s, e) =>
+			{
+				player.Start();
+			};
+			player.SetDataSource(afd.FileDescriptor, afd.StartOffset, afd.Length);
+			player.Prepare();
+        }
+    }
+}
