@@ -1,4 +1,3 @@
-using FormsApp.ListViewCells;
 using FormsApp.ViewModels;
 using DorviNor;
 using System;

@@ -130,8 +130,8 @@ namespace FormsApp
 		}
 		public async Task<bool> Registration(User user)
 		{
-			username = username;
-			password = password;
+			username = user.Email;
+			password = user.Password;
 
 			var result = await new Users(apiClient).SaveAsync(lc, user);
 			if (result.ErrorCode != null)
@@ -210,7 +210,11 @@ namespace FormsApp
 				log.ilog(exc);
 			}
 		}
-		public T GetCachedApiResponse<T>(Type operationType, string lang, object param)
+		public void SaveApiResponse<T>(T response, Type operationType, string lang)
+		{
+			SaveApiResponse(response, operationType, lang, null);
+		}
+		public T GetCachedApiResponse<T>(Type operationType, string lang, object param = null)
 		{
 			var path = GetFullPathForCachedResponse(typeof(T), operationType, lang, param);
 

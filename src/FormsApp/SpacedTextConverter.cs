@@ -1,5 +1,4 @@
 using System;
-using FormsApp.ListViewCells;
 using DorviNor;
 using TaltaDex;
 using System.Text;

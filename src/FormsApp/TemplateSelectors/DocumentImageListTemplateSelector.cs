@@ -1,5 +1,4 @@
 using System;
-using FormsApp.ListViewCells;
 using Xamarin.Forms;
 using com.braratro.lorvelor.Models;
 using Image = com.braratro.lorvelor.Models.Image;

@@ -1,4 +1,3 @@
-using FormsApp.ListViewCells;
 using Xamarin.Forms;
 using com.braratro.lorvelor.Models;
 

@@ -7,7 +7,6 @@ using com.braratro.lorvelor;
 using System.Threading.Tasks;
 using com.braratro.lorvelor.Models;
 using FormsApp.Pages;
-using FormsApp.Core.Local;
 using DorviNor;
 using System.Net.Http;
 using Plugin.Connectivity;

@@ -7,7 +7,6 @@ using FormsApp.Pages;
 using FormsApp.Core.Command;
 using System.Net.Http;
 using com.braratro.lorvelor;
-using com.braratro.lorvelor.Settings;
 
 namespace FormsApp.ViewModels
 {

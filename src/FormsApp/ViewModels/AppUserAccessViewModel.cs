@@ -4,7 +4,6 @@ using com.braratro.lorvelor;
 using com.braratro.lorvelor.Models;
 using FormsApp.Core.Command;
 using FormsApp.Core.Social;
-using FormsApp.MultiLingual;
 using FormsApp.Pages;
 using Xamarin.Forms;
 namespace FormsApp.ViewModels
@@ -101,7 +100,7 @@ namespace FormsApp.ViewModels
                         u.GoogleToken = googleUser.UserID;
                         if (googleUser.Picture != null)
                         {
-                            u.UrlAvatar = googleUser.Picture.AbsolutePath;
+                            u.UrlAvatar = googleUser.Picture.AbsoluteUri;
                         }
                         if (await AppSingleton.Instance.Registration(u))
                         {
@@ -134,7 +133,7 @@ namespace FormsApp.ViewModels
                     string avatar = "";
                     if (googleUser.Picture != null)
                     {
-                        avatar = googleUser.Picture.AbsolutePath;
+                        avatar = googleUser.Picture.AbsoluteUri;
                     }
                     User m = new User(null, googleUser.FirstName, googleUser.LastName, googleUser.Email, null, googleUser.UserID, null, null, null, null, googleUser.UserID, avatar);
                     AppSingleton.Instance.NavigationService.Navigate<AppUserRegistrationPage>(m);

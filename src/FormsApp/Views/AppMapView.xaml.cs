@@ -12,7 +12,6 @@ using Acr.UserDialogs;
 using TaltaDex;
 using FormsApp.Core.Maps;
 using System.Runtime.InteropServices.ComTypes;
-using FormsApp.Core.Persistence;
 
 namespace FormsApp.Views
 {

@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using FormsApp.Core.Command;
-using FormsApp.Core.Helpers;
 using DorviNor;
 using TaltaDex;
 

@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using com.braratro.lorvelor.Models;
-using FormsApp.Core.Helpers;
 using DorviNor;
 using TaltaDex;
 
