@@ -64,5 +64,16 @@ namespace com.braratro.lorvelor.Models
         /// </summary>
         [JsonProperty(PropertyName = "FirstImageAvailable")]
         public string FirstImageAvailable { get; private set; }
+
+        /// <summary>
+        /// Values of Type (see the Document*ImageTypeId constants in Global).
+        /// </summary>
+        public enum TypeEnum
+        {
+            Evidence = 8,
+            ImageInEvidence = 13,
+            ImageInGallery = 14,
+            Partner = 15
+        }
     }
 }
