@@ -1,12 +1,6 @@
 using System;
 using System.Collections.Generic;
-using SqlCore;
-using SQCore.CoreBeans;
-using Npgsql;
-using Mono.Data.Sqlite;
 using System.Data.Common;
-using FormsApp;
-using FormsApp.droid;
 using System.Data.Common;
 using Xamarin.Forms;
 

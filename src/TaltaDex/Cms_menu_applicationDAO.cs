@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SQCore;
-using SQCore.CoreBeans;
-using SqlCore;
 using System.Data.Common;
 using System.Data.Common;
 using System.Text;

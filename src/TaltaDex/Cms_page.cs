@@ -1,11 +1,5 @@
 using System;
-using SqlCore;
-using SQCore.CoreBeans;
-using Npgsql;
-using Mono.Data.Sqlite;
 using System.Data.Common;
-using FormsApp;
-using FormsApp.droid;
 using System.Data.Common;
 
 namespace TaltaDex

@@ -1,4 +1,3 @@
-using SQCore.CoreBeans;
 
 namespace TaltaDex
 {

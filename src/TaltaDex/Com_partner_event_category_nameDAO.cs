@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Net.Http;
 using System.Data.Common;
 using System.Text;
-using System.Json;
 using System.Runtime.Serialization.Json;
 using TaltaDex;
 using Newtonsoft.Json;

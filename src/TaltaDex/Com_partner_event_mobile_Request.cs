@@ -2,19 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Net.Http.Headers;
-using System.Json;
-using Org.Json;
 using System.Runtime.Serialization.Json;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
-using JPC.BindablePicker;
-using Xamarin.Forms.GoogleMaps;
-using Java.Security;
-using Plugin.Connectivity.Abstractions;
-using Acr.UserDialogs;
 using System.Net.NetworkInformation;
-using Android.Content;
-using FFImageLoading;
 
 
 namespace TaltaDex
@@ -50,13 +41,13 @@ namespace TaltaDex
 		/// The cast throws InvalidCastException for any bean other than Com_partner_event_mobile.
 		/// setForm and setPkey below follow the same rule for their types.
 		/// </summary>
-		public override void setItemTable(TaltaDex.SKBeanInterface item){this.com_partner_event_mobile=(Com_partner_event_mobile)item;}
+		public override void setItemTable(SKBeanInterface item){this.com_partner_event_mobile=(Com_partner_event_mobile)item;}
 		public List<Com_partner_event_mobile> getItemList(){return this.com_partner_event_mobile_list;}
 		public void setItemList(List<Com_partner_event_mobile> itemList){this.com_partner_event_mobile_list=itemList;}
 		public Com_partner_event_mobile_pkey getPkey(){return this.com_partner_event_mobile_pkey;}
 		public Com_partner_event_mobile_form getForm(){return this.com_partner_event_mobile_form;}
-		public override void setForm(TaltaDex.SKFormInterface item){this.com_partner_event_mobile_form=(Com_partner_event_mobile_form)item;}
-		public override void setPkey(TaltaDex.SKPkeyInterface o){this.com_partner_event_mobile_pkey=(Com_partner_event_mobile_pkey)o;}
+		public override void setForm(SKFormInterface item){this.com_partner_event_mobile_form=(Com_partner_event_mobile_form)item;}
+		public override void setPkey(SKPkeyInterface o){this.com_partner_event_mobile_pkey=(Com_partner_event_mobile_pkey)o;}
 
 		/// <summary>
 		/// Each call returns a new, empty response for the reply to be read into.

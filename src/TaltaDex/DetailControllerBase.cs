@@ -1,13 +1,3 @@
-using Android.OS;
-using Android.Views;
-using Android.App;
-using Android.Widget;
-using Android.Content;
-using Android.Views.InputMethods;
-using Xamarin.Forms.Platform.Android;
-using FormsApp;
-using Android;
-
 namespace TaltaDex
 {
     /// <summary>

@@ -395,7 +395,7 @@ namespace TaltaDex
 			SKStoreLocatorLog log = null;
 			if (_lastPosition != null)
 			{
-				log = new SKStoreLocatorLog(service, param, "", _lastPosition.latitude, _lastPosition.longitude, _lastGeoPosition.countryCode,_lastGeoPosition.district,_lastGeoPosition.city, appVersion, "", "", DateTime.Now);
+				log = new SKStoreLocatorLog(service, param, "", _lastPosition.latitude, _lastPosition.longitude, _lastGeoPosition.countryCode,_lastGeoPosition.district,_lastGeoPosition.city, appVersion, "", "", DateTime.Now, false);
 				lock (_logs)
 				{
 					_logs.Add(log);
