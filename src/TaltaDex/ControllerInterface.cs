@@ -1,0 +1,18 @@
+namespace TaltaDex
+{
+	public interface ControllerInterface
+	{
+	}
+
+	public interface ListControllerInterface : ControllerInterface
+	{
+	}
+
+	public interface DetailControllerInterface : ControllerInterface
+	{
+	}
+
+	public interface DatasourceInterface
+	{
+	}
+}
