@@ -419,7 +419,7 @@ namespace TaltaDex
         }
 
         /// <summary>
-        /// Null gives the keyword null. Otherwise the value is formatted with the current culture
+        /// Null gives the keyword null. Otherwise the value is formatted with the invariant culture
         /// and wrapped in single quotes.
         /// </summary>
         public static string dateToSQLWithFormat(DateTime? datetime, string format)
@@ -428,7 +428,7 @@ namespace TaltaDex
             {
                 return "null";
             }
-            return "'" + datetime.Value.ToString(format) + "'"; ;
+            return "'" + datetime.Value.ToString(format, CultureInfo.InvariantCulture) + "'"; ;
         }
 
         /// <summary>
