@@ -1,0 +1,13 @@
+using FormsApp.ViewModels;
+
+namespace FormsApp.Pages
+{
+    public partial class AppMyBestPage : AppContentPageBase
+    {
+        public AppMyBestPage()
+        {
+            InitializeComponent();
+            BindingContext = new AppMyBestViewModel();
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using FormsApp.ViewModels;
+
+namespace FormsApp.Pages
+{
+    public partial class AppRoadmapDetailPage : AppContentPageBase
+    {
+        public AppRoadmapDetailPage()
+        {
+            InitializeComponent();
+            MainLayout = mainLayout;
+            BindingContext = new AppRoadmapDetailViewModel();
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using FormsApp.ViewModels;
+
+namespace FormsApp.Pages
+{
+    public partial class AppRouteDetailPage : AppContentPageBase
+    {
+        public AppRouteDetailPage()
+        {
+            InitializeComponent();
+            MainLayout = mainLayout;
+            BindingContext = new AppRouteDetailViewModel();
+        }
+    }
+}
