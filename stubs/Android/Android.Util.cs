@@ -1,0 +1,15 @@
+// Stand-in for the Android host (plain): the screen's metrics (a 1080x1920 phone at 480 dpi) and size units.
+namespace Android.Util
+{
+    public enum ComplexUnitType { Px = 0, Dip = 1, Sp = 2, Pt = 3, In = 4, Mm = 5 }
+
+    public class DisplayMetrics : Java.Lang.Object
+    {
+        public float Density { get; set; } = 3f;
+        public float ScaledDensity { get; set; } = 3f;
+        public int WidthPixels { get; set; } = 1080;
+        public int HeightPixels { get; set; } = 1920;
+        public float Xdpi { get; set; } = 480f;
+        public float Ydpi { get; set; } = 480f;
+    }
+}

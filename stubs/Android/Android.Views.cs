@@ -1,0 +1,84 @@
+// Stand-in for the Android host (plain): views and view groups, keeping their state; the host lays them out and taps them.
+using System;
+using System.Collections.Generic;
+using Android.Content;
+
+namespace Android.Views
+{
+    public enum ViewStates { Visible = 0, Invisible = 4, Gone = 8 }
+
+    public interface IViewParent
+    {
+    }
+
+    public class View : Java.Lang.Object
+    {
+        public View(Context context) { Context = context; }
+
+        public Context Context { get; }
+        public IViewParent Parent { get; internal set; }
+        public Java.Lang.Object Tag { get; set; }
+        public bool Enabled { get; set; } = true;
+        public bool Clickable { get; set; }
+        public ViewStates Visibility { get; set; }
+        public float ScaleX { get; set; } = 1;
+        public float ScaleY { get; set; } = 1;
+
+        public int Left { get; private set; }
+        public int Top { get; private set; }
+        public int Right { get; private set; }
+        public int Bottom { get; private set; }
+        public int Width { get { return Right - Left; } }
+        public int Height { get { return Bottom - Top; } }
+
+        public event EventHandler Click;
+
+        // True when a click listener ran.
+        public virtual bool PerformClick()
+        {
+            if (Click == null)
+                return false;
+            Click(this, EventArgs.Empty);
+            return true;
+        }
+
+        public void Layout(int l, int t, int r, int b)
+        {
+            bool changed = l != Left || t != Top || r != Right || b != Bottom;
+            Left = l; Top = t; Right = r; Bottom = b;
+            OnLayout(changed, l, t, r, b);
+        }
+
+        protected virtual void OnLayout(bool changed, int l, int t, int r, int b) { }
+    }
+
+    public class ViewGroup : View, IViewParent
+    {
+        readonly List<View> children = new List<View>();
+
+        public ViewGroup(Context context) : base(context) { }
+
+        public int ChildCount { get { return children.Count; } }
+        public View GetChildAt(int index) { return index >= 0 && index < children.Count ? children[index] : null; }
+
+        public virtual void AddView(View child)
+        {
+            (child.Parent as ViewGroup)?.RemoveView(child);
+            children.Add(child);
+            child.Parent = this;
+        }
+
+        public virtual void RemoveView(View child)
+        {
+            if (children.Remove(child))
+                child.Parent = null;
+        }
+
+        public virtual void RemoveAllViews()
+        {
+            foreach (var child in children)
+                child.Parent = null;
+            children.Clear();
+        }
+    }
+}

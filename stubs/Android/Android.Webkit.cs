@@ -1,0 +1,28 @@
+// Stand-in for the Android host (plain): a web view keeping what it was asked to load.
+using Android.Content;
+using Android.Views;
+
+namespace Android.Webkit
+{
+    public class WebView : ViewGroup
+    {
+        public WebView(Context context) : base(context) { }
+
+        public string Url { get; private set; }
+
+        // The HTML loaded from data (null for a page loaded by address).
+        public string Document { get; private set; }
+
+        public virtual void LoadUrl(string url)
+        {
+            Url = url;
+            Document = null;
+        }
+
+        public virtual void LoadDataWithBaseURL(string baseUrl, string data, string mimeType, string encoding, string historyUrl)
+        {
+            Url = baseUrl;
+            Document = data;
+        }
+    }
+}
