@@ -11,7 +11,7 @@ namespace Acr.UserDialogs
         public static UserDialogs Instance { get; } = new UserDialogs();
 
         // Nothing to keep from the activity: the alerts go through the Forms application.
-        public static void Init(object activity)
+        public static void Init(global::Android.App.Activity activity)
         {
         }
 

@@ -1,11 +1,11 @@
 // Stand-in for CarouselView.FormsPlugin (not served here): the Forms carousel the app's XAML uses, with the bindable
-// properties it binds. Position is the index of the item shown, from 0.
+// properties it binds. Position is the index of the item shown, from 0; the renderer puts the item's page into Content.
 using System.Collections;
 using Xamarin.Forms;
 
 namespace CarouselView.FormsPlugin.Abstractions
 {
-    public class CarouselViewControl : View
+    public class CarouselViewControl : ContentView
     {
         public static readonly BindableProperty ItemsSourceProperty =
             BindableProperty.Create(nameof(ItemsSource), typeof(IEnumerable), typeof(CarouselViewControl), null);

@@ -4,7 +4,7 @@ namespace Xamarin
 {
     public static class FormsGoogleMaps
     {
-        public static void Init(object activity, object bundle, object platformConfig)
+        public static void Init(global::Android.App.Activity activity, global::Android.OS.Bundle bundle, object platformConfig)
         {
         }
     }

@@ -4,7 +4,7 @@ namespace Xamarin
 {
     public static class FormsMaps
     {
-        public static void Init(object activity, object bundle)
+        public static void Init(global::Android.App.Activity activity, global::Android.OS.Bundle bundle)
         {
         }
     }
