@@ -24,11 +24,10 @@ namespace DorviNor
         public bool RemoveImagesFromHtml { get; set; } = true;
         public bool RemoveLinksFromHtml { get; set; } = true;
         /// <summary>
-        /// The default is read once, when the static fields initialize; setting HasNewBehaviour
-        /// afterwards leaves it unchanged.
+        /// The default is read for each label, so HasNewBehaviour set at start-up gives -1.
         /// </summary>
         public static readonly BindableProperty LinesProperty =
-                    BindableProperty.Create("Lines", typeof(int), typeof(GarveVelLabel), HasNewBehaviour ? -1 : 1, BindingMode.TwoWay);
+                    BindableProperty.Create("Lines", typeof(int), typeof(GarveVelLabel), 1, BindingMode.TwoWay, defaultValueCreator: b => HasNewBehaviour ? -1 : 1);
 
         public int Lines
         {

@@ -90,11 +90,11 @@ namespace DorviNor
 
 
         /// <summary>
-        /// Subclasses must override this; the info and error helpers throw through it otherwise.
+        /// Shown through DialogService; subclasses may override it.
         /// </summary>
         protected virtual Task ShowAlert(string title, string message, string buttonText)
         {
-            throw new Exception("Not implemented!");
+            return DialogService.ShowDialog(title, message, buttonText);
         }
 
         /// <summary>

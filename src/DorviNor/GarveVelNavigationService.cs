@@ -50,8 +50,7 @@ namespace DorviNor
         }
 
         /// <summary>
-        /// Keeps the first two pages of the stack. The count comes from the main stack but pages
-        /// are removed from the current one, so both must be the same stack for this to match.
+        /// Keeps the first two pages of the current stack.
         /// </summary>
         public void PopToRoot()
         {
@@ -59,7 +58,7 @@ namespace DorviNor
             {
                 logger.idebug("PopToRoot");
                 PrintStack();
-                for (int t = MainNavigationPage.Navigation.NavigationStack.Count - 1; t > 1; t--)
+                for (int t = CurrentNavigationPage.Navigation.NavigationStack.Count - 1; t > 1; t--)
                 {
                     RemovePage(CurrentNavigationPage,CurrentNavigationPage.Navigation.NavigationStack[t]);
                 }
@@ -318,7 +317,7 @@ namespace DorviNor
                     if (p is SKContentPageBase && ((SKContentPageBase)p).NavigationTag > 0)
                     {
                         if ((!((SKContentPageBase)p).IsRootNavigationPage) && root)
-                            continue;
+                        { count++; continue; }
                         if (((navigation.CurrentPage is SKContentPageBase
                             && ((SKContentPageBase)p).NavigationTag == ((SKContentPageBase)navigation.CurrentPage).NavigationTag)))
                             return true;

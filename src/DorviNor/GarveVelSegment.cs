@@ -141,7 +141,7 @@ namespace DorviNor
 
                 foreach (var item in DataSource)
                 {
-                    if (col > columns)
+                    if (col >= columns)
                         return;
 
                     // Items of other types get a placeholder whose Index and Key are their

@@ -1,7 +1,6 @@
 using System;
 using Xamarin.Forms;
 using TaltaDex;
-using SKAppCore;
 
 namespace DorviNor
 {

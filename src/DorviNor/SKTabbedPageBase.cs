@@ -49,7 +49,7 @@ namespace DorviNor
 		protected override bool OnBackButtonPressed ()
 		{
 			if (CurrentPage.BindingContext is SKPageViewModel) {
-				((SKPageViewModel)this.BindingContext).NavigateBack ();
+				((SKPageViewModel)CurrentPage.BindingContext).NavigateBack ();
 				return true;
 			}
 
