@@ -1,7 +1,5 @@
-using FormsApp.Droid;
 using DorviNor;
 using Xamarin.Forms.Platform.Android;
-using Android.Text.Method;
 using Android.Graphics;
 using Android.Views;
 using Xamarin.Forms;

@@ -1,8 +1,6 @@
 using System;
-using FormsApp.Droid;
 using DorviNor;
 using Xamarin.Forms.Platform.Android;
-using Android.Text.Method;
 using Android.Graphics;
 using Android.Views;
 

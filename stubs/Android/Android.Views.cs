@@ -50,6 +50,11 @@ namespace Android.Views
         }
 
         protected virtual void OnLayout(bool changed, int l, int t, int r, int b) { }
+
+        public interface IOnTouchListener
+        {
+            bool OnTouch(View v, MotionEvent e);
+        }
     }
 
     public class ViewGroup : View, IViewParent
@@ -80,5 +85,23 @@ namespace Android.Views
                 child.Parent = null;
             children.Clear();
         }
+    }
+
+    public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3 }
+
+    // A touch at a point of a view.
+    public class MotionEvent : Java.Lang.Object
+    {
+        float x, y;
+
+        public MotionEventActions Action { get; private set; }
+
+        public static MotionEvent Obtain(long downTime, long eventTime, MotionEventActions action, float x, float y, int metaState)
+        {
+            return new MotionEvent { Action = action, x = x, y = y };
+        }
+
+        public float GetX() { return x; }
+        public float GetY() { return y; }
     }
 }
