@@ -69,6 +69,7 @@ namespace Xamarin.Forms.Platform.Android
             else
                 application.SendStart();
             started = true;
+            UpdateScreen();
         }
 
         protected override void OnPause()
@@ -118,7 +119,7 @@ namespace Xamarin.Forms.Platform.Android
             dialog.Show();
         }
 
-        // After each run of work: a newly shown page disappears the old one and appears; new elements get their renderers.
+        // After each run of work: a newly shown page makes the old one disappear and appears; new elements get renderers.
         void UpdateScreen()
         {
             Page root = application.MainPage;
@@ -136,17 +137,20 @@ namespace Xamarin.Forms.Platform.Android
                     if (!now.Contains(old[i]))
                         old[i].SendDisappearing();
             }
-            if (!dirty || root == null)
-                return;
-            dirty = false;
-            Platform.Render(root, null, this);
-            var screen = Device.Info.ScaledScreenSize;
-            if (root.Bounds != new Rectangle(Point.Zero, screen))
-                root.Layout(new Rectangle(Point.Zero, screen));
-            else
-                root.ForceLayout();
-            foreach (var page in chain)
-                page.SendAppearing();
+            if (dirty && root != null)
+            {
+                dirty = false;
+                Platform.Render(root, null, this);
+                var screen = Device.Info.ScaledScreenSize;
+                if (root.Bounds != new Rectangle(Point.Zero, screen))
+                    root.Layout(new Rectangle(Point.Zero, screen));
+                else
+                    root.ForceLayout();
+            }
+            // Pages appear once the activity has started.
+            if (started)
+                foreach (var page in chain)
+                    page.SendAppearing();
         }
     }
 
@@ -264,7 +268,6 @@ namespace Xamarin.Forms.Platform.Android
     {
         VisualElement Element { get; }
         AView View { get; }
-        event EventHandler<VisualElementChangedEventArgs> ElementChanged;
         void SetElement(VisualElement element);
     }
 
@@ -314,8 +317,6 @@ namespace Xamarin.Forms.Platform.Android
 
     public class VisualElementRenderer<TElement> : ViewGroup, IVisualElementRenderer where TElement : VisualElement
     {
-        EventHandler<VisualElementChangedEventArgs> visualElementChanged;
-
         public VisualElementRenderer() : this(Forms.Context) { }
         public VisualElementRenderer(Context context) : base(context) { }
 
@@ -324,12 +325,6 @@ namespace Xamarin.Forms.Platform.Android
         public AView View { get { return this; } }
 
         public event EventHandler<ElementChangedEventArgs<TElement>> ElementChanged;
-
-        event EventHandler<VisualElementChangedEventArgs> IVisualElementRenderer.ElementChanged
-        {
-            add { visualElementChanged += value; }
-            remove { visualElementChanged -= value; }
-        }
 
         void IVisualElementRenderer.SetElement(VisualElement element) { SetElement((TElement)element); }
 
@@ -348,7 +343,6 @@ namespace Xamarin.Forms.Platform.Android
                 ((IVisualElementController)element).BatchCommitted += HandleBatchCommitted;
             }
             OnElementChanged(new ElementChangedEventArgs<TElement>(old, element));
-            visualElementChanged?.Invoke(this, new VisualElementChangedEventArgs(old, element));
             if (element != null)
             {
                 UpdateVisibility();

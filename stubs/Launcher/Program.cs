@@ -168,7 +168,7 @@ namespace Launcher
                 case TextView label:
                     return label.Text;
                 case SeekBar seek:
-                    return Number(new Target { Pick = s => seek.TouchTo(int.Parse(s)) }) + "(slider " + seek.Progress + "/" + seek.Max + ")";
+                    return Number(new Target { Pick = s => { if (int.TryParse(s, out int p)) seek.TouchTo(p); } }) + "(slider " + seek.Progress + "/" + seek.Max + ")";
                 case Android.Widget.ProgressBar bar:
                     return bar.Indeterminate ? "(busy)" : "(progress " + bar.Progress * 100 / Math.Max(1, bar.Max) + "%)";
                 case Android.Webkit.WebView web:
@@ -204,7 +204,7 @@ namespace Launcher
                 case CheckBox check:
                     return Number(new Target { Tap = () => check.IsChecked = !check.IsChecked }) + (check.IsChecked ? "[x]" : "[ ]");
                 case Slider slider:
-                    return Number(new Target { Pick = s => slider.Value = double.Parse(s) }) + "(slider " + slider.Value + ")";
+                    return Number(new Target { Pick = s => { if (double.TryParse(s, out double v)) slider.Value = v; } }) + "(slider " + slider.Value + ")";
                 case Image image:
                     return "(image " + Name(image.Source) + ")";
                 case WebView web:
@@ -256,10 +256,10 @@ namespace Launcher
 
         static void Pick(Element element, string value)
         {
-            if (element is Picker picker)
-                picker.SelectedIndex = int.Parse(value);
-            else if (element is DatePicker date)
-                date.Date = DateTime.Parse(value);
+            if (element is Picker picker && int.TryParse(value, out int index) && index >= -1 && index < picker.Items.Count)
+                picker.SelectedIndex = index;
+            else if (element is DatePicker date && DateTime.TryParse(value, out DateTime day))
+                date.Date = day;
         }
 
         static string Name(ImageSource source)
