@@ -404,16 +404,26 @@ namespace Xamarin.Forms.Platform.Android
                     SetNativeControl(control);
             }
             if (e.NewElement != null && Control != null)
+            {
                 Control.Enabled = e.NewElement.IsEnabled;
+                CopyValues(null);
+            }
             base.OnElementChanged(e);
         }
 
         protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == VisualElement.IsEnabledProperty.PropertyName && Control != null)
-                Control.Enabled = Element.IsEnabled;
+            if (Control != null)
+            {
+                if (e.PropertyName == VisualElement.IsEnabledProperty.PropertyName)
+                    Control.Enabled = Element.IsEnabled;
+                CopyValues(e.PropertyName);
+            }
             base.OnElementPropertyChanged(sender, e);
         }
+
+        // The element's plain values to the native control: the changed one, or all for a null name.
+        internal virtual void CopyValues(string propertyName) { }
 
         protected override void OnLayout(bool changed, int l, int t, int r, int b) { Control?.Layout(0, 0, r - l, b - t); }
     }
@@ -436,20 +446,7 @@ namespace Xamarin.Forms.Platform.Android
             return button;
         }
 
-        protected override void OnElementChanged(ElementChangedEventArgs<Button> e)
-        {
-            base.OnElementChanged(e);
-            if (e.NewElement != null)
-                Copy(null);
-        }
-
-        protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
-        {
-            base.OnElementPropertyChanged(sender, e);
-            Copy(e.PropertyName);
-        }
-
-        void Copy(string p) { NativeValues.Text(Control, p, Button.TextProperty, Element.Text, Button.TextColorProperty, Element.TextColor, Button.FontSizeProperty, Element.FontSize); }
+        internal override void CopyValues(string p) { NativeValues.Text(Control, p, Button.TextProperty, Element.Text, Button.TextColorProperty, Element.TextColor, Button.FontSizeProperty, Element.FontSize); }
     }
 
     public class LabelRenderer : ViewRenderer<Label, TextView>
@@ -459,20 +456,11 @@ namespace Xamarin.Forms.Platform.Android
 
         protected override TextView CreateNativeControl() { return new TextView(Context); }
 
-        protected override void OnElementChanged(ElementChangedEventArgs<Label> e)
+        internal override void CopyValues(string p)
         {
-            base.OnElementChanged(e);
-            if (e.NewElement != null)
-                Copy(null);
+            p = p == Label.FormattedTextProperty.PropertyName ? Label.TextProperty.PropertyName : p;
+            NativeValues.Text(Control, p, Label.TextProperty, Element.FormattedText?.ToString() ?? Element.Text, Label.TextColorProperty, Element.TextColor, Label.FontSizeProperty, Element.FontSize);
         }
-
-        protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
-        {
-            base.OnElementPropertyChanged(sender, e);
-            Copy(e.PropertyName == Label.FormattedTextProperty.PropertyName ? Label.TextProperty.PropertyName : e.PropertyName);
-        }
-
-        void Copy(string p) { NativeValues.Text(Control, p, Label.TextProperty, Element.FormattedText?.ToString() ?? Element.Text, Label.TextColorProperty, Element.TextColor, Label.FontSizeProperty, Element.FontSize); }
     }
 
     public class FormsEditText : EditText
@@ -498,20 +486,7 @@ namespace Xamarin.Forms.Platform.Android
             return edit;
         }
 
-        protected override void OnElementChanged(ElementChangedEventArgs<Entry> e)
-        {
-            base.OnElementChanged(e);
-            if (e.NewElement != null)
-                Copy(null);
-        }
-
-        protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
-        {
-            base.OnElementPropertyChanged(sender, e);
-            Copy(e.PropertyName);
-        }
-
-        void Copy(string p)
+        internal override void CopyValues(string p)
         {
             NativeValues.Text(Control, p, Entry.TextProperty, Element.Text, Entry.TextColorProperty, Element.TextColor, Entry.FontSizeProperty, Element.FontSize);
             if (NativeValues.Changed(p, Entry.PlaceholderProperty))
@@ -531,20 +506,7 @@ namespace Xamarin.Forms.Platform.Android
             return edit;
         }
 
-        protected override void OnElementChanged(ElementChangedEventArgs<Editor> e)
-        {
-            base.OnElementChanged(e);
-            if (e.NewElement != null)
-                Copy(null);
-        }
-
-        protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
-        {
-            base.OnElementPropertyChanged(sender, e);
-            Copy(e.PropertyName);
-        }
-
-        void Copy(string p)
+        internal override void CopyValues(string p)
         {
             NativeValues.Text(Control, p, Editor.TextProperty, Element.Text, Editor.TextColorProperty, Element.TextColor, Editor.FontSizeProperty, Element.FontSize);
             if (NativeValues.Changed(p, Editor.PlaceholderProperty))
@@ -559,20 +521,11 @@ namespace Xamarin.Forms.Platform.Android
 
         protected override EditText CreateNativeControl() { return new EditText(Context) { Clickable = true }; }
 
-        protected override void OnElementChanged(ElementChangedEventArgs<DatePicker> e)
+        internal override void CopyValues(string p)
         {
-            base.OnElementChanged(e);
-            if (e.NewElement != null)
-                Copy(null);
+            p = p == DatePicker.FormatProperty.PropertyName ? DatePicker.DateProperty.PropertyName : p;
+            NativeValues.Text(Control, p, DatePicker.DateProperty, Element.Date.ToString(Element.Format), DatePicker.TextColorProperty, Element.TextColor, DatePicker.FontSizeProperty, Element.FontSize);
         }
-
-        protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
-        {
-            base.OnElementPropertyChanged(sender, e);
-            Copy(e.PropertyName == DatePicker.FormatProperty.PropertyName ? DatePicker.DateProperty.PropertyName : e.PropertyName);
-        }
-
-        void Copy(string p) { NativeValues.Text(Control, p, DatePicker.DateProperty, Element.Date.ToString(Element.Format), DatePicker.TextColorProperty, Element.TextColor, DatePicker.FontSizeProperty, Element.FontSize); }
     }
 
     public class ProgressBarRenderer : ViewRenderer<ProgressBar, AProgressBar>
@@ -582,17 +535,9 @@ namespace Xamarin.Forms.Platform.Android
 
         protected override AProgressBar CreateNativeControl() { return new AProgressBar(Context) { Indeterminate = false, Max = 10000 }; }
 
-        protected override void OnElementChanged(ElementChangedEventArgs<ProgressBar> e)
+        internal override void CopyValues(string p)
         {
-            base.OnElementChanged(e);
-            if (e.NewElement != null)
-                Control.Progress = (int)(e.NewElement.Progress * 10000);
-        }
-
-        protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
-        {
-            base.OnElementPropertyChanged(sender, e);
-            if (e.PropertyName == ProgressBar.ProgressProperty.PropertyName)
+            if (NativeValues.Changed(p, ProgressBar.ProgressProperty))
                 Control.Progress = (int)(Element.Progress * 10000);
         }
     }
@@ -604,21 +549,11 @@ namespace Xamarin.Forms.Platform.Android
 
         protected override AProgressBar CreateNativeControl() { return new AProgressBar(Context) { Indeterminate = true }; }
 
-        protected override void OnElementChanged(ElementChangedEventArgs<ActivityIndicator> e)
+        internal override void CopyValues(string p)
         {
-            base.OnElementChanged(e);
-            if (e.NewElement != null)
-                UpdateRunning();
+            if (NativeValues.Changed(p, ActivityIndicator.IsRunningProperty))
+                Control.Visibility = Element.IsRunning ? ViewStates.Visible : ViewStates.Invisible;
         }
-
-        protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
-        {
-            base.OnElementPropertyChanged(sender, e);
-            if (e.PropertyName == ActivityIndicator.IsRunningProperty.PropertyName)
-                UpdateRunning();
-        }
-
-        void UpdateRunning() { Control.Visibility = Element.IsRunning ? ViewStates.Visible : ViewStates.Invisible; }
     }
 
     public class SliderRenderer : ViewRenderer<Slider, SeekBar>
@@ -638,24 +573,11 @@ namespace Xamarin.Forms.Platform.Android
             return seekBar;
         }
 
-        protected override void OnElementChanged(ElementChangedEventArgs<Slider> e)
-        {
-            base.OnElementChanged(e);
-            if (e.NewElement != null)
-                UpdateProgress();
-        }
-
-        protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
-        {
-            base.OnElementPropertyChanged(sender, e);
-            if (NativeValues.Changed(e.PropertyName, Slider.ValueProperty, Slider.MinimumProperty, Slider.MaximumProperty))
-                UpdateProgress();
-        }
-
-        void UpdateProgress()
+        internal override void CopyValues(string p)
         {
             double range = Element.Maximum - Element.Minimum;
-            Control.Progress = range > 0 ? (int)((Element.Value - Element.Minimum) / range * 1000) : 0;
+            if (NativeValues.Changed(p, Slider.ValueProperty, Slider.MinimumProperty, Slider.MaximumProperty))
+                Control.Progress = range > 0 ? (int)((Element.Value - Element.Minimum) / range * 1000) : 0;
         }
     }
 
@@ -666,24 +588,12 @@ namespace Xamarin.Forms.Platform.Android
 
         protected override AWebView CreateNativeControl() { return new AWebView(Context); }
 
-        protected override void OnElementChanged(ElementChangedEventArgs<WebView> e)
-        {
-            base.OnElementChanged(e);
-            if (e.NewElement != null)
-                Load();
-        }
-
-        protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
-        {
-            base.OnElementPropertyChanged(sender, e);
-            if (e.PropertyName == WebView.SourceProperty.PropertyName)
-                Load();
-        }
-
         // The page finishes loading on a later turn of the loop, and the element hears it has navigated.
-        void Load()
+        internal override void CopyValues(string p)
         {
             var source = Element.Source;
+            if (!NativeValues.Changed(p, WebView.SourceProperty))
+                return;
             if (source is UrlWebViewSource url)
                 Control.LoadUrl(url.Url);
             else if (source is HtmlWebViewSource html)
@@ -704,24 +614,21 @@ namespace Xamarin.Forms.Platform.Android
 
         protected override AListView CreateNativeControl() { return new AListView(Context); }
 
-        protected override void OnElementChanged(ElementChangedEventArgs<ListView> e)
+        // A new element (null name): its rows' taps are heard.
+        internal override void CopyValues(string p)
         {
-            if (e.NewElement != null && Control == null)
-            {
-                SetNativeControl(CreateNativeControl());
-                Control.ItemClick += (sender, args) =>
+            if (p == null)
+                Control.ItemClick += (sender, e) =>
                 {
                     var rows = Platform.GetRows(Element);
-                    if (args.Position < 0 || args.Position >= rows.Count || rows[args.Position].Index < 0)
+                    if (e.Position < 0 || e.Position >= rows.Count || rows[e.Position].Index < 0)
                         return;
-                    var row = rows[args.Position];
+                    var row = rows[e.Position];
                     if (Element.IsGroupingEnabled)
                         Element.NotifyRowTapped(row.Group, row.Index, row.Cell);
                     else
                         Element.NotifyRowTapped(row.Index, row.Cell);
                 };
-            }
-            base.OnElementChanged(e);
         }
     }
 
@@ -814,21 +721,9 @@ namespace Xamarin.Forms.Platform.Android.AppCompat
             return edit;
         }
 
-        protected override void OnElementChanged(ElementChangedEventArgs<Picker> e)
+        internal override void CopyValues(string p)
         {
-            base.OnElementChanged(e);
-            if (e.NewElement != null)
-                Copy(null);
-        }
-
-        protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
-        {
-            base.OnElementPropertyChanged(sender, e);
-            Copy(e.PropertyName == Picker.SelectedItemProperty.PropertyName ? Picker.SelectedIndexProperty.PropertyName : e.PropertyName);
-        }
-
-        void Copy(string p)
-        {
+            p = p == Picker.SelectedItemProperty.PropertyName ? Picker.SelectedIndexProperty.PropertyName : p;
             string text = Element.SelectedIndex >= 0 && Element.SelectedIndex < Element.Items.Count ? Element.Items[Element.SelectedIndex] : null;
             NativeValues.Text(Control, p, Picker.SelectedIndexProperty, text, Picker.TextColorProperty, Element.TextColor, Picker.FontSizeProperty, Element.FontSize);
             if (NativeValues.Changed(p, Picker.TitleProperty))
