@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using FFImageLoading.Forms;
-using FFImageLoading.Transformations;
 using Xamarin.Forms;
 using DorviNor.Helpers;
 using SymeNia.SymeNia;
