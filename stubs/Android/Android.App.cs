@@ -100,7 +100,7 @@ namespace Android.App
             CancelEvent?.Invoke(this, EventArgs.Empty);
         }
 
-        public static void DismissAll() { showing.Clear(); }
+        internal static void DismissAll() { showing.Clear(); }
     }
 
     public class AlertDialog : Dialog

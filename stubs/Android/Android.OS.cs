@@ -43,7 +43,7 @@ namespace Android.OS
         public static bool IsMainThread { get { return Thread.CurrentThread == mainThread; } }
 
         // Raised on the main thread after each run of work (the Forms platform updates the screen then).
-        public static event Action WorkDone;
+        internal static event Action WorkDone;
 
         public static void Post(Action action) { Post(action, 0); }
 
