@@ -58,6 +58,7 @@ namespace FormsApp.Tests
                 MainLoop.Run(() => { activity.PerformCreate(null); activity.PerformResume(); });
                 var nav = (NavigationPage)Application.Current.MainPage;
                 Assert.True(MainLoop.RunUntil(() => nav.CurrentPage is AppHomePage));
+                MainLoop.RunUntilIdle();
                 return nav;
             }
         }
@@ -92,6 +93,7 @@ namespace FormsApp.Tests
             var roadmaps = (AppRoadmapViewModel)nav.CurrentPage.BindingContext;
             Assert.Equal(AppRoadmapViewModel.RoadmapSearchBy.BIKE, roadmaps.SearchBy);
             Assert.True(MainLoop.RunUntil(() => roadmaps.DataSource != null && roadmaps.DataSource.Count > 0));
+            MainLoop.RunUntilIdle();
         }
 
         [Fact]
