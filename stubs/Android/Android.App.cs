@@ -5,7 +5,7 @@ using Android.OS;
 
 namespace Android.Content
 {
-    public class Context : Java.Lang.Object
+    public partial class Context : Java.Lang.Object
     {
         public virtual Android.Content.Res.Resources Resources { get; } = new Android.Content.Res.Resources();
     }
@@ -43,7 +43,7 @@ namespace Android.App
 
     public enum Result { Canceled = 0, FirstUser = 1, Ok = -1 }
 
-    public class Activity : Android.Content.ContextWrapper
+    public partial class Activity : Android.Content.ContextWrapper
     {
         public Activity() : base(Application.Context) { }
 

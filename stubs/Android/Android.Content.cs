@@ -1,7 +1,7 @@
 // Stand-in for the Android host (plain): intents and permission results.
 namespace Android.Content
 {
-    public class Intent : Java.Lang.Object
+    public partial class Intent : Java.Lang.Object
     {
         public Intent() { }
         public Intent(string action) { Action = action; }

@@ -17,3 +17,11 @@ namespace Java.Lang
         public override string ToString() { return Value; }
     }
 }
+
+namespace Java.Lang
+{
+    public class RuntimeException : global::System.Exception
+    {
+        public RuntimeException(string message) : base(message) { }
+    }
+}

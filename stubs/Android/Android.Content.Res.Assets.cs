@@ -1,0 +1,40 @@
+// Stand-in for the Android host (plain): the app package's assets, files under the package folder's assets/.
+using System;
+using System.IO;
+
+namespace Android.Content.Res
+{
+    public class AssetManager : Java.Lang.Object
+    {
+        // The app package's folder (the host's build output unless set).
+        public static string PackagePath { get; set; } = AppContext.BaseDirectory;
+
+        public Stream Open(string fileName) { return File.OpenRead(Path.Combine(PackagePath, "assets", fileName)); }
+    }
+}
+
+namespace Android.Content
+{
+    public partial class Context
+    {
+        static readonly Android.Content.Res.AssetManager assets = new Android.Content.Res.AssetManager();
+
+        public Android.Content.Res.AssetManager Assets { get { return assets; } }
+    }
+}
+
+namespace Android.Content
+{
+    public partial class Context
+    {
+        public const string WifiService = "wifi";
+
+        // The app's package: the host's entry program unless set.
+        public static string AppPackageName { get; set; } = System.Reflection.Assembly.GetEntryAssembly()?.GetName().Name;
+
+        public string PackageName { get { return AppPackageName; } }
+
+        // TEMP until the host's services are merged.
+        public virtual Java.Lang.Object GetSystemService(string name) { return name == WifiService ? new Android.Net.Wifi.WifiManager() : null; }
+    }
+}
