@@ -26,7 +26,7 @@ namespace Android.Content.Res
         public Java.Util.Locale Locale { get; set; } = Java.Util.Locale.Default;
     }
 
-    public class Resources : Java.Lang.Object
+    public partial class Resources : Java.Lang.Object
     {
         public Configuration Configuration { get; } = new Configuration();
         public Android.Util.DisplayMetrics DisplayMetrics { get; } = new Android.Util.DisplayMetrics();

@@ -4,7 +4,7 @@ using System.IO;
 
 namespace Android.Content.Res
 {
-    public class AssetManager : Java.Lang.Object
+    public partial class AssetManager : Java.Lang.Object
     {
         // The app package's folder (the host's build output unless set).
         public static string PackagePath { get; set; } = AppContext.BaseDirectory;

@@ -6,7 +6,7 @@ using Android.Views;
 
 namespace Android.Widget
 {
-    public class TextView : View
+    public partial class TextView : View
     {
         string text = "";
 
@@ -122,12 +122,12 @@ namespace Android.Widget
         }
     }
 
-    public class FrameLayout : ViewGroup
+    public partial class FrameLayout : ViewGroup
     {
         public FrameLayout(Context context) : base(context) { }
     }
 
-    public abstract class AdapterView : ViewGroup
+    public abstract partial class AdapterView : ViewGroup
     {
         protected AdapterView(Context context) : base(context) { }
 
@@ -152,12 +152,12 @@ namespace Android.Widget
         }
     }
 
-    public abstract class AbsListView : AdapterView
+    public abstract partial class AbsListView : AdapterView
     {
         protected AbsListView(Context context) : base(context) { }
     }
 
-    public class ListView : AbsListView
+    public partial class ListView : AbsListView
     {
         public ListView(Context context) : base(context) { }
     }

@@ -3,7 +3,7 @@ using System.Globalization;
 
 namespace Java.Util
 {
-    public class Locale : Java.Lang.Object
+    public partial class Locale : Java.Lang.Object
     {
         readonly CultureInfo culture;
 
