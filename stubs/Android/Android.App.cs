@@ -1,4 +1,5 @@
-// Stand-in for the Android host (plain): the application context and its resources, activities and dialogs.
+// Stand-in for the Android host (plain): the application context, its resources and system services, activities and
+// dialogs.
 using System;
 using System.Collections.Generic;
 using Android.OS;
@@ -7,7 +8,27 @@ namespace Android.Content
 {
     public class Context : Java.Lang.Object
     {
+        public const string LocationService = "location";
+        public const string WindowService = "window";
+
+        Android.Locations.LocationManager location;
+        Android.Views.IWindowManager window;
+
         public virtual Android.Content.Res.Resources Resources { get; } = new Android.Content.Res.Resources();
+
+        // The system services the code asks for, one of each.
+        public virtual Java.Lang.Object GetSystemService(string name)
+        {
+            switch (name)
+            {
+                case LocationService:
+                    return location ?? (location = new Android.Locations.LocationManager());
+                case WindowService:
+                    return (Java.Lang.Object)(window ?? (window = new Android.Views.WindowManager(Resources.DisplayMetrics)));
+                default:
+                    return null;
+            }
+        }
     }
 
     public class ContextWrapper : Context
@@ -16,6 +37,7 @@ namespace Android.Content
 
         public Context BaseContext { get; }
         public override Android.Content.Res.Resources Resources { get { return BaseContext?.Resources ?? base.Resources; } }
+        public override Java.Lang.Object GetSystemService(string name) { return BaseContext != null ? BaseContext.GetSystemService(name) : base.GetSystemService(name); }
     }
 }
 
@@ -30,6 +52,15 @@ namespace Android.Content.Res
     {
         public Configuration Configuration { get; } = new Configuration();
         public Android.Util.DisplayMetrics DisplayMetrics { get; } = new Android.Util.DisplayMetrics();
+
+        // The app ships no Android value or drawable resources here: a name is not found (0), nor is an id.
+        public int GetIdentifier(string name, string defType, string defPackage) { return 0; }
+        public string GetString(int id) { throw new NotFoundException("String resource ID #0x" + id.ToString("x")); }
+
+        public class NotFoundException : System.Exception
+        {
+            public NotFoundException(string message) : base(message) { }
+        }
     }
 }
 
@@ -49,6 +80,7 @@ namespace Android.App
 
         public Android.Content.Intent Intent { get; set; }
         public bool IsFinishing { get; private set; }
+        public Android.Views.IWindowManager WindowManager { get { return (Android.Views.IWindowManager)GetSystemService(WindowService); } }
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }
         protected virtual void OnResume() { }
@@ -56,6 +88,19 @@ namespace Android.App
         protected virtual void OnNewIntent(Android.Content.Intent intent) { }
         protected virtual void OnActivityResult(int requestCode, Result resultCode, Android.Content.Intent data) { }
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, Android.Content.PM.Permission[] grantResults) { }
+        public virtual void OnTrimMemory(Android.Content.TrimMemory level) { }
+        public virtual void OnLowMemory() { }
+
+        // Another app handles the intent: the host prints it, and its answer comes back to OnActivityResult on the main loop.
+        public void StartActivityForResult(Android.Content.Intent intent, int requestCode)
+        {
+            Console.WriteLine("[android] start " + intent.Action);
+            MainLoop.Post(() =>
+            {
+                Result result = intent.Answer(out Android.Content.Intent data);
+                OnActivityResult(requestCode, result, data);
+            });
+        }
 
         // Back with nothing left to go back to closes the activity.
         public virtual void OnBackPressed() { Finish(); }
@@ -124,5 +169,38 @@ namespace Android.App
         }
 
         public void Choose(string text) { Choose(choices.FindIndex(c => c.Key == text)); }
+
+        public class Builder : Java.Lang.Object
+        {
+            readonly AlertDialog dialog;
+
+            public Builder(Android.Content.Context context) { dialog = new AlertDialog(context); }
+
+            public Builder SetTitle(string title) { dialog.Title = title; return this; }
+            public Builder SetMessage(string message) { dialog.Message = message; return this; }
+
+            public Builder SetNeutralButton(string text, EventHandler<Android.Content.DialogClickEventArgs> handler)
+            {
+                dialog.AddChoice(text, () => handler?.Invoke(dialog, new Android.Content.DialogClickEventArgs(-3)));
+                return this;
+            }
+
+            public AlertDialog Show()
+            {
+                dialog.Show();
+                return dialog;
+            }
+        }
+    }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ActivityAttribute : Attribute
+    {
+        public string Label { get; set; }
+        public string Icon { get; set; }
+        public string Theme { get; set; }
+        public bool MainLauncher { get; set; }
+        public Android.Content.PM.ScreenOrientation ScreenOrientation { get; set; }
+        public Android.Content.PM.ConfigChanges ConfigurationChanges { get; set; }
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in for the Android host (plain): Android.OS types and the main thread's loop (Android's Looper), which the host
-// (stubs/Launcher) and the tests run.
+// Stand-in for the Android host (plain): Android.OS types, the app's process and the main thread's loop (Android's
+// Looper), which the host (stubs/Launcher) and the tests run.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -9,6 +9,18 @@ namespace Android.OS
 {
     public class Bundle : Java.Lang.Object
     {
+    }
+
+    // The app's process is this one.
+    public static class Process
+    {
+        public static int MyPid() { return Environment.ProcessId; }
+
+        public static void KillProcess(int pid)
+        {
+            if (pid == MyPid())
+                Environment.Exit(1);
+        }
     }
 
     // Work posted from any thread runs, in order and when due, on the thread that pumps the loop: that thread is the

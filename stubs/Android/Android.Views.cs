@@ -1,4 +1,5 @@
-// Stand-in for the Android host (plain): views and view groups, keeping their state; the host lays them out and taps them.
+// Stand-in for the Android host (plain): views and view groups, keeping their state; the host lays them out and taps them;
+// the window manager and its display.
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -103,5 +104,34 @@ namespace Android.Views
 
         public float GetX() { return x; }
         public float GetY() { return y; }
+    }
+}
+
+namespace Android.Views
+{
+    public interface IWindowManager
+    {
+        Display DefaultDisplay { get; }
+    }
+
+    // The screen's window manager: its one display has the screen's metrics.
+    class WindowManager : Java.Lang.Object, IWindowManager
+    {
+        public WindowManager(Android.Util.DisplayMetrics metrics) { DefaultDisplay = new Display(metrics); }
+
+        public Display DefaultDisplay { get; }
+    }
+
+    public class Display : Java.Lang.Object
+    {
+        readonly Android.Util.DisplayMetrics metrics;
+
+        internal Display(Android.Util.DisplayMetrics metrics) { this.metrics = metrics; }
+
+        public void GetSize(Android.Graphics.Point outSize)
+        {
+            outSize.X = metrics.WidthPixels;
+            outSize.Y = metrics.HeightPixels;
+        }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Android host (plain): widgets keeping their state (text, colours, size, progress, rows).
+// Stand-in for the Android host (plain): widgets keeping their state (text, colours, size, image, progress, rows).
 using System;
 using Android.Content;
 using Android.Util;
@@ -41,6 +41,15 @@ namespace Android.Widget
             var metrics = Context?.Resources.DisplayMetrics ?? new DisplayMetrics();
             TextSize = unit == ComplexUnitType.Px ? size : unit == ComplexUnitType.Sp ? size * metrics.ScaledDensity : size * metrics.Density;
         }
+    }
+
+    public class ImageView : View
+    {
+        public ImageView(Context context) : base(context) { }
+
+        public Android.Graphics.Bitmap Bitmap { get; private set; }
+
+        public void SetImageBitmap(Android.Graphics.Bitmap bitmap) { Bitmap = bitmap; }
     }
 
     public class Button : TextView

@@ -34,22 +34,41 @@ namespace Launcher
 
         public static int Main(string[] args)
         {
-            // The replacement server (stubs/Server) is started here, on 127.0.0.1 and a free port, and its address handed
-            // to the app through LORVELOR_BASE_URL; until then the app uses the address that setting already holds.
+            // The replacement server (stubs/Server) runs beside the app, on 127.0.0.1 and a free port; its address goes to the
+            // app through LORVELOR_BASE_URL. When that setting is given already, the app uses the server it names.
             string activityType = args.Length > 0 ? args[0] : "FormsApp.Droid.MainActivity, FormsApp";
+            Microsoft.AspNetCore.Builder.WebApplication server = null;
+            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("LORVELOR_BASE_URL")))
+            {
+                server = Server.ReplacementServer.Start();
+                Environment.SetEnvironmentVariable("LORVELOR_BASE_URL", server.Urls.First());
+            }
             try
             {
                 Android.App.Application.Context = new Android.App.Application();
                 var activity = (FormsAppCompatActivity)Activator.CreateInstance(Type.GetType(activityType, true));
                 MainLoop.Run(() => { activity.PerformCreate(null); activity.PerformResume(); });
+                // The screen keeps living while the user thinks: the loop runs on, and a changed screen is printed again.
+                string shown = null;
+                System.Threading.Tasks.Task<string> input = null;
                 while (true)
                 {
                     MainLoop.RunUntilIdle();
                     if (activity.IsFinishing)
                         return 0;
-                    Console.Write(Print(activity));
-                    Console.Write("> ");
-                    string line = Console.ReadLine();
+                    string now = Print(activity);
+                    if (now != shown)
+                    {
+                        Console.Write(now);
+                        Console.Write("> ");
+                        shown = now;
+                    }
+                    input = input ?? System.Threading.Tasks.Task.Run(Console.ReadLine);
+                    if (!MainLoop.RunUntil(() => input.IsCompleted, 500))
+                        continue;
+                    string line = input.Result;
+                    input = null;
+                    shown = null;
                     if (line == null || line.Trim() == "quit")
                         return 0;
                     MainLoop.Run(() => Do(activity, line.Trim()));
@@ -59,6 +78,10 @@ namespace Launcher
             {
                 Console.WriteLine("The app stopped: " + e);
                 return 1;
+            }
+            finally
+            {
+                server?.StopAsync().Wait();
             }
         }
 
@@ -103,6 +126,9 @@ namespace Launcher
                 }
                 return screen.ToString();
             }
+            // Any other dialog on the screen is the app's progress indicator.
+            if (Dialog.Top != null)
+                Line(0, "(busy)");
             var page = activity.CurrentPage;
             if (page == null)
                 return "(nothing on the screen)\n";

@@ -21,7 +21,7 @@ namespace FormsApp.Droid
     /// Orientation and ScreenSize changes are handled here rather than by recreating the activity,
     /// so a rotation doesn't rebuild the Forms app.
     /// </summary>
-    [Activity(Label = "Apennines Discovery", Icon = "@mipmap/ic_launcher", Theme = "@style/MyTheme", MainLauncher = false, ScreenOrientation = ScreenOrientation.Portrait, ConfigurationChanges = global::Android.Content.PM.ConfigChanges.Orientation | global::Android.Content.PM.ConfigChanges.ScreenSize)]
+    [Activity(Label = "Apennines Discovery", Icon = "@mipmap/ic_launcher", Theme = "@style/MyTheme", MainLauncher = true, ScreenOrientation = ScreenOrientation.Portrait, ConfigurationChanges = global::Android.Content.PM.ConfigChanges.Orientation | global::Android.Content.PM.ConfigChanges.ScreenSize)]
     public class MainActivity : Xamarin.Forms.Platform.Android.FormsAppCompatActivity
     {
         #region Lifecycle
