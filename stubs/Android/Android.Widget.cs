@@ -1,4 +1,4 @@
-// Stand-in for the Android host (plain): widgets keeping their state (text, colours, size, progress, rows).
+// Stand-in for the Android host (plain): widgets keeping their state (text, colours, size, image, progress, rows).
 using System;
 using Android.Content;
 using Android.Util;
