@@ -11,7 +11,7 @@ namespace Android.Views
     {
     }
 
-    public class View : Java.Lang.Object
+    public partial class View : Java.Lang.Object
     {
         public View(Context context) { Context = context; }
 
@@ -57,7 +57,7 @@ namespace Android.Views
         }
     }
 
-    public class ViewGroup : View, IViewParent
+    public partial class ViewGroup : View, IViewParent
     {
         readonly List<View> children = new List<View>();
 

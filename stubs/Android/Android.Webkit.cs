@@ -4,7 +4,7 @@ using Android.Views;
 
 namespace Android.Webkit
 {
-    public class WebView : ViewGroup
+    public partial class WebView : ViewGroup
     {
         public WebView(Context context) : base(context) { }
 

@@ -6,7 +6,7 @@ using Android.Views;
 
 namespace Android.Widget
 {
-    public class TextView : View
+    public partial class TextView : View
     {
         string text = "";
 
@@ -31,29 +31,30 @@ namespace Android.Widget
         public string Hint { get; set; }
         public int CurrentTextColor { get; private set; } = unchecked((int)0xFF000000);
 
-        // In pixels, as Android keeps it.
-        public float TextSize { get; private set; } = 14 * 3f;
+        // In pixels, as Android keeps it; set in scaled pixels.
+        float textSize = 14 * 3f;
+        public float TextSize { get { return textSize; } set { SetTextSize(ComplexUnitType.Sp, value); } }
 
         public void SetTextColor(Android.Graphics.Color color) { CurrentTextColor = color.ToArgb(); }
 
         public void SetTextSize(ComplexUnitType unit, float size)
         {
             var metrics = Context?.Resources.DisplayMetrics ?? new DisplayMetrics();
-            TextSize = unit == ComplexUnitType.Px ? size : unit == ComplexUnitType.Sp ? size * metrics.ScaledDensity : size * metrics.Density;
+            textSize = unit == ComplexUnitType.Px ? size : unit == ComplexUnitType.Sp ? size * metrics.ScaledDensity : size * metrics.Density;
         }
     }
 
-    public class Button : TextView
+    public partial class Button : TextView
     {
         public Button(Context context) : base(context) { }
     }
 
-    public class EditText : TextView
+    public partial class EditText : TextView
     {
         public EditText(Context context) : base(context) { }
     }
 
-    public class ProgressBar : View
+    public partial class ProgressBar : View
     {
         public ProgressBar(Context context) : base(context) { }
 
@@ -152,7 +153,7 @@ namespace Android.Widget
         }
     }
 
-    public abstract class AbsListView : AdapterView
+    public abstract partial class AbsListView : AdapterView
     {
         protected AbsListView(Context context) : base(context) { }
     }

@@ -10,7 +10,7 @@ namespace AndroidX.AppCompat.App
 
 namespace AndroidX.Core.Widget
 {
-    public class NestedScrollView : Android.Widget.FrameLayout
+    public partial class NestedScrollView : Android.Widget.FrameLayout
     {
         public NestedScrollView(Context context) : base(context) { }
     }

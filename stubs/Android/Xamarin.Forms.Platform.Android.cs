@@ -296,6 +296,17 @@ namespace Xamarin.Forms.Platform.Android
         }
     }
 
+    public static class FontExtensions
+    {
+        // The font's size in scaled pixels: its own, the platform's named size, or the default 14.
+        public static float ToScaledPixel(this Font self)
+        {
+            if (self.IsDefault)
+                return 14;
+            return (float)(self.UseNamedSize ? Device.GetNamedSize(self.NamedSize, typeof(Label), false) : self.FontSize);
+        }
+    }
+
     // Copies of an element's plain values to a native control; a null property name copies them all.
     static class NativeValues
     {
@@ -519,7 +530,17 @@ namespace Xamarin.Forms.Platform.Android
         public DatePickerRenderer() { }
         public DatePickerRenderer(Context context) : base(context) { }
 
-        protected override EditText CreateNativeControl() { return new EditText(Context) { Clickable = true }; }
+        // A tap opens the date picker dialog on the element's date; the date chosen becomes the element's.
+        protected override EditText CreateNativeControl()
+        {
+            var edit = new EditText(Context) { Clickable = true };
+            edit.Click += (sender, e) =>
+            {
+                var date = Element.Date;
+                new global::Android.App.DatePickerDialog(Context, (s, d) => ((IElementController)Element).SetValueFromRenderer(DatePicker.DateProperty, d.Date), date.Year, date.Month - 1, date.Day).Show();
+            };
+            return edit;
+        }
 
         internal override void CopyValues(string p)
         {

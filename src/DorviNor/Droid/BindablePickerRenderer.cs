@@ -3,6 +3,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Xamarin.Forms.Platform.Android.AppCompat;
 
+[assembly: ExportRenderer(typeof(DorviNor.GarveVelPicker), typeof(DorviNor.Droid.BindablePickerRenderer))]
+
 namespace DorviNor.Droid
 {
     /// <summary>

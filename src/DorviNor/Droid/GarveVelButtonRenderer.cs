@@ -8,6 +8,8 @@ using DorviNor.Droid;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(DorviNor.GarveVelButton), typeof(DorviNor.Droid.GarveVelButtonRenderer))]
+
 namespace DorviNor.Droid
 {
 	public class GarveVelButtonRenderer : ButtonRenderer
@@ -19,7 +21,7 @@ namespace DorviNor.Droid
 
 		}
 
-		protected override void OnElementChanged(ElementChangedEventArgs<Button> e)
+		protected override void OnElementChanged(ElementChangedEventArgs<Xamarin.Forms.Button> e)
 		{
 			base.OnElementChanged(e);
 			if (Control != null && Element != null){

@@ -10,6 +10,8 @@ using Java.Util;
 using DorviNor.Droid;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(DorviNor.GarveVelCameraView), typeof(DorviNor.Droid.GarveVelCameraViewRenderer))]
+
 namespace DorviNor.Droid
 {
 	/// <summary>
@@ -61,6 +63,7 @@ namespace DorviNor.Droid
 			capturePhotoButtonParams.Height = 120;
 			capturePhotoButtonParams.Width = 120;
 			capturePhotoButton.LayoutParameters = capturePhotoButtonParams;
+			mainLayout.AddView(capturePhotoButton);
 
 			AddView(mainLayout);
 		}

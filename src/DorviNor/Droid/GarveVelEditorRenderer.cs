@@ -7,6 +7,8 @@ using DorviNor.Droid;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(DorviNor.GarveVelEditor), typeof(DorviNor.Droid.GarveVelEditorRenderer))]
+
 namespace DorviNor.Droid
 {
 	/// <summary>

@@ -5,11 +5,12 @@ using Android.OS;
 using Android.Text;
 using Android.Views;
 using Android.Widget;
-using AndroidX.Core.View.Accessibility;
 using DorviNor.Droid;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using SymeNia;
+
+[assembly: ExportRenderer(typeof(DorviNor.GarveVelEntry), typeof(DorviNor.Droid.GarveVelEntryRenderer))]
 
 namespace DorviNor.Droid
 {
@@ -63,7 +64,7 @@ namespace DorviNor.Droid
 		}
 
 		protected void setFontSizeAgain() {
-			var label = (EntryEditText)Control;
+			var label = Control;
 			var element = (GarveVelEntry)Element;
 			if (label != null && element != null) {
 				var font = element.Font;

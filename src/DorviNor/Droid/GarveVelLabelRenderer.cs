@@ -9,6 +9,8 @@ using Android.Views;
 using System.Text.RegularExpressions;
 using Android.Text;
 
+[assembly: ExportRenderer(typeof(DorviNor.GarveVelLabel), typeof(DorviNor.Droid.GarveVelLabelRenderer))]
+
 namespace DorviNor.Droid
 {
 	public class GarveVelLabelRenderer : LabelRenderer
@@ -48,9 +50,9 @@ namespace DorviNor.Droid
 			
 			base.OnElementPropertyChanged (sender, e);
 			if (e.PropertyName == Label.TextProperty.PropertyName) {
-				// HTML rendering happens only on text changes, and only with LineHeight 0 and no
+				// HTML rendering happens only on text changes, and only with no LineHeight set and no
 				// underline. Otherwise the text set by base stays.
-				if ((Element as GarveVelLabel).IsHtml && (Element as GarveVelLabel).LineHeight == 0 && !(Element as GarveVelLabel).HasUnderline) {
+				if ((Element as GarveVelLabel).IsHtml && (Element as GarveVelLabel).LineHeight <= 0 && !(Element as GarveVelLabel).HasUnderline) {
 					if ((Element as GarveVelLabel).Text != null) {
 						string stringToSend = Element.Text;
 						if ((Element as GarveVelLabel).RemoveImagesFromHtml)

@@ -4,6 +4,8 @@ using DorviNor.Droid;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(DorviNor.GarveVelLabelWithLineHeight), typeof(DorviNor.Droid.GarveVelLabelWithLineHeightRenderer))]
+
 namespace DorviNor.Droid
 {
 	public class GarveVelLabelWithLineHeightRenderer : LabelRenderer

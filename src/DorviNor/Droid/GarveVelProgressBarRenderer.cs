@@ -4,6 +4,8 @@ using Xamarin.Forms.Platform.Android;
 
 using Android.Graphics;
 
+[assembly: ExportRenderer(typeof(DorviNor.GarveVelProgressBar), typeof(DorviNor.Droid.GarveVelProgressBarRenderer))]
+
 namespace DorviNor.Droid
 {
 	/// <summary>

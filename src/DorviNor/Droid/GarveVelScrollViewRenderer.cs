@@ -4,6 +4,8 @@ using Android.Views;
 using Xamarin.Forms.Platform;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(DorviNor.GarveVelScrollView), typeof(DorviNor.Droid.GarveVelScrollViewRenderer))]
+
 namespace DorviNor.Droid
 {
 	public class GarveVelScrollViewRenderer:ScrollViewRenderer

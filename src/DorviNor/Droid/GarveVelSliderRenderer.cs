@@ -12,6 +12,8 @@ using Android.Widget;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(DorviNor.GarveVelSlider), typeof(DorviNor.Droid.GarveVelSliderRenderer))]
+
 namespace DorviNor.Droid
 {
 	/// <summary>
@@ -24,9 +26,11 @@ namespace DorviNor.Droid
 		{
 		}
 
+        bool handlersAdded;
+
         /// <summary>
-        /// OnLayout can run many times, and each run adds another set of handlers, so the same
-        /// touch can raise the events more than once.
+        /// OnLayout can run many times; the handlers are added at the first run only, so each
+        /// touch raises the events once.
         /// </summary>
         protected override void OnLayout(bool changed, int l, int t, int r, int b)
         {
@@ -34,8 +38,9 @@ namespace DorviNor.Droid
 
             GarveVelSlider ctrl = (GarveVelSlider)this.Element;
 
-            if (Control != null)
+            if (Control != null && !handlersAdded)
             {
+                handlersAdded = true;
                 this.Control.StartTrackingTouch += (object sender, Android.Widget.SeekBar.StartTrackingTouchEventArgs args) =>
                 {
                     // TouchDownEvent is invoked with no null check, so a handler must be attached

@@ -7,6 +7,8 @@ using DorviNor.Droid.Renderers;
 using SymeNia;
 using Android.Graphics;
 
+[assembly: ExportRenderer(typeof(DorviNor.GarveVelViewCell), typeof(DorviNor.Droid.GarveVelViewCellRenderer))]
+
 namespace DorviNor.Droid
 {
 	public class GarveVelViewCellRenderer:ViewCellRenderer

@@ -14,6 +14,8 @@ using Android.OS;
 using Android.Widget;
 using SymeNia;
 
+[assembly: ExportRenderer(typeof(DorviNor.GarveVelWebView), typeof(DorviNor.Droid.GarveVelWebViewRenderer))]
+
 namespace DorviNor.Droid
 {
 	public class GarveVelWebViewRenderer : WebViewRenderer

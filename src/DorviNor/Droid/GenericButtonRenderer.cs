@@ -1,6 +1,8 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(Xamarin.Forms.Button), typeof(DorviNor.Droid.GenericButtonRenderer))]
+
 namespace DorviNor.Droid
 {
     /// <summary>

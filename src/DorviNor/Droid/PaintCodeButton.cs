@@ -13,6 +13,8 @@ namespace DorviNor.Droid
 	/// </summary>
 	public class PaintCodeButton : Button
 	{
+        public const int ButtonWidth = 120;
+
         public PaintCodeButton(Context context) : base(context)
         {
             // Hiding the default background this way keeps its padding and state handling while

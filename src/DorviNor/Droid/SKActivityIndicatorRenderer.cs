@@ -5,6 +5,8 @@ using Xamarin.Forms.Platform.Android;
 using SymeNia;
 
 
+[assembly: ExportRenderer(typeof(DorviNor.SKActivityIndicator), typeof(DorviNor.Droid.SKActivityIndicatorRenderer))]
+
 namespace DorviNor.Droid
 {
 	public class SKActivityIndicatorRenderer : ActivityIndicatorRenderer

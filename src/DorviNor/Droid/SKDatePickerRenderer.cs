@@ -2,6 +2,8 @@ using Android.Content;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(DorviNor.GarveVelDatePicker), typeof(DorviNor.Droid.SKDatePickerRenderer))]
+
 namespace DorviNor.Droid
 {
     public class SKDatePickerRenderer : DatePickerRenderer

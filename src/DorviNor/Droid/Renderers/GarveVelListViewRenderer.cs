@@ -13,6 +13,8 @@ using Android.Graphics;
 
 using DorviNor;
 
+[assembly: ExportRenderer(typeof(DorviNor.GarveVelListView), typeof(DorviNor.Droid.Renderers.GarveVelListViewRenderer))]
+
 namespace DorviNor.Droid.Renderers
 {
     /// <summary>

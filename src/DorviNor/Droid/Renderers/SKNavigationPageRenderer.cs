@@ -4,6 +4,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Xamarin.Forms.Platform.Android.AppCompat;
 
+[assembly: ExportRenderer(typeof(DorviNor.SKNavigationPageBase), typeof(DorviNor.Droid.Renderers.SKNavigationPageRenderer))]
+
 namespace DorviNor.Droid.Renderers
 {
     /// <summary>
