@@ -1,6 +1,6 @@
 // Stand-in for the Android host (plain): the device's location. The position is the one the setting ANDROID_LOCATION
 // gives ("latitude,longitude", with a dot for decimals); without it no provider is enabled, as on a phone with
-// location off.
+// location off; ANDROID_LOCATION_PROVIDERS may name the providers that are on.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -54,9 +54,42 @@ namespace Android.Locations
             return new Location(provider) { Latitude = latitude, Longitude = longitude };
         }
 
-        public bool IsProviderEnabled(string provider) { return Position(provider) != null; }
+        // With a position, the providers ANDROID_LOCATION_PROVIDERS names ("gps,network,passive"; all when unset).
+        public bool IsProviderEnabled(string provider)
+        {
+            string enabled = Environment.GetEnvironmentVariable("ANDROID_LOCATION_PROVIDERS");
+            return Position(provider) != null && (enabled == null || Array.IndexOf(enabled.Split(','), provider) >= 0);
+        }
 
-        public string GetBestProvider(Criteria criteria, bool enabledOnly) { return !enabledOnly || Position(GpsProvider) != null ? GpsProvider : null; }
+        // The most accurate provider (enabled, if asked).
+        public string GetBestProvider(Criteria criteria, bool enabledOnly)
+        {
+            foreach (string provider in new[] { GpsProvider, NetworkProvider })
+                if (!enabledOnly || IsProviderEnabled(provider))
+                    return provider;
+            return null;
+        }
+
+        // The host's side, after the settings changed: the listeners hear of a provider turned on or off, and of the
+        // device's new position.
+        public void ProviderSwitched(string provider, bool enabled)
+        {
+            foreach (var listener in listeners.ToArray())
+                if (enabled)
+                    listener.OnProviderEnabled(provider);
+                else
+                    listener.OnProviderDisabled(provider);
+        }
+
+        public void PositionChanged()
+        {
+            foreach (var listener in listeners.ToArray())
+            {
+                Location location = Position(GpsProvider);
+                if (location != null)
+                    listener.OnLocationChanged(location);
+            }
+        }
 
         public Location GetLastKnownLocation(string provider) { return Position(provider); }
 
