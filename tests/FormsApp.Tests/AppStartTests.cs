@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Android.App;
+using Android.OS;
+using FormsApp.Droid;
+using FormsApp.Pages;
+using Microsoft.AspNetCore.Builder;
+using TaltaDex;
+using TaltaDex.Helpers;
+using Xamarin.Forms;
+using Xunit;
+
+namespace FormsApp.Tests
+{
+    // Tests that run the app on the Forms platform share its static state (the main loop, Application.Current, the app
+    // folders), so they run one at a time, apart from the other tests.
+    [CollectionDefinition("Forms", DisableParallelization = true)]
+    public class FormsCollection
+    {
+    }
+
+    /// <summary>
+    /// The app started as Android starts it: MainActivity created, OnCreate and OnResume on the host stand-in, with the
+    /// replacement server in-process and the app folders (so the cached answers) in a folder of each test.
+    /// </summary>
+    [Collection("Forms")]
+    public class AppStartTests : IDisposable
+    {
+        readonly string folder = Path.Combine(Path.GetTempPath(), "app-start-" + Guid.NewGuid().ToString("N"));
+        readonly List<WebApplication> servers = new List<WebApplication>();
+
+        public AppStartTests()
+        {
+            SKCostants.BasePath = folder;
+            Environment.SetEnvironmentVariable("ANDROID_PERMISSIONS_GRANTED", null);
+        }
+
+        public void Dispose()
+        {
+            foreach (var server in servers)
+                server.StopAsync().Wait();
+            Environment.SetEnvironmentVariable("LORVELOR_BASE_URL", null);
+            Environment.SetEnvironmentVariable("ANDROID_PERMISSIONS_GRANTED", null);
+            try { Directory.Delete(folder, true); } catch (IOException) { }
+        }
+
+        string StartServer(int port = 0)
+        {
+            var server = Server.ReplacementServer.Start(port);
+            servers.Add(server);
+            return server.Urls.First();
+        }
+
+        // An address where no server listens (a free port).
+        string NoServer()
+        {
+            var server = Server.ReplacementServer.Start();
+            string url = server.Urls.First();
+            server.StopAsync().Wait();
+            return url;
+        }
+
+        static MainActivity Start(string baseUrl)
+        {
+            Environment.SetEnvironmentVariable("LORVELOR_BASE_URL", baseUrl);
+            MainLoop.Clear();
+            Android.App.Application.Context = new Android.App.Application();
+            var activity = new MainActivity();
+            MainLoop.Run(() => { activity.PerformCreate(null); activity.PerformResume(); });
+            return activity;
+        }
+
+        static bool ShowsHome(MainActivity activity)
+        {
+            return MainLoop.RunUntil(() => activity.CurrentPage is AppHomePage && Dialog.Top == null, 30000);
+        }
+
+        static AlertDialog WaitForAlert()
+        {
+            MainLoop.RunUntil(() => Dialog.Top is AlertDialog, 30000);
+            return Dialog.Top as AlertDialog;
+        }
+
+        static IEnumerable<string> Texts(Element element)
+        {
+            if (element is Label label)
+                yield return label.Text;
+            foreach (var child in ((IElementController)element).LogicalChildren)
+                foreach (string text in Texts(child))
+                    yield return text;
+        }
+
+        [Fact]
+        public void Start_LoadsTheCategoriesAndShowsTheHomeMenu()
+        {
+            var activity = Start(StartServer());
+
+            Assert.True(ShowsHome(activity));
+            Assert.Equal(new[] { "A piedi", "In bici", "Regioni", "Natura e cultura", "Il progetto", "I miei preferiti" }, Texts(activity.CurrentPage).Where(t => !string.IsNullOrEmpty(t)));
+            Assert.Equal(new int?[] { 55, 56, 65 }, new[] { AppSingleton.Instance.CategoryHome.ID, AppSingleton.Instance.CategoryRegion.ID, AppSingleton.Instance.CategoryMyBest.ID });
+        }
+
+        [Fact]
+        public void Start_WithoutServerAndCache_OffersRetry_ThatReachesHomeOnceTheServerIsBack()
+        {
+            string url = NoServer();
+            var activity = Start(url);
+
+            var alert = WaitForAlert();
+            Assert.NotNull(alert);
+            Assert.Equal(SKLocalization.Instance.localizedString("update_failed"), alert.Message);
+            Assert.Equal(new[] { "Riprova" }, alert.Choices);
+
+            StartServer(new Uri(url).Port);
+            MainLoop.Run(() => alert.Choose("Riprova"));
+            Assert.True(ShowsHome(activity));
+        }
+
+        [Fact]
+        public void Start_WithServerStopped_ComesUpFromTheCachedAnswers()
+        {
+            Assert.True(ShowsHome(Start(StartServer())));
+
+            var activity = Start(NoServer());
+
+            Assert.True(ShowsHome(activity));
+            Assert.Equal(6, Texts(activity.CurrentPage).Count(t => !string.IsNullOrEmpty(t)));
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void Resume_SetsLocationEnabledFromThePermission(bool granted)
+        {
+            Environment.SetEnvironmentVariable("ANDROID_PERMISSIONS_GRANTED", granted ? "true" : "false");
+            AppSingleton.IsLocationEnabled = !granted;
+
+            Start(NoServer());
+            MainLoop.RunUntilIdle();
+
+            Assert.Equal(granted, AppSingleton.IsLocationEnabled);
+        }
+    }
+}
