@@ -1,0 +1,299 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using Android.App;
+using Android.Graphics;
+using Android.Graphics.Drawables;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+using DorviNor;
+using DorviNor.Droid;
+using DorviNor.Droid.Renderers;
+using SkiaSharp;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+using Xunit;
+using Application = Xamarin.Forms.Application;
+using AView = Android.Views.View;
+using Color = Xamarin.Forms.Color;
+
+namespace FormsApp.Tests
+{
+    // A page shown on the Android stand-in as the app shows its pages: in a navigation page, renderers made by the platform.
+    public class RendererActivity : FormsAppCompatActivity
+    {
+        public SKNavigationPageBase Nav;
+        Page page;
+
+        protected override void OnCreate(Bundle bundle)
+        {
+            base.OnCreate(bundle);
+            Forms.Init(this, bundle);
+            Nav = new SKNavigationPageBase(page);
+            LoadApplication(new Application { MainPage = Nav });
+        }
+
+        // The platform is ready before the elements are made, as in the app.
+        public static void Init()
+        {
+            if (Android.App.Application.Context == null)
+                Android.App.Application.Context = new Android.App.Application();
+            Forms.Init(Android.App.Application.Context, null);
+        }
+
+        public static RendererActivity Show(params Xamarin.Forms.View[] views)
+        {
+            MainLoop.Clear();
+            var layout = new StackLayout();
+            foreach (var view in views)
+                layout.Children.Add(view);
+            var activity = new RendererActivity { page = new ContentPage { Content = layout } };
+            MainLoop.Run(() => { activity.PerformCreate(null); activity.PerformResume(); });
+            MainLoop.RunUntilIdle(100);
+            return activity;
+        }
+
+        public static T Native<T>(VisualElement element) where T : AView
+        {
+            var renderer = Platform.GetRenderer(element);
+            return (T)renderer.GetType().GetProperty("Control").GetValue(renderer);
+        }
+
+        public static void Do(Action action)
+        {
+            MainLoop.Run(action);
+            MainLoop.RunUntilIdle(100);
+        }
+    }
+
+    class TouchCounter : Java.Lang.Object, AView.IOnTouchListener
+    {
+        public int Downs, Moves;
+
+        public bool OnTouch(AView v, MotionEvent e)
+        {
+            Downs += e.Action == MotionEventActions.Down ? 1 : 0;
+            Moves += e.Action == MotionEventActions.Move ? 1 : 0;
+            return true;
+        }
+    }
+
+    [Collection("Forms")]
+    public class RendererTests
+    {
+        public RendererTests() { RendererActivity.Init(); }
+
+        static MotionEvent Touch(MotionEventActions action, float y) { return MotionEvent.Obtain(0, 0, action, 10, y, 0); }
+
+        [Fact]
+        public void Labels_SetMaxLinesAndLineSpacingInBothBehaviours_AndShowHtmlWithoutImagesAndLinks()
+        {
+            try
+            {
+                GarveVelLabel.HasNewBehaviour = false;
+                var old = new GarveVelLabel { LineHeight = 4 };
+                var fixedHeight = new GarveVelLabelWithLineHeight { Lines = 3, LineHeight = 6 };
+                RendererActivity.Show(old, fixedHeight);
+                Assert.Equal(new[] { 1, 4, 1 }, new[] { RendererActivity.Native<TextView>(old).MaxLines, (int)RendererActivity.Native<TextView>(old).LineSpacingExtra, (int)RendererActivity.Native<TextView>(old).LineSpacingMultiplier });
+                var withHeight = RendererActivity.Native<TextView>(fixedHeight);
+                Assert.Equal((3, 6f, 1f), (withHeight.MaxLines, withHeight.LineSpacingExtra, withHeight.LineSpacingMultiplier));
+
+                GarveVelLabel.HasNewBehaviour = true;
+                var label = new GarveVelLabel { Lines = 2, LineHeight = 1.5 };
+                var html = new GarveVelLabel { IsHtml = true };
+                RendererActivity.Show(label, html);
+                var native = RendererActivity.Native<TextView>(label);
+                Assert.Equal((2, 0f, 1.5f), (native.MaxLines, native.LineSpacingExtra, native.LineSpacingMultiplier));
+                Assert.Equal(int.MaxValue, RendererActivity.Native<TextView>(html).MaxLines);
+
+                RendererActivity.Do(() => html.Text = "<p>Via <b>Roma</b>&nbsp;3<img src=\"a.png\"/> <a href=\"http://x\">mappa</a></p>");
+                Assert.Equal("Via Roma\u00a03", RendererActivity.Native<TextView>(html).Text);
+            }
+            finally
+            {
+                GarveVelLabel.HasNewBehaviour = false;
+            }
+        }
+
+        [Fact]
+        public void EntryAndEditor_AreBorderlessAndPadded_AndSelectAllFocusesAndSelectsTheText()
+        {
+            var entry = new GarveVelEntry { Text = "Trento", NoBorders = false };
+            var borderless = new GarveVelEntry();
+            var editor = new GarveVelEditor();
+            RendererActivity.Show(entry, borderless, editor);
+
+            var edit = RendererActivity.Native<EditText>(entry);
+            Assert.Equal(Android.Graphics.Color.Transparent.ToArgb(), ((ColorDrawable)edit.Background).Color.ToArgb());
+            Assert.Equal((10, 2, 10, 0), (edit.PaddingLeft, edit.PaddingTop, edit.PaddingRight, edit.PaddingBottom));
+            Assert.Equal(GravityFlags.CenterVertical, edit.Gravity);
+            Assert.Equal(Android.Text.InputTypes.TextFlagNoSuggestions, edit.InputType);
+            Assert.Null(RendererActivity.Native<EditText>(borderless).Background);
+            Assert.Equal(Android.Graphics.Color.Transparent.ToArgb(), ((ColorDrawable)RendererActivity.Native<EditText>(editor).Background).Color.ToArgb());
+
+            RendererActivity.Do(() => entry.SelectAll());
+            Assert.True(edit.IsFocused);
+            Assert.Equal((0, 6), (edit.SelectionStart, edit.SelectionEnd));
+        }
+
+        [Fact]
+        public void Buttons_GarveVelButtonHasItsPaddingNoCapitalsAndItsFontSize_OtherButtonsTheGenericRenderer()
+        {
+            var button = new GarveVelButton { Text = "Vai", FontSize = 20, PaddingLeft = 7, PaddingTop = 3 };
+            var plain = new Xamarin.Forms.Button { Text = "Ok" };
+            int clicks = 0;
+            plain.Clicked += (sender, e) => clicks++;
+            RendererActivity.Show(button, plain);
+
+            var native = RendererActivity.Native<Android.Widget.Button>(button);
+            Assert.False(native.AllCaps);
+            Assert.Equal((7, 3, 0, 0), (native.PaddingLeft, native.PaddingTop, native.PaddingRight, native.PaddingBottom));
+            Assert.Equal(60f, native.TextSize);
+            RendererActivity.Do(() => button.FontSize = 10);
+            Assert.Equal(30f, native.TextSize);
+
+            Assert.IsType<GenericButtonRenderer>(Platform.GetRenderer(plain));
+            var generic = RendererActivity.Native<Android.Widget.Button>(plain);
+            Assert.True(generic.AllCaps);
+            RendererActivity.Do(() => generic.PerformClick());
+            Assert.Equal(1, clicks);
+        }
+
+        [Fact]
+        public void Pickers_CallOnClickOpensTheNativePicker_AndTheChoiceReachesTheElement()
+        {
+            var picker = new GarveVelPicker { TextSize = 18, ItemsSource = new[] { "Piedi", "Bici" } };
+            var date = new GarveVelDatePicker { Date = new DateTime(2024, 5, 10) };
+            RendererActivity.Show(picker, date);
+
+            var edit = RendererActivity.Native<EditText>(picker);
+            Assert.Equal(GravityFlags.Center, edit.Gravity);
+            Assert.Equal(Android.Graphics.Color.Transparent.ToArgb(), edit.Background.ColorFilter.Value.ToArgb());
+            Assert.Equal(54f, edit.TextSize);
+
+            RendererActivity.Do(() => picker.callOnClick());
+            var list = (AlertDialog)Dialog.Top;
+            Assert.Equal(new[] { "Piedi", "Bici" }, list.Choices);
+            RendererActivity.Do(() => list.Choose(1));
+            Assert.Equal("Bici", picker.SelectedItem);
+
+            RendererActivity.Do(() => date.callOnClick());
+            var dialog = (DatePickerDialog)Dialog.Top;
+            Assert.Equal(new DateTime(2024, 5, 10), dialog.Date);
+            RendererActivity.Do(() => { dialog.UpdateDate(2024, 6, 1); dialog.Choose("OK"); });
+            Assert.Equal(new DateTime(2024, 7, 1), date.Date);
+        }
+
+        [Fact]
+        public void ProgressSliderScrollAndIndicator_ChangeTheirNativeControls()
+        {
+            var bar = new GarveVelProgressBar { BarColor = Color.Red };
+            var slider = new GarveVelSlider { Maximum = 50 };
+            var scroll = new GarveVelScrollView { Content = new Xamarin.Forms.Label { Text = "Testo" } };
+            var busy = new SKActivityIndicator { IsRunning = true };
+            int downs = 0, ups = 0;
+            slider.TouchDown += (sender, e) => downs++;
+            slider.TouchUp += (sender, e) => ups++;
+            var activity = RendererActivity.Show(bar, slider, scroll, busy);
+
+            var drawable = RendererActivity.Native<Android.Widget.ProgressBar>(bar).ProgressDrawable;
+            Assert.Equal((Color.Red.ToAndroid().ToArgb(), PorterDuff.Mode.SrcIn), (drawable.ColorFilter.Value.ToArgb(), drawable.ColorFilterMode));
+            RendererActivity.Do(() => bar.BarColor = Color.Green);
+            Assert.Equal(Color.Green.ToAndroid().ToArgb(), drawable.ColorFilter.Value.ToArgb());
+
+            // Laid out again before the touch: still one event per touch.
+            RendererActivity.Do(() => slider.HeightRequest = 60);
+            RendererActivity.Do(() => RendererActivity.Native<SeekBar>(slider).TouchTo(400));
+            Assert.Equal((1, 1, 20.0), (downs, ups, slider.Value));
+
+            var scrollView = (AView)Platform.GetRenderer(scroll);
+            Assert.False(scrollView.VerticalScrollBarEnabled || scrollView.HorizontalScrollBarEnabled);
+            var spinner = RendererActivity.Native<Android.Widget.ProgressBar>(busy);
+            Assert.Equal((0.5f, 0.5f), (spinner.ScaleX, spinner.ScaleY));
+            Assert.IsType<SKNavigationPageRenderer>(Platform.GetRenderer(activity.Nav));
+        }
+
+        [Fact]
+        public void ListView_PlacesItsScrollBarAndClearsItsSelector_AndSwipeableCellsGetTheTouchesOfADrag()
+        {
+            var list = new GarveVelListView { ScrollPosition = SKListViewScrollPosition.Inverted, ItemsSource = new[] { "a", "b" } };
+            list.ItemTemplate = new DataTemplate(() => new SKSwipeableCell { View = new AbsoluteLayout { Children = { new BoxView(), new Xamarin.Forms.Label() } } });
+            var plain = new GarveVelListView { ScrollPosition = SKListViewScrollPosition.None, HasTransparentCellSelector = false, ItemsSource = new[] { "c" } };
+            plain.ItemTemplate = new DataTemplate(() => new GarveVelViewCell { View = new Xamarin.Forms.Label() });
+            RendererActivity.Show(list, plain);
+
+            var native = RendererActivity.Native<SKAndroidFormsListView>(list);
+            Assert.True(native.VerticalScrollBarEnabled);
+            Assert.Equal(ScrollbarPosition.Left, native.VerticalScrollbarPosition);
+            var state = ((StateListDrawable)native.Selector).States.Single();
+            Assert.Equal(0, ((ColorDrawable)state.Value).Color.ToArgb());
+            var other = RendererActivity.Native<SKAndroidFormsListView>(plain);
+            Assert.False(other.VerticalScrollBarEnabled);
+            Assert.IsNotType<StateListDrawable>(other.Selector);
+
+            foreach (var view in new[] { native, other })
+            {
+                var row = new TouchCounter();
+                view.GetChildAt(0).SetOnTouchListener(row);
+                view.DispatchTouchEvent(Touch(MotionEventActions.Down, 10));
+                view.DispatchTouchEvent(Touch(MotionEventActions.Move, 100));
+                Assert.Equal((1, view == native ? 1 : 0), (row.Downs, row.Moves));
+            }
+        }
+
+        [Fact]
+        public void CameraView_PreviewsTheCameraPicture_TakesAJpegOfTheView_BackCancels_AndTheShutterDraws()
+        {
+            string picture = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "camera-" + Guid.NewGuid() + ".png");
+            using (var bitmap = new SKBitmap(400, 300))
+            using (var canvas = new SKCanvas(bitmap))
+            {
+                canvas.Clear(SKColors.Blue);
+                canvas.DrawRect(0, 0, 200, 300, new SKPaint { Color = SKColors.Red });
+                using (var file = File.Create(picture))
+                    bitmap.Encode(file, SKEncodedImageFormat.Png, 100);
+            }
+            Environment.SetEnvironmentVariable("ANDROID_CAMERA_IMAGE", picture);
+            try
+            {
+                var camera = new GarveVelCameraView { HeightRequest = 360 };
+                PhotoResultEventArgs result = null;
+                camera.OnPhotoResult += r => result = r;
+                RendererActivity.Show(camera);
+                var renderer = (ViewGroup)Platform.GetRenderer(camera);
+                var layout = (ViewGroup)renderer.GetChildAt(0);
+
+                // The sensor's landscape picture turned upright: its left half on top.
+                var preview = ((TextureView)layout.GetChildAt(0)).Bitmap;
+                Assert.Equal((renderer.Width, renderer.Height), (preview.Width, preview.Height));
+                Assert.Equal(unchecked((int)0xFFFF0000), preview.GetPixel(preview.Width / 2, preview.Height / 8));
+                Assert.Equal(unchecked((int)0xFF0000FF), preview.GetPixel(preview.Width / 2, preview.Height * 7 / 8));
+
+                MainLoop.Run(() => camera.TakePhoto());
+                Assert.True(MainLoop.RunUntil(() => result != null));
+                var photo = BitmapFactory.DecodeStream(new MemoryStream(result.Image), null, null);
+                Assert.Equal((renderer.Width, renderer.Height), (photo.Width, photo.Height));
+                Assert.Equal((renderer.Width, renderer.Height), (result.Width, result.Height));
+
+                result = null;
+                renderer.DispatchKeyEvent(new KeyEvent(KeyEventActions.Down, Keycode.Back));
+                Assert.False(result.Success);
+
+                var shutter = (PaintCodeButton)layout.GetChildAt(1);
+                Assert.Equal((120, 120), (shutter.Width, shutter.Height));
+                var drawn = Bitmap.CreateBitmap(120, 120, Bitmap.Config.Argb8888);
+                shutter.Draw(new Canvas(drawn));
+                Assert.Equal(-1, drawn.GetPixel(60, 60));
+                Assert.Equal(0, drawn.GetPixel(2, 2));
+                Assert.Contains(Enumerable.Range(0, 3), y => (drawn.GetPixel(60, y) & 0xFF) < 0x80 && (drawn.GetPixel(60, y) >> 24 & 0xFF) > 0x80);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("ANDROID_CAMERA_IMAGE", null);
+                File.Delete(picture);
+            }
+        }
+    }
+}
