@@ -4,7 +4,7 @@ using System.IO;
 
 namespace Android.Content.Res
 {
-    public class AssetManager : Java.Lang.Object
+    public partial class AssetManager : Java.Lang.Object
     {
         // The app package's folder (the host's build output unless set).
         public static string PackagePath { get; set; } = AppContext.BaseDirectory;
@@ -33,8 +33,5 @@ namespace Android.Content
         public static string AppPackageName { get; set; } = System.Reflection.Assembly.GetEntryAssembly()?.GetName().Name;
 
         public string PackageName { get { return AppPackageName; } }
-
-        // TEMP until the host's services are merged.
-        public virtual Java.Lang.Object GetSystemService(string name) { return name == WifiService ? new Android.Net.Wifi.WifiManager() : null; }
     }
 }

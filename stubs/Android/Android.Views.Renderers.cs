@@ -1,6 +1,6 @@
-// Stand-in for the Android host (plain): what renderers change on views and view groups (padding, background, scroll
-// bars, position, layout parameters, measuring), and how views draw, take focus, hear keys and get touches: a touch goes
-// to the child under it unless the group intercepts it, else to the view's own listener and OnTouchEvent.
+// Stand-in for the Android host (plain): what renderers change on views (scroll bars, position, measuring), and how views
+// draw, take focus, hear keys and get touches: a touch goes to the child under it unless the group intercepts it, else
+// to the view's own listener and OnTouchEvent.
 using Android.Graphics;
 using Android.Graphics.Drawables;
 
@@ -39,44 +39,14 @@ namespace Android.Views
     public partial class View
     {
         static View focused;
-        Drawable background;
-        bool backgroundSet;
         bool? verticalScrollBar;
         IOnTouchListener touchListener;
-
-        public int PaddingLeft { get; private set; }
-        public int PaddingTop { get; private set; }
-        public int PaddingRight { get; private set; }
-        public int PaddingBottom { get; private set; }
-
-        public void SetPadding(int left, int top, int right, int bottom)
-        {
-            PaddingLeft = left; PaddingTop = top; PaddingRight = right; PaddingBottom = bottom;
-        }
-
-        // Until set, the theme's background for the kind of view (none for most).
-        public Drawable Background
-        {
-            get
-            {
-                if (!backgroundSet)
-                    Background = ThemeBackground();
-                return background;
-            }
-            set { background = value; backgroundSet = true; }
-        }
-
-        internal virtual Drawable ThemeBackground() { return null; }
-
-        public void SetBackgroundColor(Color color) { Background = new ColorDrawable(color); }
 
         // Views that scroll show a vertical scroll bar unless told otherwise.
         public bool VerticalScrollBarEnabled { get { return verticalScrollBar ?? Scrolls; } set { verticalScrollBar = value; } }
         public bool HorizontalScrollBarEnabled { get; set; }
         public ScrollbarPosition VerticalScrollbarPosition { get; set; }
         internal virtual bool Scrolls { get { return false; } }
-
-        public ViewGroup.LayoutParams LayoutParameters { get; set; }
 
         // Where the view is drawn: its layout position moved by its translation.
         public float TranslationX { get; set; }
@@ -125,14 +95,6 @@ namespace Android.Views
             return OnTouchEvent(e);
         }
 
-        // A clickable view takes the touch; lifting the finger clicks it.
-        public virtual bool OnTouchEvent(MotionEvent e)
-        {
-            if (Clickable && Enabled && e.Action == MotionEventActions.Up)
-                PerformClick();
-            return Clickable;
-        }
-
         public static class MeasureSpec
         {
             public static int MakeMeasureSpec(int size, MeasureSpecMode mode) { return (size & 0x3FFFFFFF) | (int)mode; }
@@ -161,15 +123,5 @@ namespace Android.Views
 
         public virtual void ChildDrawableStateChanged(View child) { }
 
-        public class LayoutParams : Java.Lang.Object
-        {
-            public const int MatchParent = -1;
-            public const int WrapContent = -2;
-
-            public LayoutParams(int width, int height) { Width = width; Height = height; }
-
-            public int Width { get; set; }
-            public int Height { get; set; }
-        }
     }
 }

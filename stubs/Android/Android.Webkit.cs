@@ -10,19 +10,23 @@ namespace Android.Webkit
 
         public string Url { get; private set; }
 
-        // The HTML loaded from data (null for a page loaded by address).
+        // The HTML loaded from data, or from the page's address once it has loaded.
         public string Document { get; private set; }
 
         public virtual void LoadUrl(string url)
         {
+            if (RunScriptUrl(url))
+                return;
             Url = url;
             Document = null;
+            Load(url, null);
         }
 
         public virtual void LoadDataWithBaseURL(string baseUrl, string data, string mimeType, string encoding, string historyUrl)
         {
             Url = baseUrl;
             Document = data;
+            Load(baseUrl, data);
         }
     }
 }

@@ -95,15 +95,8 @@ namespace Android.Widget
         public void SetText(Java.Lang.ICharSequence text, BufferType type) { Text = text?.ToString(); }
     }
 
-    public partial class Button
-    {
-        internal override Drawable ThemeBackground() { return new Drawable(); }
-    }
-
     public partial class EditText
     {
-        internal override Drawable ThemeBackground() { return new Drawable(); }
-
         public int SelectionStart { get; private set; }
         public int SelectionEnd { get; private set; }
 

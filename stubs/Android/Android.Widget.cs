@@ -1,4 +1,4 @@
-// Stand-in for the Android host (plain): widgets keeping their state (text, colours, size, progress, rows).
+// Stand-in for the Android host (plain): widgets keeping their state (text, colours, size, image, progress, rows).
 using System;
 using Android.Content;
 using Android.Util;
@@ -46,12 +46,13 @@ namespace Android.Widget
 
     public partial class Button : TextView
     {
-        public Button(Context context) : base(context) { }
+        // The theme gives buttons and edit texts a background.
+        public Button(Context context) : base(context) { Background = new Android.Graphics.Drawables.Drawable(); }
     }
 
     public partial class EditText : TextView
     {
-        public EditText(Context context) : base(context) { }
+        public EditText(Context context) : base(context) { Background = new Android.Graphics.Drawables.Drawable(); }
     }
 
     public partial class ProgressBar : View
@@ -123,12 +124,12 @@ namespace Android.Widget
         }
     }
 
-    public class FrameLayout : ViewGroup
+    public partial class FrameLayout : ViewGroup
     {
         public FrameLayout(Context context) : base(context) { }
     }
 
-    public abstract class AdapterView : ViewGroup
+    public abstract partial class AdapterView : ViewGroup
     {
         protected AdapterView(Context context) : base(context) { }
 
@@ -158,7 +159,7 @@ namespace Android.Widget
         protected AbsListView(Context context) : base(context) { }
     }
 
-    public class ListView : AbsListView
+    public partial class ListView : AbsListView
     {
         public ListView(Context context) : base(context) { }
     }
