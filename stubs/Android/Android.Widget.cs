@@ -46,12 +46,13 @@ namespace Android.Widget
 
     public partial class Button : TextView
     {
-        public Button(Context context) : base(context) { }
+        // The theme gives buttons and edit texts a background.
+        public Button(Context context) : base(context) { Background = new Android.Graphics.Drawables.Drawable(); }
     }
 
     public partial class EditText : TextView
     {
-        public EditText(Context context) : base(context) { }
+        public EditText(Context context) : base(context) { Background = new Android.Graphics.Drawables.Drawable(); }
     }
 
     public partial class ProgressBar : View
