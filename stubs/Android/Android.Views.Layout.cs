@@ -1,12 +1,43 @@
-// Stand-in for the Android host (plain): the selected state of views; linear and frame layouts and their parameters;
-// image views; text views' typefaces.
+// Stand-in for the Android host (plain): what views keep for their layout and look: layout parameters, padding,
+// background, the selected state, and touches.
 using Android.Graphics.Drawables;
 
 namespace Android.Views
 {
     public partial class View
     {
+        public ViewGroup.LayoutParams LayoutParameters { get; set; }
+        public Drawable Background { get; set; }
         public virtual bool Selected { get; set; }
+
+        public int PaddingLeft { get; private set; }
+        public int PaddingTop { get; private set; }
+        public int PaddingRight { get; private set; }
+        public int PaddingBottom { get; private set; }
+
+        public void SetPadding(int left, int top, int right, int bottom)
+        {
+            PaddingLeft = left; PaddingTop = top; PaddingRight = right; PaddingBottom = bottom;
+        }
+
+        public virtual void SetBackgroundColor(Android.Graphics.Color color) { Background = new ColorDrawable(color); }
+
+        // A touch on the view: a clickable, enabled view takes it.
+        public virtual bool OnTouchEvent(MotionEvent e) { return Clickable && Enabled; }
+    }
+
+    public partial class ViewGroup
+    {
+        public class LayoutParams : Java.Lang.Object
+        {
+            public const int MatchParent = -1;
+            public const int WrapContent = -2;
+
+            public LayoutParams(int width, int height) { Width = width; Height = height; }
+
+            public int Width { get; set; }
+            public int Height { get; set; }
+        }
     }
 }
 

@@ -22,11 +22,6 @@ using Application = Xamarin.Forms.Application;
 
 namespace FormsApp.Tests
 {
-    [CollectionDefinition("Forms")]
-    public class FormsCollection
-    {
-    }
-
     public class DorviNorVm : SKPageViewModel
     {
         public object Param;
