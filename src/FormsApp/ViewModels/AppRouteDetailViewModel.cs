@@ -128,9 +128,10 @@ namespace FormsApp.ViewModels
             if (rr != null && string.IsNullOrEmpty(rr.ErrorMessage))
             {
 
+                // Position and IsLast are set before the route is published, so its bindings read them.
+                rr.ResponseData.Position = DetailForm.Routes[0].Position;
+                rr.ResponseData.IsLast = DetailForm.Routes[0].IsLast;
                 DetailRoute = rr.ResponseData;
-                DetailRoute.Position = DetailForm.Routes[0].Position;
-                DetailRoute.IsLast = DetailForm.Routes[0].IsLast;
                 this.DetailForm = DetailForm;
             }
             else

@@ -4,6 +4,7 @@ using com.braratro.lorvelor;
 using com.braratro.lorvelor.Models;
 using FormsApp.Core.Command;
 using FormsApp.Pages;
+using Newtonsoft.Json;
 using Xamarin.Forms;
 
 namespace FormsApp.ViewModels
@@ -89,7 +90,8 @@ namespace FormsApp.ViewModels
         {
             if (obj is User)
             {
-                UserDetail = (User)obj;
+                // A copy: fields edited and not saved leave the signed-in user as it was.
+                UserDetail = JsonConvert.DeserializeObject<User>(JsonConvert.SerializeObject(obj));
             }
         }
 
