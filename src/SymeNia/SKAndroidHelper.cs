@@ -63,7 +63,7 @@ namespace SymeNia
         {
             long intColor = color.ToArgb();
             // Inverts RGB and keeps alpha. For example 0xFF102030 becomes 0xFFEFDFCF.
-            long val1 = (((16777215 - (intColor | 0xFF000000))) | (intColor & 0xFF000000));
+            long val1 = (((16777215 - (intColor & 0xFFFFFF))) | (intColor & 0xFF000000));
             return new Color((int)val1);
         }
 

@@ -7,7 +7,7 @@ using System.Linq;
 namespace Android.Content
 {
     [Flags]
-    public enum ActivityFlags { GrantReadUriPermission = 1, NewTask = 268435456 }
+    public enum ActivityFlags { GrantReadUriPermission = 1 }
 
     public partial class Intent
     {

@@ -1,7 +1,7 @@
 // Stand-in for the Android host (plain): URIs, the Wi-Fi manager's locks and SSL errors.
 namespace Android.Net
 {
-    public enum WifiMode { Full = 1, ScanOnly = 2, FullHighPerf = 3 }
+    public enum WifiMode { Full = 1 }
 
     public class Uri : Java.Lang.Object, Android.OS.IParcelable
     {

@@ -2,7 +2,7 @@
 namespace Android.Views
 {
     [System.Flags]
-    public enum WindowManagerFlags { KeepScreenOn = 128, Fullscreen = 1024 }
+    public enum WindowManagerFlags { KeepScreenOn = 128 }
 
     public class Window : Java.Lang.Object
     {

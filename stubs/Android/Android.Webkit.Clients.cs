@@ -57,8 +57,6 @@ namespace Android.Webkit
         public IReadOnlyList<string> EvaluatedScripts { get { return scripts; } }
 
         public void SetWebViewClient(WebViewClient client) { this.client = client; }
-        public void SetWebChromeClient(WebChromeClient client) { WebChromeClient = client; }
-        public WebChromeClient WebChromeClient { get; private set; }
 
         public virtual void EvaluateJavascript(string script, IValueCallback resultCallback) { scripts.Add(script); }
 

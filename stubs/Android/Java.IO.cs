@@ -8,10 +8,9 @@ namespace Java.IO
         public File(string pathname) { Path = pathname; }
 
         public string Path { get; }
-        public bool Exists() { return System.IO.File.Exists(Path) || Directory.Exists(Path); }
     }
 
-    // Where an open file is, from its start (an asset's part of a package file starts further in).
+    // An open file, by its path.
     public class FileDescriptor : Java.Lang.Object
     {
         internal FileDescriptor(string path) { Path = path; }

@@ -23,7 +23,5 @@ namespace Java.Util
             var region = new RegionInfo(culture.Name);
             return inLocale.Language == Language ? region.NativeName : region.EnglishName;
         }
-
-        public override string ToString() { return culture.Name.Replace('-', '_'); }
     }
 }

@@ -300,6 +300,7 @@ namespace FormsApp.Tests
             Assert.Equal(unchecked((int)0x80FF8000), SKAndroidHelper.HexToColor("80FF8000").ToArgb());
             Assert.Equal(Color.Black, SKAndroidHelper.HexToColor("verde"));
             Assert.Equal(unchecked((int)0xFFEFDFCF), SKAndroidHelper.InvertedColor(new Color(unchecked((int)0xFF102030))).ToArgb());
+            Assert.Equal(unchecked((int)0x80EFDFCF), SKAndroidHelper.InvertedColor(new Color(unchecked((int)0x80102030))).ToArgb());
 
             Assert.Equal(30, SKAndroidHelper.dipToPx(10));
             Assert.Equal(10, SKAndroidHelper.pxToDip(30));
