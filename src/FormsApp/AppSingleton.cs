@@ -51,7 +51,7 @@ namespace FormsApp
 		public AppSingleton(SKAppSettings settings, NavigationPage mainNavigationPage) : base(settings, mainNavigationPage)
         {
             deviceOS = settings.PlatformName();
-			lc = SKLocalization.Instance.getApplicationPreferredLocale();
+			lc = SKLocalization.Instance.currentLanguageCode;
 
 			username = SKProperties.GetValue("Username");
 			password = SKProperties.GetValue("Password");

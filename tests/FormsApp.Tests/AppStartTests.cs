@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Android.App;
@@ -30,6 +31,7 @@ namespace FormsApp.Tests
     {
         readonly string folder = Path.Combine(Path.GetTempPath(), "app-start-" + Guid.NewGuid().ToString("N"));
         readonly List<WebApplication> servers = new List<WebApplication>();
+        readonly CultureInfo culture = CultureInfo.CurrentCulture;
 
         public AppStartTests()
         {
@@ -43,6 +45,7 @@ namespace FormsApp.Tests
                 server.StopAsync().Wait();
             Environment.SetEnvironmentVariable("LORVELOR_BASE_URL", null);
             Environment.SetEnvironmentVariable("ANDROID_PERMISSIONS_GRANTED", null);
+            CultureInfo.CurrentCulture = culture;
             try { Directory.Delete(folder, true); } catch (IOException) { }
         }
 
@@ -95,10 +98,13 @@ namespace FormsApp.Tests
         [Fact]
         public void Start_LoadsTheCategoriesAndShowsTheHomeMenu()
         {
+            // A device in another language: the app asks for its content in the language it shows.
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
             var activity = Start(StartServer());
 
             Assert.True(ShowsHome(activity));
             Assert.Equal(new[] { "A piedi", "In bici", "Regioni", "Natura e cultura", "Il progetto", "I miei preferiti" }, Texts(activity.CurrentPage).Where(t => !string.IsNullOrEmpty(t)));
+            Assert.Equal("it", AppSingleton.Instance.lc);
             Assert.Equal(new int?[] { 55, 56, 65 }, new[] { AppSingleton.Instance.CategoryHome.ID, AppSingleton.Instance.CategoryRegion.ID, AppSingleton.Instance.CategoryMyBest.ID });
         }
 
