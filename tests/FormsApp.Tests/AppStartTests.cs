@@ -7,6 +7,7 @@ using Android.App;
 using Android.OS;
 using FormsApp.Droid;
 using FormsApp.Pages;
+using FormsApp.ViewModels;
 using Microsoft.AspNetCore.Builder;
 using TaltaDex;
 using TaltaDex.Helpers;
@@ -45,6 +46,8 @@ namespace FormsApp.Tests
                 server.StopAsync().Wait();
             Environment.SetEnvironmentVariable("LORVELOR_BASE_URL", null);
             Environment.SetEnvironmentVariable("ANDROID_PERMISSIONS_GRANTED", null);
+            Environment.SetEnvironmentVariable("SIGNIN_GOOGLE_ACCOUNT", null);
+            Environment.SetEnvironmentVariable("SIGNIN_FACEBOOK_ACCOUNT", null);
             CultureInfo.CurrentCulture = culture;
             try { Directory.Delete(folder, true); } catch (IOException) { }
         }
@@ -147,6 +150,44 @@ namespace FormsApp.Tests
             MainLoop.RunUntilIdle();
 
             Assert.Equal(granted, AppSingleton.IsLocationEnabled);
+        }
+
+        // The user button of the home page (nobody signed in) opens the access page.
+        MainActivity OpenAccess()
+        {
+            SKProperties.SetValue("TokenString", null);
+            SKProperties.SetValue("Username", null);
+            var activity = Start(StartServer());
+            Assert.True(ShowsHome(activity));
+            ((AppHomeViewModel)activity.CurrentPage.BindingContext).UserCommand.Execute(null);
+            Assert.True(MainLoop.RunUntil(() => activity.CurrentPage is AppUserAccessPage));
+            return activity;
+        }
+
+        [Theory]
+        [InlineData("SIGNIN_GOOGLE_ACCOUNT")]
+        [InlineData("SIGNIN_FACEBOOK_ACCOUNT")]
+        public void SignIn_WithANewAccount_OpensTheRegistrationFilledWithIt(string setting)
+        {
+            Environment.SetEnvironmentVariable(setting, "id-7,mario.rossi@app.example,Mario,Rossi");
+            var activity = OpenAccess();
+            var access = (AppUserAccessViewModel)activity.CurrentPage.BindingContext;
+
+            MainLoop.Run(() => (setting == "SIGNIN_GOOGLE_ACCOUNT" ? access.GoogleCommand : access.FacebookCommand).Execute(null));
+
+            Assert.True(MainLoop.RunUntil(() => activity.CurrentPage is AppUserRegistrationPage));
+            var user = ((AppUserRegistrationViewModel)activity.CurrentPage.BindingContext).UserDetail;
+            Assert.Equal(new[] { "Mario", "Rossi", "mario.rossi@app.example" }, new[] { user.FirstName, user.LastName, user.Email });
+        }
+
+        [Fact]
+        public void SignIn_Cancelled_TellsTheUser()
+        {
+            var access = (AppUserAccessViewModel)OpenAccess().CurrentPage.BindingContext;
+
+            MainLoop.Run(() => access.GoogleCommand.Execute(null));
+
+            Assert.Equal("Accesso annullato.", WaitForAlert()?.Message);
         }
     }
 }
