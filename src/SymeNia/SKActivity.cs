@@ -5,11 +5,8 @@ using Android.Content;
 using Android.Content.Res;
 
 using TaltaDex;
-using TaltaDex.Enums;
 using TaltaDex.Helpers;
-using TaltaDex.CustomFormsCore;
 
-using SymeNia.Helpers;
 using TaltaDex.UI;
 
 namespace SymeNia

@@ -1,8 +1,6 @@
 using System;
 
 using TaltaDex;
-using TaltaDex.Enums;
-using TaltaDex.Interfaces;
 
 using Application = Android.App.Application;
 using Android.Content;

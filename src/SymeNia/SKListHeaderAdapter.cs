@@ -4,7 +4,6 @@ using System;
 using Android.Content;
 using Android.Views;
 using Android.Widget;
-using AndroidX.Core.Graphics.Drawable;
 using Java.Lang;
 
 #endregion

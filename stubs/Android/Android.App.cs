@@ -6,13 +6,14 @@ using Android.OS;
 
 namespace Android.Content
 {
-    public class Context : Java.Lang.Object
+    public partial class Context : Java.Lang.Object
     {
         public const string LocationService = "location";
         public const string WindowService = "window";
 
         Android.Locations.LocationManager location;
         Android.Views.IWindowManager window;
+        Android.Net.Wifi.WifiManager wifi;
 
         public virtual Android.Content.Res.Resources Resources { get; } = new Android.Content.Res.Resources();
 
@@ -25,6 +26,8 @@ namespace Android.Content
                     return location ?? (location = new Android.Locations.LocationManager());
                 case WindowService:
                     return (Java.Lang.Object)(window ?? (window = new Android.Views.WindowManager(Resources.DisplayMetrics)));
+                case WifiService:
+                    return wifi ?? (wifi = new Android.Net.Wifi.WifiManager());
                 default:
                     return null;
             }
@@ -48,19 +51,10 @@ namespace Android.Content.Res
         public Java.Util.Locale Locale { get; set; } = Java.Util.Locale.Default;
     }
 
-    public class Resources : Java.Lang.Object
+    public partial class Resources : Java.Lang.Object
     {
         public Configuration Configuration { get; } = new Configuration();
         public Android.Util.DisplayMetrics DisplayMetrics { get; } = new Android.Util.DisplayMetrics();
-
-        // The app ships no Android value or drawable resources here: a name is not found (0), nor is an id.
-        public int GetIdentifier(string name, string defType, string defPackage) { return 0; }
-        public string GetString(int id) { throw new NotFoundException("String resource ID #0x" + id.ToString("x")); }
-
-        public class NotFoundException : System.Exception
-        {
-            public NotFoundException(string message) : base(message) { }
-        }
     }
 }
 
@@ -74,7 +68,7 @@ namespace Android.App
 
     public enum Result { Canceled = 0, FirstUser = 1, Ok = -1 }
 
-    public class Activity : Android.Content.ContextWrapper
+    public partial class Activity : Android.Content.ContextWrapper
     {
         public Activity() : base(Application.Context) { }
 

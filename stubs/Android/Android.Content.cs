@@ -2,7 +2,7 @@
 // names, activity settings.
 namespace Android.Content
 {
-    public class Intent : Java.Lang.Object
+    public partial class Intent : Java.Lang.Object
     {
         public Intent() { }
         public Intent(string action) { Action = action; }

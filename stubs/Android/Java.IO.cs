@@ -1,4 +1,6 @@
-// Stand-in for the Android host (plain): Java files and input streams over the machine's files.
+// Stand-in for the Android host (plain): Java files and file streams over the machine's files.
+using System.IO;
+
 namespace Java.IO
 {
     public class File : Java.Lang.Object
@@ -6,22 +8,32 @@ namespace Java.IO
         public File(string pathname) { Path = pathname; }
 
         public string Path { get; }
+        public bool Exists() { return System.IO.File.Exists(Path) || Directory.Exists(Path); }
     }
 
-    // An open file: the stream reading it.
+    // Where an open file is, from its start (an asset's part of a package file starts further in).
     public class FileDescriptor : Java.Lang.Object
     {
-        internal FileDescriptor(System.IO.Stream stream) { Stream = stream; }
+        internal FileDescriptor(string path) { Path = path; }
 
-        public System.IO.Stream Stream { get; }
+        internal string Path { get; }
     }
 
     public class FileInputStream : Java.Lang.Object
     {
-        public FileInputStream(File file) { FD = new FileDescriptor(System.IO.File.OpenRead(file.Path)); }
+        readonly FileStream stream;
+
+        // A missing file is refused at once, as in Java.
+        public FileInputStream(File file)
+        {
+            if (!System.IO.File.Exists(file.Path))
+                throw new FileNotFoundException(file.Path + " (No such file or directory)");
+            stream = System.IO.File.OpenRead(file.Path);
+            FD = new FileDescriptor(file.Path);
+        }
 
         public FileDescriptor FD { get; }
 
-        public void Close() { FD.Stream.Dispose(); }
+        public void Close() { stream.Dispose(); }
     }
 }

@@ -59,3 +59,11 @@ namespace Android.Runtime
     {
     }
 }
+
+namespace Java.Lang
+{
+    public class RuntimeException : Exception
+    {
+        public RuntimeException(string message) : base(message) { }
+    }
+}
