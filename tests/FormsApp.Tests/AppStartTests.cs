@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Android.App;
 using Android.OS;
 using FormsApp.Droid;
 using FormsApp.Pages;
+using FormsApp.ViewModels;
 using Microsoft.AspNetCore.Builder;
 using TaltaDex;
 using TaltaDex.Helpers;
@@ -30,6 +32,7 @@ namespace FormsApp.Tests
     {
         readonly string folder = Path.Combine(Path.GetTempPath(), "app-start-" + Guid.NewGuid().ToString("N"));
         readonly List<WebApplication> servers = new List<WebApplication>();
+        readonly CultureInfo culture = CultureInfo.CurrentCulture;
 
         public AppStartTests()
         {
@@ -43,6 +46,9 @@ namespace FormsApp.Tests
                 server.StopAsync().Wait();
             Environment.SetEnvironmentVariable("LORVELOR_BASE_URL", null);
             Environment.SetEnvironmentVariable("ANDROID_PERMISSIONS_GRANTED", null);
+            Environment.SetEnvironmentVariable("SIGNIN_GOOGLE_ACCOUNT", null);
+            Environment.SetEnvironmentVariable("SIGNIN_FACEBOOK_ACCOUNT", null);
+            CultureInfo.CurrentCulture = culture;
             try { Directory.Delete(folder, true); } catch (IOException) { }
         }
 
@@ -95,10 +101,13 @@ namespace FormsApp.Tests
         [Fact]
         public void Start_LoadsTheCategoriesAndShowsTheHomeMenu()
         {
+            // A device in another language: the app asks for its content in the language it shows.
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
             var activity = Start(StartServer());
 
             Assert.True(ShowsHome(activity));
             Assert.Equal(new[] { "A piedi", "In bici", "Regioni", "Natura e cultura", "Il progetto", "I miei preferiti" }, Texts(activity.CurrentPage).Where(t => !string.IsNullOrEmpty(t)));
+            Assert.Equal("it", AppSingleton.Instance.lc);
             Assert.Equal(new int?[] { 55, 56, 65 }, new[] { AppSingleton.Instance.CategoryHome.ID, AppSingleton.Instance.CategoryRegion.ID, AppSingleton.Instance.CategoryMyBest.ID });
         }
 
@@ -141,6 +150,44 @@ namespace FormsApp.Tests
             MainLoop.RunUntilIdle();
 
             Assert.Equal(granted, AppSingleton.IsLocationEnabled);
+        }
+
+        // The user button of the home page (nobody signed in) opens the access page.
+        MainActivity OpenAccess()
+        {
+            SKProperties.SetValue("TokenString", null);
+            SKProperties.SetValue("Username", null);
+            var activity = Start(StartServer());
+            Assert.True(ShowsHome(activity));
+            ((AppHomeViewModel)activity.CurrentPage.BindingContext).UserCommand.Execute(null);
+            Assert.True(MainLoop.RunUntil(() => activity.CurrentPage is AppUserAccessPage));
+            return activity;
+        }
+
+        [Theory]
+        [InlineData("SIGNIN_GOOGLE_ACCOUNT")]
+        [InlineData("SIGNIN_FACEBOOK_ACCOUNT")]
+        public void SignIn_WithANewAccount_OpensTheRegistrationFilledWithIt(string setting)
+        {
+            Environment.SetEnvironmentVariable(setting, "id-7,mario.rossi@app.example,Mario,Rossi");
+            var activity = OpenAccess();
+            var access = (AppUserAccessViewModel)activity.CurrentPage.BindingContext;
+
+            MainLoop.Run(() => (setting == "SIGNIN_GOOGLE_ACCOUNT" ? access.GoogleCommand : access.FacebookCommand).Execute(null));
+
+            Assert.True(MainLoop.RunUntil(() => activity.CurrentPage is AppUserRegistrationPage));
+            var user = ((AppUserRegistrationViewModel)activity.CurrentPage.BindingContext).UserDetail;
+            Assert.Equal(new[] { "Mario", "Rossi", "mario.rossi@app.example" }, new[] { user.FirstName, user.LastName, user.Email });
+        }
+
+        [Fact]
+        public void SignIn_Cancelled_TellsTheUser()
+        {
+            var access = (AppUserAccessViewModel)OpenAccess().CurrentPage.BindingContext;
+
+            MainLoop.Run(() => access.GoogleCommand.Execute(null));
+
+            Assert.Equal("Accesso annullato.", WaitForAlert()?.Message);
         }
     }
 }
