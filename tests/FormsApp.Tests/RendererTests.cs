@@ -216,6 +216,30 @@ namespace FormsApp.Tests
         }
 
         [Fact]
+        public void WebView_SetsCookiesOpacityScrollAndSettings_AndResizesToItsContent()
+        {
+            var cookies = new CookieContainer();
+            cookies.Add(new Cookie("session", "abc", "/", "127.0.0.1"));
+            var web = new GarveVelWebView { Opaque = false, CanScroll = false, Cookies = cookies, Source = "http://127.0.0.1:1/route" };
+            var sized = new GarveVelWebView { Source = new HtmlWebViewSource { Html = "<p>" + string.Join(" ", Enumerable.Repeat("Sentiero del lago", 40)) + "</p>" } };
+            sized.ResizesToContent = true;
+            RendererActivity.Show(web, sized);
+
+            var native = RendererActivity.Native<Android.Webkit.WebView>(web);
+            Assert.Equal("session=abc", Android.Webkit.CookieManager.Instance.GetCookie("http://127.0.0.1/other"));
+            Assert.Equal(0, ((ColorDrawable)native.Background).Color.ToArgb());
+            Assert.False(native.VerticalScrollBarEnabled);
+            Assert.Equal((100, false, true, true, false), (native.Scale, native.Settings.AllowUniversalAccessFromFileURLs, native.Settings.DomStorageEnabled, native.Settings.BuiltInZoomControls, native.Settings.DisplayZoomControls));
+            RendererActivity.Do(() => { web.Opaque = true; web.CanScroll = true; });
+            Assert.Equal(-1, ((ColorDrawable)native.Background).Color.ToArgb());
+            Assert.True(native.VerticalScrollBarEnabled);
+
+            int height = RendererActivity.Native<Android.Webkit.WebView>(sized).ContentHeight;
+            Assert.True(height > 21);
+            Assert.Equal(height / 3, sized.HeightRequest);
+        }
+
+        [Fact]
         public void ListView_PlacesItsScrollBarAndClearsItsSelector_AndSwipeableCellsGetTheTouchesOfADrag()
         {
             var list = new GarveVelListView { ScrollPosition = SKListViewScrollPosition.Inverted, ItemsSource = new[] { "a", "b" } };
