@@ -9,6 +9,8 @@ using Android.Content.Res;
 using Android.Media;
 using Android.App;
 
+[assembly: Dependency(typeof(dependencyServices.DroidFormsAudioService))]
+
 namespace dependencyServices
 {
     public class DroidFormsAudioService : IAudioService

@@ -10,6 +10,24 @@ namespace Android.Content.Res
         public static string PackagePath { get; set; } = AppContext.BaseDirectory;
 
         public Stream Open(string fileName) { return File.OpenRead(Path.Combine(PackagePath, "assets", fileName)); }
+
+        public AssetFileDescriptor OpenFd(string fileName)
+        {
+            var file = new FileInfo(Path.Combine(PackagePath, "assets", fileName));
+            if (!file.Exists)
+                throw new FileNotFoundException(fileName);
+            return new AssetFileDescriptor(new Java.IO.FileDescriptor(file.FullName), 0, file.Length);
+        }
+    }
+
+    // An asset's part of the package file.
+    public class AssetFileDescriptor : Java.Lang.Object
+    {
+        internal AssetFileDescriptor(Java.IO.FileDescriptor fd, long startOffset, long length) { FileDescriptor = fd; StartOffset = startOffset; Length = length; }
+
+        public Java.IO.FileDescriptor FileDescriptor { get; }
+        public long StartOffset { get; }
+        public long Length { get; }
     }
 }
 

@@ -21,7 +21,17 @@ namespace Android.Net.Wifi
 {
     public class WifiManager : Java.Lang.Object
     {
-        public WifiLock CreateWifiLock(Android.Net.WifiMode lockType, string tag) { return new WifiLock(tag); }
+        static readonly System.Collections.Generic.List<WifiLock> made = new System.Collections.Generic.List<WifiLock>();
+
+        // The locks the app made (the host's record of what keeps the radio awake).
+        public static System.Collections.Generic.IReadOnlyList<WifiLock> Locks { get { return made; } }
+
+        public WifiLock CreateWifiLock(Android.Net.WifiMode lockType, string tag)
+        {
+            var wifiLock = new WifiLock(tag);
+            made.Add(wifiLock);
+            return wifiLock;
+        }
 
         // Keeps the Wi-Fi radio awake while held; counted or not, as set.
         public class WifiLock : Java.Lang.Object

@@ -321,3 +321,150 @@ namespace FormsApp.Tests
         }
     }
 }
+
+namespace FormsApp.Tests
+{
+    using System.Collections.Generic;
+    using Android.Content;
+    using Mvvm;
+    using TaltaDex.TaltaDex.dependencyServices;
+
+    [Collection("Forms")]
+    public class DroidServicesTests : IDisposable
+    {
+        readonly string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "droid-services-" + Guid.NewGuid().ToString("N"));
+
+        public DroidServicesTests()
+        {
+            Directory.CreateDirectory(folder);
+            RendererActivity.Init();
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("ANDROID_BLUETOOTH", null);
+            Environment.SetEnvironmentVariable("ANDROID_BLUETOOTH_PAIRED", null);
+            Directory.Delete(folder, true);
+        }
+
+        string Image(string name, int width, int height, SKColor color, SKEncodedImageFormat format)
+        {
+            string path = System.IO.Path.Combine(folder, name);
+            using (var bitmap = new SKBitmap(width, height))
+            using (var file = File.Create(path))
+            {
+                bitmap.Erase(color);
+                bitmap.Encode(file, format, 95);
+            }
+            return path;
+        }
+
+        static Intent Shared() { return (Intent)Context.StartedIntents.Last().Extras[Intent.ExtraIntent]; }
+
+        [Fact]
+        public void PlatformServices_HandTheHostIntentsBuiltFromTheInput_KeepTheScreenAndWiFiAwake()
+        {
+            var activity = RendererActivity.Show();
+            var services = DependencyService.Get<IPlatformServices>();
+            string file = Image("percorso.jpg", 10, 10, SKColors.Green, SKEncodedImageFormat.Jpeg);
+
+            Assert.True(services.SendMail("a@x.it,b@x.it", "c@x.it", null, "Percorso", "<b>Ciao</b>", true, new[] { file }, null));
+            var mail = Shared();
+            Assert.Equal((Intent.ActionChooser, Intent.ActionSendMultiple, "text/html"), (Context.StartedIntents.Last().Action, mail.Action, mail.Type));
+            Assert.Equal(new[] { "a@x.it", "b@x.it" }, (string[])mail.Extras[Intent.ExtraEmail]);
+            Assert.Equal(new[] { "c@x.it" }, (string[])mail.Extras[Intent.ExtraCc]);
+            Assert.False(mail.Extras.ContainsKey(Intent.ExtraBcc));
+            Assert.Equal(("Percorso", "<b>Ciao</b>"), ((string)mail.Extras[Intent.ExtraSubject], (string)mail.Extras[Intent.ExtraText]));
+            string uri = ((IList<Android.OS.IParcelable>)mail.Extras[Intent.ExtraStream]).Single().ToString();
+            Assert.StartsWith("content://", uri);
+            Assert.EndsWith("/percorso.jpg", uri);
+
+            services.ShareFile(file, "image/jpeg");
+            Assert.Equal((Intent.ActionSendMultiple, "image/jpeg", uri), (Shared().Action, Shared().Type, ((IList<Android.OS.IParcelable>)Shared().Extras[Intent.ExtraStream]).Single().ToString()));
+            services.OpenFile(file, "image/jpeg");
+            Assert.Equal((Intent.ActionView, uri, ActivityFlags.GrantReadUriPermission), (Shared().Action, Shared().Data.ToString(), Shared().Flags));
+            services.ShareUrl("http://127.0.0.1/route/7");
+            Assert.Equal((Intent.ActionSend, "text/plain", "http://127.0.0.1/route/7"), (Shared().Action, Shared().Type, (string)Shared().Extras[Intent.ExtraText]));
+
+            services.StayAwake(true);
+            Assert.True(activity.Window.Flags.HasFlag(WindowManagerFlags.KeepScreenOn));
+            services.StayAwake(false);
+            Assert.False(activity.Window.Flags.HasFlag(WindowManagerFlags.KeepScreenOn));
+
+            Assert.True(services.KeepWiFiAwake(true));
+            var wifiLock = Android.Net.Wifi.WifiManager.Locks.Single();
+            Assert.True(wifiLock.IsHeld);
+            Assert.True(services.KeepWiFiAwake(true) && services.KeepWiFiAwake(false));
+            Assert.False(wifiLock.IsHeld);
+        }
+
+        [Fact]
+        public void PlatformServices_WatermarkAndFrameWriteRealImages_ReadImageSizes_AndDoNotDoTheThreeOthers()
+        {
+            RendererActivity.Show();
+            var services = DependencyService.Get<IPlatformServices>();
+            string photo = Image("foto.jpg", 2000, 1000, SKColors.Blue, SKEncodedImageFormat.Jpeg);
+            string mark = Image("logo.png", 100, 50, SKColors.White, SKEncodedImageFormat.Png);
+            string frame = Image("cornice.png", 10, 10, SKColors.Red, SKEncodedImageFormat.Png);
+            string output = System.IO.Path.Combine(folder, "out.jpg");
+
+            Assert.Equal(new System.Drawing.Size(2000, 1000), services.GetImageSize(photo));
+
+            Assert.True(services.WatermarkImage(photo, mark, output));
+            using (var marked = SKBitmap.Decode(output))
+            {
+                Assert.Equal((1024, 512), (marked.Width, marked.Height));
+                var tile = marked.GetPixel(10, 10);
+                Assert.InRange(tile.Red, 30, 80);
+                Assert.True(tile.Blue > 200);
+            }
+
+            Assert.True(services.FrameImage(photo, frame, output, ImageFramingOptions.TopLeft));
+            using (var framed = SKBitmap.Decode(output))
+            {
+                Assert.Equal((1024, 512), (framed.Width, framed.Height));
+                Assert.True(framed.GetPixel(100, 100).Red > 200 && framed.GetPixel(900, 400).Blue > 200);
+            }
+
+            File.Delete(output);
+            Assert.False(services.SaveImageAsJpeg(photo, output, 0.8f));
+            Assert.False(services.CreateImageThumb(photo, output, new System.Drawing.Size(100, 100)));
+            Assert.False(services.AutorotateImageAtPath(photo));
+            Assert.False(File.Exists(output));
+        }
+
+        [Fact]
+        public void BluetoothAndAudio_ServeTheStandInAdapterAndPlayAnAsset()
+        {
+            Environment.SetEnvironmentVariable("ANDROID_BLUETOOTH_PAIRED", "00:11:22:33:44:55|Bici GPS");
+            var activity = new FormsApp.Droid.MainActivity();
+            MainLoop.Clear();
+            MainLoop.Run(() => activity.PerformCreate(null));
+            var bluetooth = DependencyService.Get<IBluetoothServices>();
+
+            Assert.Equal(new[] { "00:11:22:33:44:55 Bici GPS" }, bluetooth.GetPairedDevices().Select(d => d.Address + " " + d.Name));
+            Assert.Equal("Bici GPS", bluetooth.GetDeviceByAddress("00:11:22:33:44:55").Name);
+            Assert.True(bluetooth.EnableBluetooth().Result);
+            // Off: the request to turn it on goes to the activity, and its answer (none here) completes the task.
+            Environment.SetEnvironmentVariable("ANDROID_BLUETOOTH", "off");
+            var off = bluetooth.EnableBluetooth();
+            MainLoop.RunUntilIdle();
+            Assert.True(off.Wait(5000));
+            Assert.False(off.Result);
+
+            string package = Android.Content.Res.AssetManager.PackagePath;
+            try
+            {
+                Android.Content.Res.AssetManager.PackagePath = folder;
+                Directory.CreateDirectory(System.IO.Path.Combine(folder, "assets", "sounds"));
+                File.WriteAllBytes(System.IO.Path.Combine(folder, "assets", "sounds", "beep.wav"), new byte[44]);
+                MainLoop.Run(() => DependencyService.Get<IAudioService>().PlayAudioFile("sounds/beep.wav"));
+                Assert.True(MainLoop.RunUntil(() => Android.Media.MediaPlayer.Played.LastOrDefault()?.EndsWith("sounds/beep.wav") == true));
+            }
+            finally
+            {
+                Android.Content.Res.AssetManager.PackagePath = package;
+            }
+        }
+    }
+}

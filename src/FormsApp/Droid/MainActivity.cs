@@ -22,7 +22,7 @@ namespace FormsApp.Droid
     /// so a rotation doesn't rebuild the Forms app.
     /// </summary>
     [Activity(Label = "Apennines Discovery", Icon = "@mipmap/ic_launcher", Theme = "@style/MyTheme", MainLauncher = true, ScreenOrientation = ScreenOrientation.Portrait, ConfigurationChanges = global::Android.Content.PM.ConfigChanges.Orientation | global::Android.Content.PM.ConfigChanges.ScreenSize)]
-    public class MainActivity : Xamarin.Forms.Platform.Android.FormsAppCompatActivity
+    public class MainActivity : GarveVelActivity
     {
         #region Lifecycle
         protected override void OnCreate(Android.OS.Bundle bundle)

@@ -1,5 +1,7 @@
 using SymeNia.SymeNia.dependencyServices;
 
+[assembly: Xamarin.Forms.Dependency(typeof(DorviNor.Droid.dependencyServices.DroidFormsBluetoothServices))]
+
 namespace DorviNor.Droid.dependencyServices
 {
 	/// <summary>

@@ -16,6 +16,8 @@ using Android.OS;
 using DorviNor;
 using TaltaDex.TaltaDex.dependencyServices;
 
+[assembly: Dependency(typeof(DorviNor.Droid.dependencyServices.DroidFormsPlatformServices))]
+
 namespace DorviNor.Droid.dependencyServices
 {
 	/// <summary>
