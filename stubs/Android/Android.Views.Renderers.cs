@@ -2,7 +2,6 @@
 // draw, take focus, hear keys and get touches: a touch goes to the child under it unless the group intercepts it, else
 // to the view's own listener and OnTouchEvent.
 using Android.Graphics;
-using Android.Graphics.Drawables;
 
 namespace Android.OS
 {

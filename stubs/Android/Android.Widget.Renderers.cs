@@ -1,7 +1,7 @@
 // Stand-in for the Android host (plain): what renderers change on widgets (text lines, spacing, capitals, gravity, input
-// type, selection, progress drawable, list selector) with the theme's defaults (buttons in capitals, edit texts and
-// buttons with a background, lists and scroll views with a vertical scroll bar), styled text from HTML, and the layouts
-// renderers build (a list's rows one under another, a relative layout's children at its top left).
+// type, selection, progress drawable, list selector) with the theme's defaults (buttons in capitals, lists and scroll
+// views with a vertical scroll bar), styled text from HTML, and the layouts renderers build (a list's rows one under
+// another, a relative layout's children at its top left).
 using System;
 using System.Net;
 using System.Text.RegularExpressions;
