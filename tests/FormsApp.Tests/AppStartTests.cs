@@ -16,13 +16,6 @@ using Xunit;
 
 namespace FormsApp.Tests
 {
-    // Tests that run the app on the Forms platform share its static state (the main loop, Application.Current, the app
-    // folders), so they run one at a time, apart from the other tests.
-    [CollectionDefinition("Forms", DisableParallelization = true)]
-    public class FormsCollection
-    {
-    }
-
     /// <summary>
     /// The app started as Android starts it: MainActivity created, OnCreate and OnResume on the host stand-in, with the
     /// replacement server in-process and the app folders (so the cached answers) in a folder of each test.
