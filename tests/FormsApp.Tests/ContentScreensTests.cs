@@ -25,6 +25,7 @@ namespace FormsApp.Tests
     {
         readonly MainActivity activity;
 
+        // The fixture runs the replacement server and points the app at it; each test starts the app on the home page.
         public ContentScreensTests(FormsAppViewsTests.AppFixture app)
         {
             MainLoop.Clear();
