@@ -61,7 +61,7 @@ namespace FormsApp.Tests
             return url;
         }
 
-        static MainActivity Start(string baseUrl)
+        internal static MainActivity Start(string baseUrl)
         {
             Environment.SetEnvironmentVariable("LORVELOR_BASE_URL", baseUrl);
             MainLoop.Clear();
@@ -71,12 +71,12 @@ namespace FormsApp.Tests
             return activity;
         }
 
-        static bool ShowsHome(MainActivity activity)
+        internal static bool ShowsHome(MainActivity activity)
         {
             return MainLoop.RunUntil(() => activity.CurrentPage is AppHomePage && Dialog.Top == null, 30000);
         }
 
-        static AlertDialog WaitForAlert()
+        internal static AlertDialog WaitForAlert()
         {
             MainLoop.RunUntil(() => Dialog.Top is AlertDialog, 30000);
             return Dialog.Top as AlertDialog;
