@@ -68,10 +68,10 @@ namespace FormsApp.Tests
             return (T)Current;
         }
 
-        T Do<T>(Func<T, System.Windows.Input.ICommand> command, object parameter = null)
+        T Do<T>(Func<T, System.Windows.Input.ICommand> command)
         {
             var vm = (T)Current.BindingContext;
-            MainLoop.Run(() => command(vm).Execute(parameter));
+            MainLoop.Run(() => command(vm).Execute(null));
             return vm;
         }
 
