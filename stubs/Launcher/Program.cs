@@ -239,6 +239,8 @@ namespace Launcher
                     return busy.IsRunning ? "(busy)" : null;
                 case ProgressBar bar:
                     return "(progress " + (int)(bar.Progress * 100) + "%)";
+                case Xamarin.Forms.GoogleMaps.Map map:
+                    return "(map, " + map.Polylines.Count + " lines; pins: " + string.Join(", ", map.Pins.Select(pin => pin.Label)) + ")";
                 default:
                     return null;
             }

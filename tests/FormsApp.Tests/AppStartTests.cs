@@ -61,7 +61,7 @@ namespace FormsApp.Tests
             return url;
         }
 
-        static MainActivity Start(string baseUrl)
+        internal static MainActivity Start(string baseUrl)
         {
             Environment.SetEnvironmentVariable("LORVELOR_BASE_URL", baseUrl);
             MainLoop.Clear();
@@ -71,7 +71,7 @@ namespace FormsApp.Tests
             return activity;
         }
 
-        static bool ShowsHome(MainActivity activity)
+        internal static bool ShowsHome(MainActivity activity)
         {
             return MainLoop.RunUntil(() => activity.CurrentPage is AppHomePage && Dialog.Top == null, 30000);
         }

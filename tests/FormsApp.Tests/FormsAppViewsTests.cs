@@ -70,7 +70,7 @@ namespace FormsApp.Tests
             this.app = app;
         }
 
-        static IEnumerable<Element> Descendants(Element e)
+        internal static IEnumerable<Element> Descendants(Element e)
         {
             foreach (Element child in ((IElementController)e).LogicalChildren)
             {

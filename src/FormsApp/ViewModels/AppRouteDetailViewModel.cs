@@ -66,14 +66,12 @@ namespace FormsApp.ViewModels
             PrevCommand = new Command(obj =>
             {
                 int position = DetailForm.Routes[0].Position - 1;
-                DetailForm.Routes[0] = detailForm.AllRoutes[position];
-                initAsync(DetailForm);
+                initAsync(new AppNavigatorForm(DetailForm.RoadmapDetail, DetailForm.ShowRoutes, new List<Route> { DetailForm.AllRoutes[position] }, DetailForm.ShowPois, DetailForm.Pois, DetailForm.AllRoutes));
             });
             NextCommand = new Command(obj =>
             {
                 int position = DetailForm.Routes[0].Position + 1;
-                DetailForm.Routes[0] = detailForm.AllRoutes[position];
-                initAsync(DetailForm);
+                initAsync(new AppNavigatorForm(DetailForm.RoadmapDetail, DetailForm.ShowRoutes, new List<Route> { DetailForm.AllRoutes[position] }, DetailForm.ShowPois, DetailForm.Pois, DetailForm.AllRoutes));
             });
             NavigatorCommand = new Command(obj =>
             {

@@ -132,6 +132,11 @@ namespace FormsApp.Views
         /// </summary>
         public void loadMap()
         {
+            // The map shows the current form only: what an earlier form added goes.
+            customMap.Pins.Clear();
+            customMap.Polylines.Clear();
+            customMap.CustomPins.Clear();
+            customMap.RouteCoordinates.Clear();
             try
             {
                 List<double> latitudesList = new List<double>();
