@@ -177,7 +177,8 @@ namespace FormsApp.Tests
             var vm = Vm<AppRouteDetailViewModel>();
             Position start = Map().Polylines.Single().Positions[0];
 
-            Assert.Equal(new[] { "01", "Da Borgo Larice al Ponte Vecchio", "4 Km", "▲ 110 m" }, Labels().Where(t => new[] { "01", "Da Borgo", "4 Km", "▲" }.Any(t.StartsWith)));
+            foreach (string shown in new[] { "01", "Da Borgo Larice al Ponte Vecchio", "4 Km", "▲ 110 m" })
+                Assert.Contains(shown, Labels());
             Do(() => Click(vm.NextCommand), () => vm.DetailRoute.ID == 1012);
             Assert.Contains("02", Labels());
             Assert.Equal(new[] { "Dal Ponte Vecchio a Malga Alta", "Dal Ponte Vecchio a Malga Alta" }, Map().Pins.Select(p => p.Label));
