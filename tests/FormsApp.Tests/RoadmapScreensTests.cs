@@ -161,7 +161,8 @@ namespace FormsApp.Tests
             Click(vm.ToggleCommand);
             Assert.True(mapView.IsVisible);
             Assert.Equal(2, Map().Polylines.Count);
-            Assert.Equal(new[] { "Da Borgo Larice al Ponte Vecchio", "Da Borgo Larice al Ponte Vecchio", "Dal Ponte Vecchio a Malga Alta", "Dal Ponte Vecchio a Malga Alta" },
+            Assert.Equal(new[] { "Da Borgo Larice al Ponte Vecchio", "Da Borgo Larice al Ponte Vecchio", "Dal Ponte Vecchio a Malga Alta", "Dal Ponte Vecchio a Malga Alta",
+                           "Chiesa di San Rocco", "Trattoria del Ponte", "Cascata del Larice" },
                          Map().Pins.Select(p => p.Label));
 
             Click(vm.TabSelectCommand, "0");
