@@ -152,8 +152,7 @@ namespace TaltaDex {
 		}
 
 		/// <summary>
-		/// Only a task still in the stack lowers activeDownloads. The count goes down even when the
-		/// task was idle, so aborting a queued task that never started can drive it below zero.
+		/// Only an active task still in the stack lowers activeDownloads.
 		/// </summary>
 		public bool abortTask(SKDownloadTask task) {
 			log.idebug("Task Aborted");
@@ -161,7 +160,7 @@ namespace TaltaDex {
 				lock (stack) {
 					if (stack.Contains(task)) {
 						this.removeTask(task);
-						this.activeDownloads--;
+						if (task.isActive()) { this.activeDownloads--; }
 					}
 				}
 				task.abortDownload();
@@ -249,6 +248,8 @@ namespace TaltaDex {
 		protected void taskAnalyze(SKDownloadTask task) {
 			log.idebug("Task Start");
 			this.activeDownloads++;
+			// Off the stack while it is analyzed, so that no other check picks it again.
+			this.removeTask(task);
 			task.analyze();
 			this.checkDownloads();
 		}
@@ -343,8 +344,8 @@ namespace TaltaDex {
 					// their bytes. For example, with 4 tasks, 2 done, and one active at half, the
 					// result is 25*2 + 12.5 = 62.5.
 					double percentForTask = 100 / (double)this.totalDownloads;
-					overallProgress = (percentForTask * ((int)this.totalDownloads- this.stack.Count));
 					lock (stack) {
+						overallProgress = (percentForTask * ((int)this.totalDownloads- this.stack.Count));
 						foreach (SKDownloadTask task in stack) {
 							if (task.isActive()) {
 								overallProgress += (percentForTask * ((double)task.download.downloadedBytes / (double)task.download.fileSizeBytes));
@@ -380,7 +381,7 @@ namespace TaltaDex {
 
 		public void SKDownloadTaskFinishedAnalyze(SKDownloadTask downloadTask, DateTime atTime, string error) {
 			log.idebug("SKDownloadTaskFinishedAnalyze");
-			if (this.analyzeAllFirst) {
+			if (this.analyzeAllFirst && !this.analyzedAll) {
 				// Adds the size reported by the server for this task. A failed HEAD request may
 				// add 0 here.
 				this.totalDownloadSize += (ulong)downloadTask.getFileSizeBytes();

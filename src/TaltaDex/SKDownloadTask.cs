@@ -169,6 +169,8 @@ namespace TaltaDex {
 			// still goes ahead. Only the analized flag, which validates the cache, records the
 			// result.
 			this.analized = error == null;
+			// Read before the callbacks, as the scheduler may start the task from within them.
+			bool downloadNext = this.downloadAfterAnalyze;
 			if (this.taskHandler != null) {
 				this.taskHandler.SKDownloadTaskFinishedAnalyze(this, DateTime.Now, error);
 			}
@@ -176,15 +178,12 @@ namespace TaltaDex {
 				this.taskDelegate.SKDownloadTaskFinishedAnalyze(this, DateTime.Now, error);
 			}
 			if (error == null) {
-				if (this.downloadAfterAnalyze) {
+				if (downloadNext) {
 					this.taskOperation = SK_TASK_OPERATION.SK_TASK_DOWNLOAD;
 					this.checkAndStartDownload();
-				} else {
-					this.taskOperation = SK_TASK_OPERATION.SK_TASK_NOP;
 				}
 			} else {
-				this.taskOperation = SK_TASK_OPERATION.SK_TASK_NOP;
-				if (this.downloadAfterAnalyze) {
+				if (downloadNext) {
 					this.taskOperation = SK_TASK_OPERATION.SK_TASK_DOWNLOAD;
 					this.checkAndStartDownload();
 				}
@@ -243,8 +242,6 @@ namespace TaltaDex {
 			}
 			log.iinfo("DOWNLOAD FINISHED " + (error==null? "SUCCESSFULLY" : "WITH ERROR: " + error) + " - " + fileName);
 
-			this.taskOperation = SK_TASK_OPERATION.SK_TASK_NOP;
-			
 			if (error==null) {
 				string filePath = null;
 				if(this.isCacheEnabled()) {
@@ -284,6 +281,9 @@ namespace TaltaDex {
 					this.taskDelegate.SKDownloadTaskFailed(this, error);
 				}
 			}
+			// Idle only now: until the scheduler has taken the task off its stack, it must not
+			// look free to start again.
+			this.taskOperation = SK_TASK_OPERATION.SK_TASK_NOP;
 		}
 
 		/// <summary>

@@ -58,7 +58,7 @@ namespace TaltaDex
 		{
 			try
 			{
-				string endpoint = string.Format("http://maps.google.com/maps/api/geocode/xml?latlng={0},{1}&sensor=false", location.latitude.doubleToSql(), location.longitude.doubleToSql());
+				string endpoint = string.Format("{2}/maps/api/geocode/xml?latlng={0},{1}&sensor=false", location.latitude.doubleToSql(), location.longitude.doubleToSql(), Environment.GetEnvironmentVariable("SK_GEOCODING_BASE_URL") ?? "http://maps.google.com");
 				MemoryStream stream;
 				stream = new MemoryStream(new WebClient().DownloadData(endpoint));
 

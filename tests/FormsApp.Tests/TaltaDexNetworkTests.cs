@@ -1,0 +1,227 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Text.Json;
+using System.Threading;
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Builder;
+using TaltaDex;
+using TaltaDex.Helpers;
+using Xunit;
+
+namespace FormsApp.Tests
+{
+    /// <summary>
+    /// TaltaDex's downloads, store-locator log and location manager, against the replacement server started in-process.
+    /// </summary>
+    public class TaltaDexNetworkTests : IClassFixture<TaltaDexNetworkTests.ServerFixture>, IDisposable
+    {
+        public class ServerFixture : IDisposable
+        {
+            public readonly WebApplication App = Server.ReplacementServer.Start();
+            public ServerFixture()
+            {
+                Environment.SetEnvironmentVariable("SK_GEOCODING_BASE_URL", App.Urls.First());
+                // The first geocoding builds its XML serializer, which takes seconds: done here, so that it does not outrun the logger's timer.
+                SKLocationManager.reverseGeocode(new SKLocation(0, 0, 0));
+            }
+            public void Dispose() { App.StopAsync().Wait(); }
+        }
+
+        // A caller of the scheduler: its listener and the handler of its tasks.
+        class Downloads : SKDownloadSchedulerListener, SKDownloadTaskDelegate
+        {
+            public readonly ManualResetEventSlim AllDone = new ManualResetEventSlim();
+            public readonly ConcurrentQueue<string> Events = new ConcurrentQueue<string>();
+            public readonly ConcurrentQueue<double> Overall = new ConcurrentQueue<double>();
+            public List<SKDownloadTask> Tasks;
+            public SKDownloadTask AbortOnStart;
+            public int MostActive;
+
+            int active;
+
+            // A task counts from its start until it reports its end to its handler, which comes before the scheduler frees its place.
+            public void SKDownloadSchedulerStartedTask(SKDownloadScheduler scheduler, SKDownloadTask task)
+            {
+                MostActive = Math.Max(MostActive, Interlocked.Increment(ref active));
+                if (AbortOnStart != null) scheduler.abortTask(AbortOnStart);
+                AbortOnStart = null;
+            }
+            public void SKDownloadSchedulerFinishedTask(SKDownloadScheduler scheduler, SKDownloadTask task) { }
+            public void SKDownloadSchedulerFinishedAllTasks(SKDownloadScheduler scheduler) { AllDone.Set(); }
+            public void SKDownloadSchedulerOverallProgress(SKDownloadScheduler scheduler, double pct, double rate) { Overall.Enqueue(pct); }
+            public void SKDownloadTaskProgress(SKDownloadTask task, long total, long done, double pct, double rate) { Events.Enqueue("progress " + task.fileName + " " + done + "/" + total); }
+            public void SKDownloadTaskCompleted(SKDownloadTask task, string path, Stream data) { Interlocked.Decrement(ref active); Events.Enqueue("completed " + task.fileName + " " + (path == task.getFilePath())); }
+            public void SKDownloadTaskFailed(SKDownloadTask task, string error) { Interlocked.Decrement(ref active); Events.Enqueue("failed " + task.fileName); }
+            public void SKDownloadTaskFinishedAnalyze(SKDownloadTask task, DateTime at, string error) { Events.Enqueue("analyzed " + task.fileName); }
+            public void SKDownloadTaskStartedDownload(SKDownloadTask task, DateTime at) { Events.Enqueue("started " + task.fileName); }
+
+            public void Run(SKDownloadScheduler scheduler, bool analyzeAllFirst)
+            {
+                scheduler.listener = this;
+                Assert.True(scheduler.downloadAll(Tasks, analyzeAllFirst));
+                Assert.True(AllDone.Wait(10000), string.Join(";", Events));
+            }
+        }
+
+        // The platform's location manager as a caller subclasses it: positions come from the caller.
+        class Gps : SKLocationManager
+        {
+            public override void start() { notifyLocationManagerReady(); }
+            public override void stop() { }
+            public override bool serviceIsAvailable { get { return true; } }
+            public void moveTo(double latitude, double longitude) { lastLocation = new SKLocation(latitude, longitude, 5); }
+        }
+
+        class Listener : SKLocationManagerListener
+        {
+            public readonly List<string> Events = new List<string>();
+            public void SKLocationManagerReady(SKLocationManager manager) { Events.Add("ready"); }
+            public void SKLocationManagerAuthDenied(SKLocationManager manager) { Events.Add("denied"); }
+            public void SKLocationManagerUpdate(SKLocationManager manager, SKLocation location) { Events.Add(string.Format(CultureInfo.InvariantCulture, "{0},{1}", location.latitude, location.longitude)); }
+            public void SKLocationManagerError(SKLocationManager manager, int code, string description) { Events.Add("error"); }
+        }
+
+        readonly string server;
+        readonly string folder = "net-tests-" + Guid.NewGuid().ToString("N");
+
+        public TaltaDexNetworkTests(ServerFixture fixture)
+        {
+            server = fixture.App.Urls.First();
+        }
+
+        public void Dispose()
+        {
+            if (Directory.Exists(Path.Combine(SKCostants.CachePath, folder))) Directory.Delete(Path.Combine(SKCostants.CachePath, folder), true);
+        }
+
+        static byte[] ServerFile(string name) { return File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "ServerData", "files", "gpx", name)); }
+
+        [Fact]
+        public void Scheduler_DownloadsThreeAtOnce_ReportsToItsListener_AndAbortsAQueuedTask()
+        {
+            var scheduler = new SKDownloadScheduler();
+            var names = new[] { "1011.gpx", "1012.gpx", "1021.gpx", "1022.gpx", "1031.gpx", "1041.gpx" };
+            var caller = new Downloads();
+            caller.Tasks = names.Select(n => scheduler.createUrlTask(server + "/files/gpx/" + n, n, folder, caller)).ToList();
+            caller.AbortOnStart = caller.Tasks[5];
+            caller.Run(scheduler, false);
+
+            Assert.Equal(3, caller.MostActive);
+            foreach (string name in names.Take(5))
+            {
+                Assert.Equal(ServerFile(name), File.ReadAllBytes(Path.Combine(SKCostants.CachePath, folder, name)));
+                Assert.Contains("progress " + name + " " + ServerFile(name).Length + "/" + ServerFile(name).Length, caller.Events);
+                Assert.Contains("completed " + name + " True", caller.Events);
+            }
+            Assert.Null(scheduler.getFullCachePathForFile("1041.gpx", folder));
+            Assert.DoesNotContain(caller.Events, e => e.Contains("1041"));
+            Assert.All(caller.Tasks.Take(5), t => Assert.Equal(SKDownloadTaskStatus.DownloadStatusCompleted, t.status));
+            Assert.Equal(0UL, scheduler.errors);
+            Assert.InRange(caller.Overall.Max(), 99.9, 100.1);
+        }
+
+        [Fact]
+        public void Scheduler_AnalysesSizesFirst_SkipsFreshFiles_AndReportsMissingOnesAsFailed()
+        {
+            var scheduler = new SKDownloadScheduler();
+            var caller = new Downloads();
+            caller.Tasks = new[] { "1011.gpx", "1012.gpx", "none.gpx" }.Select(n => scheduler.createUrlTask(server + "/files/gpx/" + n, n, folder, caller)).ToList();
+            caller.Run(scheduler, true);
+
+            Assert.Equal((ulong)(ServerFile("1011.gpx").Length + ServerFile("1012.gpx").Length), scheduler.totalDownloadSize);
+            var events = caller.Events.ToList();
+            Assert.Equal(3, events.Take(3).Count(e => e.StartsWith("analyzed ")));
+            Assert.Contains("failed none.gpx", events);
+            Assert.Equal(SKDownloadTaskStatus.DownloadStatusError, caller.Tasks[2].status);
+            Assert.Equal(1UL, scheduler.errors);
+            Assert.Null(scheduler.getFullCachePathForFile("none.gpx", folder));
+
+            // Same size and date as on the server: kept as it is. An older date: fetched again.
+            string fresh = scheduler.getFullCachePathForFile("1011.gpx", folder), stale = scheduler.getFullCachePathForFile("1012.gpx", folder);
+            DateTime freshDate = File.GetLastWriteTime(fresh), staleDate = File.GetLastWriteTime(stale);
+            File.WriteAllBytes(fresh, new byte[ServerFile("1011.gpx").Length]);
+            File.SetLastWriteTime(fresh, freshDate);
+            File.SetLastWriteTime(stale, staleDate.AddDays(-1));
+            var again = new Downloads();
+            var second = new SKDownloadScheduler();
+            again.Tasks = new[] { "1011.gpx", "1012.gpx" }.Select(n => second.createUrlTask(server + "/files/gpx/" + n, n, folder, again)).ToList();
+            again.Run(second, false);
+
+            Assert.Equal(new byte[ServerFile("1011.gpx").Length], File.ReadAllBytes(fresh));
+            Assert.Equal(ServerFile("1012.gpx"), File.ReadAllBytes(stale));
+            Assert.Equal(staleDate, File.GetLastWriteTime(stale));
+        }
+
+        [Fact]
+        public async Task StoreLocatorLogger_CompletesLogsWithThePlace_AndSendsThemAgainOnItsTimer()
+        {
+            if (!SKLocalization.HasInstance) SKLocalization.initSharedInstance(null, new string[] { "it" }, "it", false, true);
+            var gps = new Gps();
+            SKLocationManager.Instance = gps;
+            // The log service is down at first: its address is taken and freed.
+            WebApplication logServer = Server.ReplacementServer.Start();
+            string logUrl = logServer.Urls.First();
+            await logServer.StopAsync();
+
+            var logger = new SKStoreLocatorLogger(logUrl, "7", "guida", "segreta", "Sentieri", 1);
+            logger.logUserOperation(SKStoreLocatorLogOperation.StoreView, "12");
+            await Task.Delay(300);
+            // The first operation waits for the position; the second finds it.
+            gps.moveTo(45.81, 9.21);
+            logger.logUserOperation(SKStoreLocatorLogOperation.EventView, "3", "5");
+            // The timer's first send (after 1 s) finds the service down; the next ones find it up.
+            await Task.Delay(1500);
+            logServer = Server.ReplacementServer.Start(new Uri(logUrl).Port);
+            try
+            {
+                var client = new HttpClient();
+                JsonElement[] logs = new JsonElement[0];
+                for (int i = 0; i < 50 && logs.Length < 2; i++)
+                {
+                    await Task.Delay(200);
+                    logs = JsonDocument.Parse(await client.GetStringAsync(logUrl + "/Almemex_service_storelocator")).RootElement.EnumerateArray().ToArray();
+                }
+                Assert.Equal(new[] { "eventView 3-5", "storeView 12" }, logs.Select(l => l.GetProperty("name/service_name").GetString() + " " + l.GetProperty("name/service_param").GetString()).OrderBy(s => s));
+                foreach (JsonElement log in logs)
+                {
+                    Assert.Equal("Rovere|CS|IT|45.81|9.21", string.Join("|", new[] { "city", "subadministrative_area", "country", "latitude", "longitude" }.Select(k => log.GetProperty("name/" + k).GetString())));
+                    Assert.Equal("Sentieri|it|7|guida|segreta", string.Join("|", new[] { "name/app_id", "name/lang", "company_id", "username", "pswhash" }.Select(k => log.GetProperty(k).GetString())));
+                }
+            }
+            finally
+            {
+                await logServer.StopAsync();
+                GC.KeepAlive(logger);
+            }
+        }
+
+        [Fact]
+        public void LocationManager_NotifiesItsListeners_MeasuresDistances_AndReverseGeocodes()
+        {
+            var gps = new Gps();
+            var listener = new Listener();
+            gps.addListener(listener);
+            gps.addListener(listener);
+            gps.start();
+            gps.moveTo(46.1, 9.4);
+            gps.removeListener(listener);
+            gps.moveTo(45.8, 9.2);
+            Assert.Equal(new[] { "ready", "46.1,9.4" }, listener.Events);
+            Assert.Equal(45.8, gps.lastLocation.latitude);
+
+            Assert.InRange(new SKLocation(46.1, 9.4, 0).distanceFromLocation(gps.lastLocation), 36700, 36850);
+            Assert.Equal(0, gps.lastLocation.distanceFromCoordinates(45.8, 9.2));
+            Assert.Equal(double.MaxValue, SKLocationManager.distanceBetweenLocations(gps.lastLocation, null));
+
+            var at = new SKLocation(45.93, 9.07, 0);
+            SKGeoPosition place = SKLocationManager.reverseGeocode(at);
+            Assert.Same(at, place.location);
+            Assert.Equal("Lungolago 10, Porto Verde LV, Italia IT", string.Join(" ", place.address, place.streetNumber + ",", place.city, place.district + ",", place.country, place.countryCode));
+        }
+    }
+}
