@@ -218,7 +218,7 @@ namespace TaltaDex {
 		protected void taskFinished(SKDownloadTask task) {
 			log.idebug("Task Finished");
 			this.removeTask(task);
-			this.activeDownloads -= 1;
+			lock (stack) { this.activeDownloads -= 1; }
 			if(this.listener!=null) {
 				this.listener.SKDownloadSchedulerFinishedTask(this, task);
 			}
@@ -238,7 +238,7 @@ namespace TaltaDex {
 		protected void taskAnalyzed(SKDownloadTask task) {
 			log.idebug("Task Analyzed");
 			this.removeTask(task);
-			this.activeDownloads -= 1;
+			lock (stack) { this.activeDownloads -= 1; }
 			lock (analyzedTasks) {
 				analyzedTasks.Add(task);
 			}
@@ -261,8 +261,8 @@ namespace TaltaDex {
 		/// </summary>
 		protected bool checkDownloads() {
 			log.idebug("Check Downloads");
-			if (this.activeDownloads < this.maxDownloads) {
-				lock (stack) {
+			lock (stack) {
+				if (this.activeDownloads < this.maxDownloads) {
 					foreach (SKDownloadTask task in stack) {
 						if (!task.isActive()) {
 							if(analyzeAllFirst && !analyzedAll) {
@@ -362,7 +362,7 @@ namespace TaltaDex {
 			if(this.analyzeAllFirst && this.analyzedAll) {
 				// downloadedSize only adds up during the download pass in sized mode, because that
 				// is the only place the sized progress reads it.
-				this.downloadedSize += (ulong)downloadTask.getFileSizeBytes();
+				lock (stack) { this.downloadedSize += (ulong)downloadTask.getFileSizeBytes(); }
 			}
 			this.taskFinished(downloadTask);
 		}
@@ -374,7 +374,7 @@ namespace TaltaDex {
 			if (analyzeAllFirst && !analyzedAll) {
 				this.taskAnalyzed(downloadTask);
 			} else {
-				this.errors++;
+				lock (stack) { this.errors++; }
 				this.taskFinished(downloadTask);
 			}
 		}
@@ -384,7 +384,7 @@ namespace TaltaDex {
 			if (this.analyzeAllFirst && !this.analyzedAll) {
 				// Adds the size reported by the server for this task. A failed HEAD request may
 				// add 0 here.
-				this.totalDownloadSize += (ulong)downloadTask.getFileSizeBytes();
+				lock (stack) { this.totalDownloadSize += (ulong)downloadTask.getFileSizeBytes(); }
 				this.taskAnalyzed(downloadTask);
 			}
 		}

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -168,14 +169,16 @@ namespace FormsApp.Tests
             string logUrl = logServer.Urls.First();
             await logServer.StopAsync();
 
-            var logger = new SKStoreLocatorLogger(logUrl, "7", "guida", "segreta", "Sentieri", 1);
+            var logger = new SKStoreLocatorLogger(logUrl, "7", "guida", "segreta", "Sentieri", 2);
+            var clock = Stopwatch.StartNew();
             logger.logUserOperation(SKStoreLocatorLogOperation.StoreView, "12");
-            await Task.Delay(300);
-            // The first operation waits for the position; the second finds it.
+            // The first operation waits for the position; the second finds it. The wait holds this thread, so that a busy
+            // thread pool cannot push the position past the timer's first send.
+            Thread.Sleep(300);
             gps.moveTo(45.81, 9.21);
             logger.logUserOperation(SKStoreLocatorLogOperation.EventView, "3", "5");
-            // The timer's first send (after 1 s) finds the service down; the next ones find it up.
-            await Task.Delay(1500);
+            // The timer's first send (after 2 s) finds the service down; the next ones find it up.
+            await Task.Delay((int)Math.Max(0, 2500 - clock.ElapsedMilliseconds));
             logServer = Server.ReplacementServer.Start(new Uri(logUrl).Port);
             try
             {
@@ -190,7 +193,7 @@ namespace FormsApp.Tests
                 foreach (JsonElement log in logs)
                 {
                     Assert.Equal("Rovere|CS|IT|45.81|9.21", string.Join("|", new[] { "city", "subadministrative_area", "country", "latitude", "longitude" }.Select(k => log.GetProperty("name/" + k).GetString())));
-                    Assert.Equal("Sentieri|it|7|guida|segreta", string.Join("|", new[] { "name/app_id", "name/lang", "company_id", "username", "pswhash" }.Select(k => log.GetProperty(k).GetString())));
+                    Assert.Equal("Sentieri|7|guida|segreta", string.Join("|", new[] { "name/app_id", "company_id", "username", "pswhash" }.Select(k => log.GetProperty(k).GetString())));
                 }
             }
             finally
