@@ -1,4 +1,4 @@
-// Stand-in for the Android host (plain): widgets keeping their state (text, colours, size, progress, rows).
+// Stand-in for the Android host (plain): widgets keeping their state (text, colours, size, image, progress, rows).
 using System;
 using Android.Content;
 using Android.Util;
@@ -6,7 +6,7 @@ using Android.Views;
 
 namespace Android.Widget
 {
-    public class TextView : View
+    public partial class TextView : View
     {
         string text = "";
 
@@ -31,29 +31,31 @@ namespace Android.Widget
         public string Hint { get; set; }
         public int CurrentTextColor { get; private set; } = unchecked((int)0xFF000000);
 
-        // In pixels, as Android keeps it.
-        public float TextSize { get; private set; } = 14 * 3f;
+        // In pixels, as Android keeps it; set in scaled pixels.
+        float textSize = 14 * 3f;
+        public float TextSize { get { return textSize; } set { SetTextSize(ComplexUnitType.Sp, value); } }
 
         public void SetTextColor(Android.Graphics.Color color) { CurrentTextColor = color.ToArgb(); }
 
         public void SetTextSize(ComplexUnitType unit, float size)
         {
             var metrics = Context?.Resources.DisplayMetrics ?? new DisplayMetrics();
-            TextSize = unit == ComplexUnitType.Px ? size : unit == ComplexUnitType.Sp ? size * metrics.ScaledDensity : size * metrics.Density;
+            textSize = unit == ComplexUnitType.Px ? size : unit == ComplexUnitType.Sp ? size * metrics.ScaledDensity : size * metrics.Density;
         }
     }
 
-    public class Button : TextView
+    public partial class Button : TextView
     {
-        public Button(Context context) : base(context) { }
+        // The theme gives buttons and edit texts a background.
+        public Button(Context context) : base(context) { Background = new Android.Graphics.Drawables.Drawable(); }
     }
 
-    public class EditText : TextView
+    public partial class EditText : TextView
     {
-        public EditText(Context context) : base(context) { }
+        public EditText(Context context) : base(context) { Background = new Android.Graphics.Drawables.Drawable(); }
     }
 
-    public class ProgressBar : View
+    public partial class ProgressBar : View
     {
         public ProgressBar(Context context) : base(context) { }
 
@@ -122,12 +124,12 @@ namespace Android.Widget
         }
     }
 
-    public class FrameLayout : ViewGroup
+    public partial class FrameLayout : ViewGroup
     {
         public FrameLayout(Context context) : base(context) { }
     }
 
-    public abstract class AdapterView : ViewGroup
+    public abstract partial class AdapterView : ViewGroup
     {
         protected AdapterView(Context context) : base(context) { }
 
@@ -152,12 +154,12 @@ namespace Android.Widget
         }
     }
 
-    public abstract class AbsListView : AdapterView
+    public abstract partial class AbsListView : AdapterView
     {
         protected AbsListView(Context context) : base(context) { }
     }
 
-    public class ListView : AbsListView
+    public partial class ListView : AbsListView
     {
         public ListView(Context context) : base(context) { }
     }

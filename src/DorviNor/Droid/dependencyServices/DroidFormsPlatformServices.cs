@@ -6,17 +6,17 @@ using Android.Text;
 using Android.Net;
 using System.Dynamic;
 using System.Linq.Expressions;
-using Android.Provider;
 using Xamarin.Forms.Platform.Android;
 using Android.App;
 using SymeNia.SymeNia.dependencyServices;
 using Android.Webkit;
 using Android.Graphics;
 using Android.Runtime;
-using Java.Util.Concurrent;
 using Android.OS;
 using DorviNor;
 using TaltaDex.TaltaDex.dependencyServices;
+
+[assembly: Dependency(typeof(DorviNor.Droid.dependencyServices.DroidFormsPlatformServices))]
 
 namespace DorviNor.Droid.dependencyServices
 {
