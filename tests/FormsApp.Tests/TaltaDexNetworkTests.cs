@@ -163,6 +163,7 @@ namespace FormsApp.Tests
         {
             if (!SKLocalization.HasInstance) SKLocalization.initSharedInstance(null, new string[] { "it" }, "it", false, true);
             var gps = new Gps();
+            SKLocationManager previous = SKLocationManager.Instance;
             SKLocationManager.Instance = gps;
             // The log service is down at first: its address is taken and freed.
             WebApplication logServer = Server.ReplacementServer.Start();
@@ -199,6 +200,7 @@ namespace FormsApp.Tests
             finally
             {
                 await logServer.StopAsync();
+                SKLocationManager.Instance = previous;
                 GC.KeepAlive(logger);
             }
         }
