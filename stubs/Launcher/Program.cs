@@ -233,8 +233,6 @@ namespace Launcher
                     return Number(new Target { Pick = s => { if (double.TryParse(s, out double v)) slider.Value = v; } }) + "(slider " + slider.Value + ")";
                 case Image image:
                     return "(image " + Name(image.Source) + ")";
-                case Xamarin.Forms.GoogleMaps.Map map:
-                    return "(map " + string.Join(", ", map.Pins.Select(p => p.Label)) + ")";
                 case WebView web:
                     return web.Source is HtmlWebViewSource html ? Untag(html.Html) : "(web " + (web.Source as UrlWebViewSource)?.Url + ")";
                 case ActivityIndicator busy:
