@@ -140,7 +140,7 @@ namespace FormsApp.Tests
             AppSingleton.IsLocationEnabled = !granted;
 
             Start(NoServer());
-            MainLoop.RunUntilIdle();
+            WaitForAlert();
 
             Assert.Equal(granted, AppSingleton.IsLocationEnabled);
         }

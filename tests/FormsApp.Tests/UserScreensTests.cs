@@ -250,6 +250,8 @@ namespace FormsApp.Tests
                 MainLoop.Run(() => appI.NavigationService.Navigate(pages[i], items[i]));
                 Assert.True(MainLoop.RunUntil(() => Current.GetType() == pages[i] && Dialog.Top == null));
                 var detail = (AppBaseViewModel)Current.BindingContext;
+                // The roadmap and the POI reload themselves from the server (raising IsBookmark) and set MapForm last.
+                Assert.True(MainLoop.RunUntil(() => !(detail is AppRoadmapDetailViewModel r && r.MapForm == null) && !(detail is AppPoiDetailViewModel p && p.MapForm == null)));
                 Assert.False(detail.IsBookmark);
                 var changes = 0;
                 detail.PropertyChanged += (s, e) => changes += e.PropertyName == "IsBookmark" ? 1 : 0;
