@@ -390,11 +390,12 @@ namespace TaltaDex
 						switch (status) {
 						case SK_DOWNLOAD_STATUS.SK_DOWNLOAD_COLLECT:
 							analyzed = true;
-							// lancio il delegate e chiudo proprio la risposta
+							// lancio il delegate e chiudo proprio la risposta (il delegate puo' gia' avviare il GET)
+							HttpWebResponse headResponse = response;
 							if (headRequestDelegate != null) {
-								headRequestDelegate(this, response, null);
+								headRequestDelegate(this, headResponse, null);
 							}
-							response.Close();
+							headResponse.Close();
 
 							// finish
 							break;
