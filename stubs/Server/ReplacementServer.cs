@@ -51,7 +51,7 @@ namespace Server
     }
 
     /// <summary>
-    /// The endpoints and their state: the data of api.json, changed by the requests (users, positions, bookmarks),
+    /// The endpoints and their state: the data of api.json, changed by the requests (users, positions, bookmarks, push subscriptions),
     /// and the store-locator logs received.
     /// </summary>
     class Api
@@ -60,6 +60,7 @@ namespace Server
         readonly JsonObject db;
         readonly Dictionary<string, List<int>> myBest = new Dictionary<string, List<int>>();
         readonly JsonArray logs = new JsonArray();
+        readonly JsonArray pushSubscriptions = new JsonArray();
 
         public Api(string path)
         {
@@ -141,6 +142,8 @@ namespace Server
                 string email = S(usr["Email"]);
                 if (!Has(email)) return Reply(null, "Email obbligatoria", 400);
                 JsonObject u = User("Email", email);
+                if (u != null && !(Has(S(u["TokenString"])) && S(usr["TokenString"]) == S(u["TokenString"])))
+                    return Reply(null, "Email già registrata", 409);
                 if (u == null)
                 {
                     u = new JsonObject { ["ID"] = A("users").Max(x => I(x["ID"]) ?? 0) + 1, ["TokenString"] = Guid.NewGuid().ToString("N") };
@@ -169,6 +172,20 @@ namespace Server
                 u["Latitude"] = latitude;
                 return Reply(Travelling(r => r == routeId && routeId > 0));
             }));
+            app.MapPost("/api/{lc}/users/push", (JsonObject data) => Locked(() =>
+            {
+                if (!Has(S(data?["endpoint"]))) return Reply(null, "Endpoint obbligatorio", 400);
+                pushSubscriptions.Add(data.DeepClone());
+                return Reply(data);
+            }));
+            app.MapPost("/api/{lc}/users/push/{token}", (string token, int active) => Locked(() =>
+            {
+                JsonObject u = User("TokenString", token);
+                if (u == null) return Reply(null, "Token non valido", 401);
+                u["PushActive"] = active != 0;
+                return Reply(null);
+            }));
+            app.MapPost("/api/{lc}/users/{id:int}/avatar", (int id) => Locked(() => ById("users", id) is JsonNode u ? Reply(u["UrlAvatar"]) : Found(null)));
             app.MapGet("/api/{lc}/users/route/{id:int}", (int id) => Locked(() => Reply(Travelling(r => r == id))));
             app.MapGet("/api/{lc}/users/roadmap/{id:int}", (int id) => Locked(() => Reply(Travelling(r => RoutesOf(id).Any(x => I(x["ID"]) == r)))));
 

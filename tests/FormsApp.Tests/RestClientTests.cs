@@ -73,12 +73,21 @@ namespace FormsApp.Tests
         {
             var saved = await new Users(client).SaveAsync(lc, new User(null, "Lia", "Neri", "lia.neri@app.example", "pw1"));
             Assert.True(saved.ResponseData.ID > 2);
-            await new Users(client).SaveAsync(lc, new User(null, "Lia", "Bianchi", "lia.neri@app.example", "pw2"));
+            Assert.Equal(409, (await new Users(client).SaveAsync(lc, new User(null, "Eva", "Neri", "lia.neri@app.example", "pw3"))).ErrorCode);
+            await new Users(client).SaveAsync(lc, new User(null, "Lia", "Bianchi", "lia.neri@app.example", "pw2", saved.ResponseData.TokenString));
             var found = await UsersExtensions.GetAsync(new Users(client), lc, "lia.neri@app.example");
             Assert.Equal(saved.ResponseData.ID, found.ResponseData.ID);
             Assert.Equal("Bianchi", found.ResponseData.LastName);
             Assert.Null((await new Users(client).LoginAsync(lc, "lia.neri@app.example", "pw2", "d", "Android")).ErrorMessage);
             Assert.Null((await UsersExtensions.GetAsync(new Users(client), lc, "nobody@app.example")).ResponseData);
+        }
+
+        [Fact]
+        public async Task PushSubscriptionAndAvatarAnswerForKnownDataOnly()
+        {
+            Assert.Equal(new bool?[] { true, false }, new[] { (await new Users(client).PushSubscribeAsync(lc, new PushSubscription("https://push.app.example/1", null, new Keys("p", "a")))).Result, (await new Users(client).PushSubscribeAsync(lc, new PushSubscription())).Result });
+            Assert.Equal(new bool?[] { true, false }, new[] { (await new Users(client).PushSubscribeTokenAsync(lc, await Token(), 0)).Result, (await new Users(client).PushSubscribeTokenAsync(lc, "unknown", 1)).Result });
+            Assert.Equal(new bool?[] { true, false }, new[] { (await new Users(client).UploadAvatarAsync(lc, 1)).Result, (await new Users(client).UploadAvatarAsync(lc, 999)).Result });
         }
 
         [Fact]

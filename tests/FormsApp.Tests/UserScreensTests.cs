@@ -136,6 +136,12 @@ namespace FormsApp.Tests
 
             var registration = Do<AppUserRegistrationViewModel>(vm => vm.SaveCommand);
             Assert.False(registration.IsEmailValid);
+            registration.UserDetail = new User(null, "Eva", "Neri", Email, "altra");
+            MainLoop.Run(() => registration.SaveCommand.Execute(null));
+            Assert.Equal("Email già registrata", AppStartTests.WaitForAlert()?.Message);
+            MainLoop.Run(() => ((AlertDialog)Dialog.Top).Choose(0));
+            Assert.False(appI.IsSessionValid());
+            Assert.Equal("Walter", Users.GetAsync("it", Email).Result.ResponseData.FirstName);
             registration.UserDetail = new User(null, "Lucia", "Bianchi", "lucia.bianchi@app.example", "segreta");
             MainLoop.Run(() => registration.SaveCommand.Execute(null));
 

@@ -20,7 +20,7 @@ namespace TaltaDex.Helpers
             {
                 if (basePath == null)
                 {
-                    string root = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+                    string root = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create);
                     basePath = SKFSUtils.AppendPathComponent(string.IsNullOrEmpty(root) ? System.IO.Path.GetTempPath() : root, PackageName);
                 }
                 return basePath;
