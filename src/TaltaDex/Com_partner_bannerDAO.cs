@@ -89,8 +89,8 @@ where 1=1";
         {
             // The delete matches on id alone and returns the count reported by executeUpdate.
             string query = @"
-delete from com_partner_banner where
-  id=" + obj.id.ToString();
+delete com_partner_banner tbl where
+  tbl.id=" + obj.id.ToString();
             return conn.executeUpdate(query);
         }
 

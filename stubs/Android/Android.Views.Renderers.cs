@@ -98,7 +98,6 @@ namespace Android.Views
         {
             public static int MakeMeasureSpec(int size, MeasureSpecMode mode) { return (size & 0x3FFFFFFF) | (int)mode; }
             public static int GetSize(int measureSpec) { return measureSpec & 0x3FFFFFFF; }
-            public static MeasureSpecMode GetMode(int measureSpec) { return (MeasureSpecMode)(measureSpec & unchecked((int)0xC0000000)); }
         }
     }
 

@@ -20,7 +20,6 @@ namespace Android.Webkit
 
     public class SslErrorHandler : Java.Lang.Object
     {
-        public virtual void Proceed() { }
         public virtual void Cancel() { }
     }
 

@@ -101,22 +101,7 @@ namespace Xamarin.Forms
             }
 
             // Android's text sizes in dp.
-            public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes)
-            {
-                switch (size)
-                {
-                    case NamedSize.Micro: return 10;
-                    case NamedSize.Small: return 14;
-                    case NamedSize.Medium: return 17;
-                    case NamedSize.Large: return 22;
-                    case NamedSize.Body: return 16;
-                    case NamedSize.Caption: return 12;
-                    case NamedSize.Header: return 96;
-                    case NamedSize.Title: return 24;
-                    case NamedSize.Subtitle: return 16;
-                    default: return typeof(Entry).IsAssignableFrom(targetElementType) || typeof(Editor).IsAssignableFrom(targetElementType) ? 18 : 14;
-                }
-            }
+            public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes) { return 14; }
 
             public Color GetNamedColor(string name) { return Color.Default; }
 

@@ -492,7 +492,7 @@ namespace Xamarin.Forms.Platform.Android
         // What the user types goes back to the element.
         protected override FormsEditText CreateNativeControl()
         {
-            var edit = new FormsEditText(Context);
+            var edit = new EntryEditText(Context);
             edit.TextChanged += (sender, e) => ((IElementController)Element)?.SetValueFromRenderer(Entry.TextProperty, edit.Text);
             return edit;
         }

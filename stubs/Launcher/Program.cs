@@ -1,7 +1,8 @@
 // The Launcher (host stand-in): does Android's part for the app on this machine. It creates the application context and
 // MainActivity, runs its lifecycle and the main thread's loop, and is the phone's screen and finger: after each step it
 // prints the page shown (elements with a renderer from the renderer's native control), numbering what can be tapped or
-// typed into, and reads commands from standard input: tap N, type N text, pick N index, back, quit.
+// typed into, and reads commands from standard input: tap N, type N text, pick N index, back, home (the user leaves the
+// app; the next command brings it back), lowmemory (the system runs low on memory), quit.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -50,13 +51,14 @@ namespace Launcher
                 MainLoop.Run(() => { activity.PerformCreate(null); activity.PerformResume(); });
                 // The screen keeps living while the user thinks: the loop runs on, and a changed screen is printed again.
                 string shown = null;
+                bool paused = false;
                 System.Threading.Tasks.Task<string> input = null;
                 while (true)
                 {
                     MainLoop.RunUntilIdle();
                     if (activity.IsFinishing)
                         return 0;
-                    string now = Print(activity);
+                    string now = paused ? "(the app is in the background)\n" : Print(activity);
                     if (now != shown)
                     {
                         Console.Write(now);
@@ -70,8 +72,18 @@ namespace Launcher
                     input = null;
                     shown = null;
                     if (line == null || line.Trim() == "quit")
+                    {
+                        if (!paused)
+                            MainLoop.Run(activity.PerformPause);
                         return 0;
-                    MainLoop.Run(() => Do(activity, line.Trim()));
+                    }
+                    if (paused)
+                        MainLoop.Run(activity.PerformResume);
+                    paused = line.Trim() == "home";
+                    if (paused)
+                        MainLoop.Run(activity.PerformUserLeaving);
+                    else
+                        MainLoop.Run(() => Do(activity, line.Trim()));
                 }
             }
             catch (Exception e)
@@ -98,6 +110,11 @@ namespace Launcher
                     activity.OnBackPressed();
                 return;
             }
+            if (words[0] == "lowmemory")
+            {
+                activity.OnLowMemory();
+                return;
+            }
             Target target = words.Length > 1 && int.TryParse(words[1], out int n) && n >= 1 && n <= targets.Count ? targets[n - 1] : null;
             string text = words.Length > 2 ? words[2] : "";
             Action done = words[0] == "tap" ? target?.Tap
@@ -105,7 +122,7 @@ namespace Launcher
                 : words[0] == "pick" && target?.Pick != null ? () => target.Pick(text)
                 : null;
             if (done == null)
-                Console.WriteLine("? commands: tap N, type N text, pick N index, back, quit");
+                Console.WriteLine("? commands: tap N, type N text, pick N index, back, home, lowmemory, quit");
             else
                 done();
         }

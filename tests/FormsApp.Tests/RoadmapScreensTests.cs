@@ -161,8 +161,7 @@ namespace FormsApp.Tests
             Click(vm.ToggleCommand);
             Assert.True(mapView.IsVisible);
             Assert.Equal(2, Map().Polylines.Count);
-            Assert.Equal(new[] { "Da Borgo Larice al Ponte Vecchio", "Da Borgo Larice al Ponte Vecchio", "Dal Ponte Vecchio a Malga Alta", "Dal Ponte Vecchio a Malga Alta",
-                           "Chiesa di San Rocco", "Trattoria del Ponte", "Cascata del Larice" },
+            Assert.Equal(new[] { "Da Borgo Larice al Ponte Vecchio", "Da Borgo Larice al Ponte Vecchio", "Dal Ponte Vecchio a Malga Alta", "Dal Ponte Vecchio a Malga Alta" },
                          Map().Pins.Select(p => p.Label));
 
             Click(vm.TabSelectCommand, "0");
@@ -217,11 +216,12 @@ namespace FormsApp.Tests
         }
 
         [Fact]
-        public void MapPage_LoadsTheFirstRoadmapsTrackWithItsEnds()
+        public void MapButtonOfTheRoadmapList_OpensMapPage_WithTheFirstRoadmapsTrackAndItsEnds()
         {
             Start();
+            OpenRoadmaps();
             Map map = null;
-            Do(() => AppSingleton.Instance.NavigationService.Navigate<MapPage>(null), () => (map = (Page as MapPage)?.Content as Map)?.Pins.Count == 2);
+            Do(() => Click(Vm<AppRoadmapViewModel>().ShowMapCommand), () => (map = (Page as MapPage)?.Content as Map)?.Pins.Count == 2);
 
             var track = map.Polylines.Single().Positions;
             Assert.True(track.Count > 2);

@@ -64,7 +64,7 @@ namespace DorviNor.Droid
 		}
 
 		protected void setFontSizeAgain() {
-			var label = Control;
+			var label = (EntryEditText)Control;
 			var element = (GarveVelEntry)Element;
 			if (label != null && element != null) {
 				var font = element.Font;

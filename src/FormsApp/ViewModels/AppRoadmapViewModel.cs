@@ -65,6 +65,7 @@ namespace FormsApp.ViewModels
 
             ShowMapCommand = new Command(obj =>
             {
+                AppSingleton.Instance.NavigationService.Navigate<MapPage>(null);
             });
         }
 

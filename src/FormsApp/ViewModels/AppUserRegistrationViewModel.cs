@@ -99,7 +99,7 @@ namespace FormsApp.ViewModels
         {
             IsFirstNameValid = !string.IsNullOrWhiteSpace(UserDetail.FirstName);
             IsLastNameValid = !string.IsNullOrWhiteSpace(UserDetail.LastName);
-            IsEmailValid = !string.IsNullOrWhiteSpace(UserDetail.Email) && UserDetail.Email.Contains("@");
+            IsEmailValid = !string.IsNullOrWhiteSpace(UserDetail.Email);
             IsPasswordValid = !string.IsNullOrEmpty(UserDetail.Password);
             if (!IsFirstNameValid || !IsLastNameValid || !IsEmailValid || !IsPasswordValid)
                 return;
