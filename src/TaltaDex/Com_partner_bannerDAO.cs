@@ -78,8 +78,7 @@ where 1=1";
 
         public static List<Com_partner_banner> getList(SKDBManagerInterface conn, SKSqlOptions options)
         {
-            // The query is built from new default options, so the options argument is not applied.
-            string query = getTableSelectString(new SKSqlOptions());
+            string query = getTableSelectString(options);
             SKLog.debug(query);
             return SKDAOBase.getGenericList(conn, new Com_partner_banner(), query)
                             .ConvertAll(x => (Com_partner_banner)x);

@@ -152,18 +152,21 @@ namespace TaltaDex {
 		}
 
 		/// <summary>
-		/// Only an active task still in the stack lowers activeDownloads.
+		/// Only an active task still in the stack lowers activeDownloads; its place goes to the
+		/// next queued task.
 		/// </summary>
 		public bool abortTask(SKDownloadTask task) {
 			log.idebug("Task Aborted");
 			if (task != null) {
+				bool freed = false;
 				lock (stack) {
 					if (stack.Contains(task)) {
 						this.removeTask(task);
-						if (task.isActive()) { this.activeDownloads--; }
+						if (task.isActive()) { this.activeDownloads--; freed = true; }
 					}
 				}
 				task.abortDownload();
+				if (freed) { this.checkDownloads(); }
 				return true;
 			}
 			return false;
@@ -217,8 +220,8 @@ namespace TaltaDex {
 
 		protected void taskFinished(SKDownloadTask task) {
 			log.idebug("Task Finished");
-			this.removeTask(task);
-			lock (stack) { this.activeDownloads -= 1; }
+			// A task that abortTask already took off the stack has given its place back there.
+			lock (stack) { if (this.removeTask(task)) { this.activeDownloads -= 1; } }
 			if(this.listener!=null) {
 				this.listener.SKDownloadSchedulerFinishedTask(this, task);
 			}
@@ -347,7 +350,8 @@ namespace TaltaDex {
 					lock (stack) {
 						overallProgress = (percentForTask * ((int)this.totalDownloads- this.stack.Count));
 						foreach (SKDownloadTask task in stack) {
-							if (task.isActive()) {
+							// A task whose size is not known yet (no answer so far) adds nothing.
+							if (task.isActive() && task.download.fileSizeBytes > 0) {
 								overallProgress += (percentForTask * ((double)task.download.downloadedBytes / (double)task.download.fileSizeBytes));
 							}
 						}

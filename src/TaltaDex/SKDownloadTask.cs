@@ -272,6 +272,8 @@ namespace TaltaDex {
 					this.taskDelegate.SKDownloadTaskCompleted(this, filePath, stream);
 				}
 			} else {
+				// Nothing of a failed download stays in the cache folder.
+				if (this.tmpFileStream != null) { this.tmpFileStream.Close(); this.tmpFileStream = null; SKFSUtils.DeleteFileAtPath(this.getTempFilePath()); }
 				if (this.taskHandler != null) {
 					this.status = SKDownloadTaskStatus.DownloadStatusError;
 					this.taskHandler.SKDownloadTaskFailed(this, error);

@@ -333,9 +333,9 @@ namespace TaltaDex
             string result = "";
             if (value != null)
             {
-                // Only the Milliseconds component (0 to 999) is written, so 1.5 seconds gives
-                // '500'. Null gives an empty string, not null.
-                result = string.Format("'{0}'", value.Value.Milliseconds);
+                // The whole span in milliseconds, so 1.5 seconds gives '1500'. Null gives an empty
+                // string, not null.
+                result = string.Format("'{0}'", (long)value.Value.TotalMilliseconds);
             }
             return result;
         }
@@ -360,7 +360,7 @@ namespace TaltaDex
         {
             if (value == null)
             {
-                return "%";
+                return "'%'";
             }
             return "'%" + stringToSql(value) + "%'";
         }

@@ -16,12 +16,12 @@ namespace Android.Webkit
 
         public void SetInitialScale(int scaleInPercent) { Scale = scaleInPercent; }
 
-        // In CSS pixels (a dp each); 0 while nothing is laid out.
+        // In CSS pixels; 0 while nothing is laid out. A CSS pixel is scale/100 physical pixels with an initial scale, else a dp.
         public int ContentHeight
         {
             get
             {
-                float width = Width / Context.Resources.DisplayMetrics.Density;
+                float width = Width / (Scale > 0 ? Scale / 100f : Context.Resources.DisplayMetrics.Density);
                 if (Document == null || width <= 0)
                     return 0;
                 string text = Regex.Replace(Document, "<(script|style)[^>]*>.*?</\\1>|<[^>]*>", " ", RegexOptions.Singleline | RegexOptions.IgnoreCase);

@@ -91,6 +91,9 @@ namespace FormsApp.Tests
             MainLoop.Run(() => ((TapGestureRecognizer)natura.GestureRecognizers[0]).SendTapped(natura));
             Assert.True(MainLoop.RunUntil(() => categories.Pois != null, 30000));
             Assert.Equal(new[] { "Cascata del Larice", "Belvedere del Lago" }, categories.Pois.Select(p => p.Name));
+            // The type search sends no position: the rows show no distance.
+            var poiRows = Descendants(activity.CurrentPage).OfType<ListView>().Last().TemplatedItems.Select(c => ((ViewCell)c).View);
+            Assert.Equal(new[] { "Natura", "Cascata del Larice" }, poiRows.SelectMany(Shown).Where(t => !t.StartsWith("/")).Take(2));
 
             MainLoop.Run(() => Descendants(activity.CurrentPage).OfType<ListView>().Last().SelectedItem = categories.Pois[1]);
             Assert.Equal(206, Shows<AppPoiDetailViewModel>().PoiDetail.ID);

@@ -103,7 +103,9 @@ namespace FormsApp.Tests
                 GarveVelLabel.HasNewBehaviour = true;
                 var label = new GarveVelLabel { Lines = 2, LineHeight = 1.5 };
                 var html = new GarveVelLabel { IsHtml = true };
-                RendererActivity.Show(label, html);
+                var given = new GarveVelLabel { IsHtml = true, Text = "<p>Hello <b>you</b>" };
+                RendererActivity.Show(label, html, given);
+                Assert.Equal("Hello you", RendererActivity.Native<TextView>(given).Text);
                 var native = RendererActivity.Native<TextView>(label);
                 Assert.Equal((2, 0f, 1.5f), (native.MaxLines, native.LineSpacingExtra, native.LineSpacingMultiplier));
                 Assert.Equal(int.MaxValue, RendererActivity.Native<TextView>(html).MaxLines);
@@ -234,9 +236,10 @@ namespace FormsApp.Tests
             Assert.Equal(-1, ((ColorDrawable)native.Background).Color.ToArgb());
             Assert.True(native.VerticalScrollBarEnabled);
 
-            int height = RendererActivity.Native<Android.Webkit.WebView>(sized).ContentHeight;
-            Assert.True(height > 21);
-            Assert.Equal(height / 3, sized.HeightRequest);
+            // At the renderer's scale of 100 a CSS pixel is a physical one: the page's 719 characters of 16-px type across the
+            // view's 1080 px make 6 lines of 21 px, 126 px, which the view takes as 42 dp.
+            Assert.Equal((1080, 126), (RendererActivity.Native<Android.Webkit.WebView>(sized).Width, RendererActivity.Native<Android.Webkit.WebView>(sized).ContentHeight));
+            Assert.Equal(42, sized.HeightRequest);
         }
 
         [Fact]

@@ -85,6 +85,8 @@ namespace FormsApp.Tests
                 Assert.Equal("''", SKUtils.stringToQuotedSql(null));
                 Assert.Equal("null", SKUtils.stringToQuotedSql(null, true));
                 Assert.Equal("'a''b'", SKUtils.stringToQuotedSql("a'b"));
+                Assert.Equal("'%'", SKUtils.stringToQuotedLikeSql(null));
+                Assert.Equal("'1500'", SKUtils.stringToSql(TimeSpan.FromSeconds(1.5)));
                 Assert.Equal("1", SKUtils.booleanToSql(true));
                 Assert.Equal("null", SKUtils.booleanToSql((bool?)null));
                 Assert.Equal("1.5", SKUtils.doubleToSql(1.5));

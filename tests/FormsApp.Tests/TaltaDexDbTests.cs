@@ -184,7 +184,7 @@ namespace FormsApp.Tests
         }
 
         [Fact]
-        public void BannersReadDates()
+        public void BannersReadDatesAndFilter()
         {
             AppDbManager db = NewDb(
                 "create table com_partner_banner (id integer primary key, title character varying, img1 character varying, img2 character varying, duration integer, rotation_rate integer, url character varying, date_start date, date_end date)",
@@ -192,6 +192,7 @@ namespace FormsApp.Tests
                 "insert into com_partner_banner values (2, 'Inverno', 'c.png', 'd.png', 5, 2, 'u', '2024-12-01 00:00:00', '2025-03-01 00:00:00')");
             Com_partner_banner b = Com_partner_bannerDAO.getItem(db, new Com_partner_banner_pkey(1));
             Assert.Equal(new DateTime(2024, 9, 30), b.date_end);
+            Assert.Equal("Estate", Com_partner_bannerDAO.getList(db, new SKSqlOptions { sqlFilter = " and [tb:com_partner_banner][fd:id = 1" }).Single().title);
         }
 
         [Fact]

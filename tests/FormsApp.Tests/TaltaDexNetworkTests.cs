@@ -5,6 +5,9 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using System.Net.Http;
 using System.Text.Json;
 using System.Threading;
@@ -52,7 +55,7 @@ namespace FormsApp.Tests
                 if (AbortOnStart != null) scheduler.abortTask(AbortOnStart);
                 AbortOnStart = null;
             }
-            public void SKDownloadSchedulerFinishedTask(SKDownloadScheduler scheduler, SKDownloadTask task) { }
+            public void SKDownloadSchedulerFinishedTask(SKDownloadScheduler scheduler, SKDownloadTask task) { Events.Enqueue("finished " + task.fileName); }
             public void SKDownloadSchedulerFinishedAllTasks(SKDownloadScheduler scheduler) { AllDone.Set(); }
             public void SKDownloadSchedulerOverallProgress(SKDownloadScheduler scheduler, double pct, double rate) { Overall.Enqueue(pct); }
             public void SKDownloadTaskProgress(SKDownloadTask task, long total, long done, double pct, double rate) { Events.Enqueue("progress " + task.fileName + " " + done + "/" + total); }
@@ -87,8 +90,15 @@ namespace FormsApp.Tests
             public void SKLocationManagerError(SKLocationManager manager, int code, string description) { Events.Add("error"); }
         }
 
+        // The scheduler with its count of running downloads in view.
+        class CountingScheduler : SKDownloadScheduler
+        {
+            public int Active { get { return activeDownloads; } }
+        }
+
         readonly string server;
         readonly string folder = "net-tests-" + Guid.NewGuid().ToString("N");
+        readonly List<object> stalled = new List<object>();
 
         public TaltaDexNetworkTests(ServerFixture fixture)
         {
@@ -97,6 +107,7 @@ namespace FormsApp.Tests
 
         public void Dispose()
         {
+            foreach (var listener in stalled.OfType<TcpListener>()) listener.Stop();
             if (Directory.Exists(Path.Combine(SKCostants.CachePath, folder))) Directory.Delete(Path.Combine(SKCostants.CachePath, folder), true);
         }
 
@@ -126,6 +137,51 @@ namespace FormsApp.Tests
             Assert.InRange(caller.Overall.Max(), 99.9, 100.1);
         }
 
+        // A server that sends the first bytes of a 20000-byte body and then nothing more; with no bytes, one that never answers.
+        string Stalling(int bytes)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            stalled.Add(listener);
+            if (bytes > 0)
+                Task.Run(() =>
+                {
+                    TcpClient client = listener.AcceptTcpClient();
+                    stalled.Add(client);
+                    client.GetStream().Read(new byte[4096]);
+                    client.GetStream().Write(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 20000\r\n\r\n"));
+                    client.GetStream().Write(new byte[bytes]);
+                });
+            return "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/file";
+        }
+
+        [Fact]
+        public void Scheduler_AbortingARunningTask_GivesItsPlaceToTheNextOne_AndCountsItOnce()
+        {
+            var scheduler = new CountingScheduler { maxDownloads = 2 };
+            var caller = new Downloads();
+            caller.Tasks = new List<SKDownloadTask>
+            {
+                scheduler.createUrlTask(Stalling(0), "silent.bin", folder, caller, false),
+                scheduler.createUrlTask(Stalling(8000), "half.bin", folder, caller, false),
+                scheduler.createUrlTask(server + "/files/gpx/1011.gpx", "1011.gpx", folder, caller)
+            };
+            caller.Tasks[1].progressMinSize = 1;
+            scheduler.listener = caller;
+            scheduler.downloadAll(caller.Tasks, false);
+
+            // One running task still without an answer leaves the overall progress a number.
+            Assert.True(SpinWait.SpinUntil(() => caller.Events.Contains("progress half.bin 8000/20000"), 10000), string.Join(";", caller.Events));
+            Assert.DoesNotContain(caller.Overall, double.IsNaN);
+            // Half-way through its body: the queued task takes its place.
+            scheduler.abortTask(caller.Tasks[1]);
+            Assert.True(SpinWait.SpinUntil(() => caller.Events.Contains("completed 1011.gpx True"), 10000), string.Join(";", caller.Events));
+            // Before its server answers: its cancelled request ends it once.
+            scheduler.abortTask(caller.Tasks[0]);
+            Assert.True(SpinWait.SpinUntil(() => caller.Events.Contains("finished silent.bin"), 10000), string.Join(";", caller.Events));
+            Assert.Equal(0, scheduler.Active);
+        }
+
         [Fact]
         public void Scheduler_AnalysesSizesFirst_SkipsFreshFiles_AndReportsMissingOnesAsFailed()
         {
@@ -141,6 +197,7 @@ namespace FormsApp.Tests
             Assert.Equal(SKDownloadTaskStatus.DownloadStatusError, caller.Tasks[2].status);
             Assert.Equal(1UL, scheduler.errors);
             Assert.Null(scheduler.getFullCachePathForFile("none.gpx", folder));
+            Assert.Null(scheduler.getFullCachePathForFile(".TMPnone.gpx", folder));
 
             // Same size and date as on the server: kept as it is. An older date: fetched again.
             string fresh = scheduler.getFullCachePathForFile("1011.gpx", folder), stale = scheduler.getFullCachePathForFile("1012.gpx", folder);

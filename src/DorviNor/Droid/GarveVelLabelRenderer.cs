@@ -38,6 +38,7 @@ namespace DorviNor.Droid
 				} else {
 					Control.SetLineSpacing((float)(Element as GarveVelLabel).LineHeight, 1);
 				}
+				setHtmlText();
 
 			} else {
 				setFontSizeAgain();
@@ -50,8 +51,13 @@ namespace DorviNor.Droid
 			
 			base.OnElementPropertyChanged (sender, e);
 			if (e.PropertyName == Label.TextProperty.PropertyName) {
-				// HTML rendering happens only on text changes, and only with no LineHeight set and no
-				// underline. Otherwise the text set by base stays.
+				setHtmlText();
+			}
+			setFontSizeAgain();
+		}
+		protected void setHtmlText() {
+				// HTML rendering happens when the renderer takes the element and on text changes, and
+				// only with no LineHeight set and no underline. Otherwise the text set by base stays.
 				if ((Element as GarveVelLabel).IsHtml && (Element as GarveVelLabel).LineHeight <= 0 && !(Element as GarveVelLabel).HasUnderline) {
 					if ((Element as GarveVelLabel).Text != null) {
 						string stringToSend = Element.Text;
@@ -64,9 +70,6 @@ namespace DorviNor.Droid
 						Control.SetText(Android.Text.Html.FromHtml(stringToSend), TextView.BufferType.Spannable);
 					}
 				}
-
-			}
-			setFontSizeAgain();
 		}
 		protected void setFontSizeAgain() {
 			var label = Control;
