@@ -100,7 +100,7 @@ namespace Xamarin.Forms
                 return hex.ToString();
             }
 
-            // Android's text sizes in dp.
+            // One text size in dp for every named size: no XAML of the app names one.
             public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes) { return 14; }
 
             public Color GetNamedColor(string name) { return Color.Default; }
