@@ -38,9 +38,10 @@ namespace SymeNia
             {
                 // A 3-character code is doubled, so "abc" becomes "abcabc". A leading "#" is
                 // optional.
-                if (hexColor.Length == 3)
+                string digits = hexColor.TrimStart('#');
+                if (digits.Length == 3)
                 {
-                    hexColor += hexColor;
+                    hexColor = digits + digits;
                 }
                 if (hexColor.StartsWith("#"))
                 {

@@ -158,6 +158,7 @@ namespace SymeNia
             set
             {
                 // Non-positive ids hide the image view; the previous image stays set on it.
+                image = value;
                 if (value > 0)
                 {
                     _imageView.SetImageResource(value);

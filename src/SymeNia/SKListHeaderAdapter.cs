@@ -448,9 +448,11 @@ namespace SymeNia
         }
 
         /// <summary>
-        /// Two view types let the list recycle headers and rows separately. ViewTypeCount is not
-        /// overridden here, and BaseAdapter's default is 1.
+        /// Two view types let the list recycle headers and rows separately. Rows are type 1 and
+        /// headers type 2, so ViewTypeCount must take in 0 to 2.
         /// </summary>
+        public override int ViewTypeCount => 3;
+
         public override int GetItemViewType(int position)
         {
             if (isIndexHeader(position))

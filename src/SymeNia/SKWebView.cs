@@ -75,13 +75,17 @@ namespace SymeNia
 		}
 
         /// <summary>
-        /// The base handler is not called here. The delegate decides whether to proceed or cancel.
+        /// The delegate decides whether to proceed or cancel; without one, the base handler cancels.
         /// </summary>
         public override void OnReceivedSslError(WebView view, SslErrorHandler handler, Android.Net.Http.SslError error)
         {
             if (ActionDelegate != null && ActionDelegate is SKWebViewClientDelegate)
             {
                 ((SKWebViewClientDelegate)ActionDelegate).OnReceivedSslError(view, handler, error);
+            }
+            else
+            {
+                base.OnReceivedSslError(view, handler, error);
             }
         }
 

@@ -228,14 +228,25 @@ namespace FormsApp.Tests
             public void OnReceivedError(WebView view, ClientError errorCode, string description, string failingUrl) { }
         }
 
+        class Handler : SslErrorHandler
+        {
+            public bool Cancelled;
+            public override void Cancel() { Cancelled = true; }
+        }
+
         [Fact]
-        public void WebViewClient_WithoutADelegate_LoadsTheLinkInTheSameView()
+        public void WebViewClient_WithoutADelegate_LoadsTheLinkInTheSameView_AndCancelsACertificateError()
         {
             var listener = new Listener();
             var view = new WebView(ctx);
-            view.SetWebViewClient(new SKWebViewClient(listener));
+            var client = new SKWebViewClient(listener);
+            view.SetWebViewClient(client);
             view.FollowLink("file:///pagina.html");
             Assert.Equal("file:///pagina.html", view.Url);
+
+            var handler = new Handler();
+            client.OnReceivedSslError(view, handler, new Android.Net.Http.SslError("https://pagina"));
+            Assert.True(handler.Cancelled);
         }
 
         [Fact]
@@ -252,6 +263,10 @@ namespace FormsApp.Tests
             button.Selected = false;
             Assert.Equal(Color.Black.ToArgb(), button.textView.CurrentTextColor);
             Assert.Equal(5, button.imageView.ImageResource);
+            button.Image = 9;
+            button.Selected = true;
+            button.Selected = false;
+            Assert.Equal(9, button.imageView.ImageResource);
             button.Title = " ";
             button.Image = 0;
             Assert.Equal(ViewStates.Gone, button.textView.Visibility);
@@ -299,6 +314,7 @@ namespace FormsApp.Tests
             Assert.Equal(unchecked((int)0xFFFF8000), SKAndroidHelper.HexToColor("#FF8000").ToArgb());
             Assert.Equal(unchecked((int)0x80FF8000), SKAndroidHelper.HexToColor("80FF8000").ToArgb());
             Assert.Equal(Color.Black, SKAndroidHelper.HexToColor("verde"));
+            Assert.Equal(unchecked((int)0xFFABCABC), SKAndroidHelper.HexToColor("#abc").ToArgb());
             Assert.Equal(unchecked((int)0xFFEFDFCF), SKAndroidHelper.InvertedColor(new Color(unchecked((int)0xFF102030))).ToArgb());
             Assert.Equal(unchecked((int)0x80EFDFCF), SKAndroidHelper.InvertedColor(new Color(unchecked((int)0x80102030))).ToArgb());
 

@@ -36,13 +36,23 @@ namespace SymeNia.SymeNia
         /// </summary>
         public bool Connect(string service)
         {
+            Socket?.Close();
             Socket = Device.CreateRfcommSocketToServiceRecord(UUID.FromString(service));
             if (Socket == null)
             {
                 return false;
             }
 
-            Socket.Connect();
+            try
+            {
+                Socket.Connect();
+            }
+            catch (Exception)
+            {
+                Socket.Close();
+                Socket = null;
+                throw;
+            }
 
             if (Socket != null)
             {

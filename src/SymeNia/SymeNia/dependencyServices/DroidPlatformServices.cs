@@ -315,7 +315,7 @@ namespace SymeNia.SymeNia.dependencyServices
                             }
                         }
 
-                        var stream = new System.IO.FileStream(outputPath, System.IO.FileMode.Create);
+                        using var stream = new System.IO.FileStream(outputPath, System.IO.FileMode.Create);
                         newCanvasBitmap.Compress(Bitmap.CompressFormat.Jpeg, 90, stream);
                         stream.Close();
 
@@ -419,7 +419,7 @@ namespace SymeNia.SymeNia.dependencyServices
                         canvas.DrawBitmap(frameImage, null,
                             new Rect(paintTo.Left, paintTo.Top, paintTo.Right, paintTo.Bottom), null);
 
-                        var stream = new System.IO.FileStream(outputPath, System.IO.FileMode.Create);
+                        using var stream = new System.IO.FileStream(outputPath, System.IO.FileMode.Create);
                         canvasBitmap.Compress(Bitmap.CompressFormat.Jpeg, 90, stream);
                         stream.Close();
 
