@@ -99,9 +99,8 @@ namespace TaltaDex
                 nodeMap.Add(0, root);
 
                 List<Cms_menu> items2 = new List<Cms_menu>();
-                // items2 is the same list object as items, so the removals below empty the
-                // caller's list.
-                items2 = items;
+                // items2 is a copy of items, so the removals below leave the caller's list as it was.
+                items2.AddRange(items);
 
                 Dictionary<int, Cms_menu> itemsMap = new Dictionary<int, Cms_menu>();   // mappa id e datarow
                 foreach (Cms_menu r in items2)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Text;
+using System.Text.RegularExpressions;
 namespace TaltaDex
 {
 	/// <summary>
@@ -127,21 +128,21 @@ id integer primary key not null
 			{
 				string filtro = sqlOptions.sqlFilter;
 				filtro = filtro.Replace("[tb:cms_menu]", "tbl." );
-				filtro = filtro.Replace("[fd:", "" );
+				filtro = Regex.Replace(filtro, @"\[fd:(\w*)\]?", "$1" );
 				selectString = selectString + "\n" + filtro;
 			}
 			if(!sqlOptions.sqlGroupBy.Trim().Equals(""))
 			{
 				string filtro = sqlOptions.sqlGroupBy;
 				filtro = filtro.Replace("[tb:cms_menu]", "tbl." );
-				filtro = filtro.Replace("[fd:", "" );
+				filtro = Regex.Replace(filtro, @"\[fd:(\w*)\]?", "$1" );
 				selectString = selectString + "\ngroup by " + filtro;
 			}
 			if(!sqlOptions.sqlOrderBy.Trim().Equals(""))
 			{
 				string filtro = sqlOptions.sqlOrderBy;
 				filtro = filtro.Replace("[tb:cms_menu]", "tbl." );
-				filtro = filtro.Replace("[fd:", "" );
+				filtro = Regex.Replace(filtro, @"\[fd:(\w*)\]?", "$1" );
 				selectString = selectString + "\norder by " + filtro;
 			} else {
 				selectString = selectString + "\norder by tbl.id";
@@ -182,7 +183,7 @@ id integer primary key not null
 				string filtro = sqlOptions.sqlFilter;
 				filtro = filtro.Replace("[tb:cms_menu]", "tbl." );
 				filtro = filtro.Replace("[tb:cms_menu_translation]", "cmt." );
-				filtro = filtro.Replace("[fd:", "" );
+				filtro = Regex.Replace(filtro, @"\[fd:(\w*)\]?", "$1" );
 				selectString = selectString + "\n" + filtro;
 			}
 			if(!sqlOptions.sqlGroupBy.Trim().Equals(""))
@@ -190,7 +191,7 @@ id integer primary key not null
 				string filtro = sqlOptions.sqlGroupBy;
 				filtro = filtro.Replace("[tb:cms_menu]", "tbl." );
 				filtro = filtro.Replace("[tb:cms_menu_translation]", "cmt." );
-				filtro = filtro.Replace("[fd:", "" );
+				filtro = Regex.Replace(filtro, @"\[fd:(\w*)\]?", "$1" );
 				selectString = selectString + "\ngroup by " + filtro;
 			}
 			if(!sqlOptions.sqlOrderBy.Trim().Equals(""))
@@ -198,7 +199,7 @@ id integer primary key not null
 				string filtro = sqlOptions.sqlOrderBy;
 				filtro = filtro.Replace("[tb:cms_menu]", "tbl." );
 				filtro = filtro.Replace("[tb:cms_menu_translation]", "cmt." );
-				filtro = filtro.Replace("[fd:", "" );
+				filtro = Regex.Replace(filtro, @"\[fd:(\w*)\]?", "$1" );
 				selectString = selectString + "\norder by " + filtro;
 			} else {
 				selectString = selectString + "\norder by tbl.id";

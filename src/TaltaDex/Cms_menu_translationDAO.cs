@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Text;
+using System.Text.RegularExpressions;
 namespace TaltaDex
 {
 	/// <summary>
@@ -72,21 +73,21 @@ id integer primary key not null
 			{
 				string filtro = sqlOptions.sqlFilter;
 				filtro = filtro.Replace("[tb:cms_menu_translation]", "tbl." );
-				filtro = filtro.Replace("[fd:", "" );
+				filtro = Regex.Replace(filtro, @"\[fd:(\w*)\]?", "$1" );
 				selectString = selectString + "\n" + filtro;
 			}
 			if(!sqlOptions.sqlGroupBy.Trim().Equals(""))
 			{
 				string filtro = sqlOptions.sqlGroupBy;
 				filtro = filtro.Replace("[tb:cms_menu_translation]", "tbl." );
-				filtro = filtro.Replace("[fd:", "" );
+				filtro = Regex.Replace(filtro, @"\[fd:(\w*)\]?", "$1" );
 				selectString = selectString + "\ngroup by " + filtro;
 			}
 			if(!sqlOptions.sqlOrderBy.Trim().Equals(""))
 			{
 				string filtro = sqlOptions.sqlOrderBy;
 				filtro = filtro.Replace("[tb:cms_menu_translation]", "tbl." );
-				filtro = filtro.Replace("[fd:", "" );
+				filtro = Regex.Replace(filtro, @"\[fd:(\w*)\]?", "$1" );
 				selectString = selectString + "\norder by " + filtro;
 			} else {
 				selectString = selectString + "\norder by tbl.id";

@@ -72,6 +72,7 @@ id integer primary key not null
 , direct_link character varying
 , direct_link_type character varying
 , json_params character varying
+, lang_id character varying
 )";
             return sql;
         }
@@ -570,7 +571,7 @@ id
 					sb.AppendFormat("{0} as ext_code_int, ", table.ext_code_int);
 					sb.AppendFormat("{0} as direct_link, ", SKUtils.stringToQuotedSql(table.direct_link, false));
 					sb.AppendFormat("{0} as direct_link_type, ", SKUtils.stringToQuotedSql(table.direct_link_type, false));
-					sb.AppendFormat("{0} as json_params\n ", SKUtils.stringToQuotedSql(table.json_params, false));
+					sb.AppendFormat("{0} as json_params, null as lang_id\n ", SKUtils.stringToQuotedSql(table.json_params, false));
 				} else {
 					sb.Append("union select ");
 					sb.AppendFormat("{0}, ", table.id);
@@ -615,7 +616,7 @@ id
 					sb.AppendFormat("{0}, ", table.ext_code_int);
 					sb.AppendFormat("{0}, ", SKUtils.stringToQuotedSql(table.direct_link, false));
 					sb.AppendFormat("{0}, ", SKUtils.stringToQuotedSql(table.direct_link_type, false));
-					sb.AppendFormat("{0}\n ", SKUtils.stringToQuotedSql(table.json_params, false));
+					sb.AppendFormat("{0}, null\n ", SKUtils.stringToQuotedSql(table.json_params, false));
 				}
 				i = i + 1;
 			}

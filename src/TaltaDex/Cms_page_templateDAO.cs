@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Text;
+using System.Text.RegularExpressions;
 namespace TaltaDex
 {
 	/// <summary>
@@ -80,21 +81,21 @@ id integer primary key not null
 			{
 				string filtro = sqlOptions.sqlFilter;
 				filtro = filtro.Replace("[tb:cms_page_template]", "tbl." );
-				filtro = filtro.Replace("[fd:", "" );
+				filtro = Regex.Replace(filtro, @"\[fd:(\w*)\]?", "$1" );
 				selectString = selectString + "\n" + filtro;
 			}
 			if(!sqlOptions.sqlGroupBy.Trim().Equals(""))
 			{
 				string filtro = sqlOptions.sqlGroupBy;
 				filtro = filtro.Replace("[tb:cms_page_template]", "tbl." );
-				filtro = filtro.Replace("[fd:", "" );
+				filtro = Regex.Replace(filtro, @"\[fd:(\w*)\]?", "$1" );
 				selectString = selectString + "\ngroup by " + filtro;
 			}
 			if(!sqlOptions.sqlOrderBy.Trim().Equals(""))
 			{
 				string filtro = sqlOptions.sqlOrderBy;
 				filtro = filtro.Replace("[tb:cms_page_template]", "tbl." );
-				filtro = filtro.Replace("[fd:", "" );
+				filtro = Regex.Replace(filtro, @"\[fd:(\w*)\]?", "$1" );
 				selectString = selectString + "\norder by " + filtro;
 			} else {
 				selectString = selectString + "\norder by tbl.id";
@@ -122,7 +123,7 @@ id integer primary key not null
 				string filtro = sqlOptions.sqlFilter;
 				filtro = filtro.Replace("[tb:cms_page_template]", "tbl." );
 				filtro = filtro.Replace("[tb:cms_page_template_translation]", "cptt." );
-				filtro = filtro.Replace("[fd:", "" );
+				filtro = Regex.Replace(filtro, @"\[fd:(\w*)\]?", "$1" );
 				selectString = selectString + "\n" + filtro;
 			}
 			if(!sqlOptions.sqlGroupBy.Trim().Equals(""))
@@ -130,7 +131,7 @@ id integer primary key not null
 				string filtro = sqlOptions.sqlGroupBy;
 				filtro = filtro.Replace("[tb:cms_page_template]", "tbl." );
 				filtro = filtro.Replace("[tb:cms_page_template_translation]", "cptt." );
-				filtro = filtro.Replace("[fd:", "" );
+				filtro = Regex.Replace(filtro, @"\[fd:(\w*)\]?", "$1" );
 				selectString = selectString + "\ngroup by " + filtro;
 			}
 			if(!sqlOptions.sqlOrderBy.Trim().Equals(""))
@@ -138,7 +139,7 @@ id integer primary key not null
 				string filtro = sqlOptions.sqlOrderBy;
 				filtro = filtro.Replace("[tb:cms_page_template]", "tbl." );
 				filtro = filtro.Replace("[tb:cms_page_template_translation]", "cptt." );
-				filtro = filtro.Replace("[fd:", "" );
+				filtro = Regex.Replace(filtro, @"\[fd:(\w*)\]?", "$1" );
 				selectString = selectString + "\norder by " + filtro;
 			} else {
 				selectString = selectString + "\norder by tbl.id";
@@ -435,7 +436,7 @@ id
 
 			if (!string.IsNullOrEmpty(lang_id))
 			{
-				sqlOptions.sqlFilter = sqlOptions.sqlFilter + sqlOptions.sqlFilter + "\n and ([tb:cms_page_template_translation]lang_id = " + "'" + lang_id.Replace("'", "''") + @"'
+				sqlOptions.sqlFilter = sqlOptions.sqlFilter + "\n and ([tb:cms_page_template_translation]lang_id = " + "'" + lang_id.Replace("'", "''") + @"'
  or tbl.lang_id = " + "'" + lang_id.Replace("'", "''") + @"'
  or [tb:cms_page_template_translation]lang_id is null)";
 			}

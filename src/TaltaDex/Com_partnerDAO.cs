@@ -505,6 +505,7 @@ id
 			}
 			// The reader must be closed before the connection is used again.
 			rs.Close();
+			cmd.Dispose();
 			if (ret <= 0) {
 				return 1;
 			}

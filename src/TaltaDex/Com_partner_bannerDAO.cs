@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.Common;
 using System.Data.SqlClient;
 
 namespace TaltaDex
@@ -86,11 +87,16 @@ where 1=1";
 
         public static int delete(SKDBManagerInterface conn, Com_partner_banner obj)
         {
-            // The delete matches on id alone and returns the count reported by executeUpdate.
-            string query = @"
-delete com_partner_banner tbl where
-  tbl.id=" + obj.id.ToString();
-            return conn.executeUpdate(query);
+            // The delete matches on id alone, passed as a parameter, and returns the number of rows removed.
+            using (DbCommand command = conn.getSysConn().CreateCommand())
+            {
+                command.CommandText = "delete from com_partner_banner where id = @id";
+                DbParameter id = command.CreateParameter();
+                id.ParameterName = "@id";
+                id.Value = obj.id;
+                command.Parameters.Add(id);
+                return command.ExecuteNonQuery();
+            }
         }
 
         /// <summary>

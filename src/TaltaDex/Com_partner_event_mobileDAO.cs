@@ -580,7 +580,7 @@ public static List<Com_partner_event_mobile> getList_id_gruppo(SKDBManagerInterf
 			if (newerFirst) {
 				// newerFirst orders by start date descending, then by start time descending.
 				// Otherwise the order is by start date ascending only.
-				sqlOptions.sqlOrderBy = "date(date_start) DESC, date(time_start) DESC";
+				sqlOptions.sqlOrderBy = "date(date_start) DESC, time(time_start) DESC";
 			} else {
 				sqlOptions.sqlOrderBy = "date(date_start) ASC";
 			}

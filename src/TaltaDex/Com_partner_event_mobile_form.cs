@@ -28,9 +28,8 @@ namespace TaltaDex
 		 */
 		public override void copyValue(SKFormInterface copy)
 		{
-			// The argument is cast to the item class, not to a form. A value of any other type
-			// throws InvalidCastException.
-			Com_partner_event_mobile x=(Com_partner_event_mobile)copy;
+			// The values are those of the item the other form holds.
+			Com_partner_event_mobile x=(Com_partner_event_mobile)copy.getItem();
 			com_partner_event_mobile.copyValue(x);
 		}
 

@@ -17,11 +17,11 @@ namespace TaltaDex
 		}
 
 		/// <summary>
-		/// The argument is cast to Com_partner, so a form passed here throws InvalidCastException.
-		/// Values are copied into the current record and the reference is not replaced.
+		/// The values of the record the other form holds are copied into the current record and
+		/// the reference is not replaced.
 		/// </summary>
 		override public void copyValue(SKFormInterface copy){
-			Com_partner app = (Com_partner)copy;
+			Com_partner app = (Com_partner)copy.getItem();
 			com_partner.copyValue(app);
 		}
 		

@@ -12,12 +12,12 @@ namespace TaltaDex
 		}
 		
 		/// <summary>
-		/// The argument is cast to Dms_documents, so it must be a record passed in as a form.
-		/// Values are copied into the held record rather than replacing it.
+		/// The values of the record the other form holds are copied into the held record rather
+		/// than replacing it.
 		/// </summary>
 		public override void copyValue(SKFormInterface copy)
 		{
-			Dms_documents copyWork=(Dms_documents)copy;
+			Dms_documents copyWork=(Dms_documents)copy.getItem();
 			dms_documents.copyValue(copyWork);
 		}
 		

@@ -452,8 +452,9 @@ namespace TaltaDex
 			if (rs2.Read ()) {
 				next = SKUtils.getDBInteger (rs2, "ultimo", next);
 			}
-			// The reader is closed here only when no exception was thrown.
+			// The reader is closed and the command released here only when no exception was thrown.
 			rs2.Close ();
+			cmd2.Dispose ();
 
 			if (next <= 0) {
 				next = 1;

@@ -12,12 +12,11 @@ namespace TaltaDex
 		}
 		
 		/// <summary>
-		/// The argument must really be a Dms_links, or the cast throws. Values are copied into the
-		/// held record.
+		/// The values of the record the other form holds are copied into the held record.
 		/// </summary>
 		public override void copyValue(SKFormInterface copy)
 		{
-			Dms_links copyWork=(Dms_links)copy;
+			Dms_links copyWork=(Dms_links)copy.getItem();
 			dms_links.copyValue(copyWork);
 		}
 		

@@ -78,6 +78,8 @@ namespace FormsApp.Tests
             menu.title = "Itinerari";
             Assert.Equal(1, Cms_menuDAO.update(db, menu));
             Assert.Equal("Itinerari", Cms_menuDAO.getList(db, new SKSqlOptions { sqlFilter = " and [tb:cms_menu][fd:level_up = 0" }).Single().title);
+            Assert.Equal("Musei", Cms_menuDAO.getList(db, new SKSqlOptions { sqlFilter = " and [tb:cms_menu][fd:level_up] = 1", sqlOrderBy = "[fd:title]" }).Single().title);
+            Assert.Equal("Museums", Cms_menuDAO.getTranslatedList(db, new SKSqlOptions { sqlFilter = " and [tb:cms_menu][fd:level_up] = 1" }, "en").Single().title);
             Assert.Equal(3, Cms_menuDAO.getNextId(db));
             Assert.Equal(1, Cms_menuDAO.delete(db, menu));
             Assert.Null(Cms_menuDAO.getItem(db, new Cms_menu_pkey(1)));
@@ -95,7 +97,7 @@ namespace FormsApp.Tests
             Assert.Equal(2, child.value.id);
             Assert.Equal(3, child.children.Single().value.id);
             Assert.Same(child, child.children[0].parent);
-            Assert.Empty(items);
+            Assert.Equal(4, items.Count);
             Assert.Null(Cms_menu.CreateTreeFromList(null));
         }
 
@@ -124,6 +126,8 @@ namespace FormsApp.Tests
             List<Cms_page> pages = Cms_pageDAO.getList(db, new SKSqlOptions());
             Assert.Equal(new[] { "Alpe Nuova", "B", "C" }, pages.Select(p => p.title));
             Assert.Null(pages[1].com_partner);
+            Assert.Equal(new[] { "Alpe Nuova", "B", "C" }, Cms_pageDAO.getTranslatedList(db, new SKSqlOptions(), "it").Select(p => p.title));
+            Assert.Equal("Alpe Nuova", Cms_pageDAO.getTranslatedItem(db, new Cms_page_pkey(1), "it").title);
             Assert.Equal(1, Cms_pageDAO.delete(db, page));
             Assert.Equal(4, Cms_pageDAO.getNextId(db));
         }
@@ -193,6 +197,30 @@ namespace FormsApp.Tests
             Com_partner_banner b = Com_partner_bannerDAO.getItem(db, new Com_partner_banner_pkey(1));
             Assert.Equal(new DateTime(2024, 9, 30), b.date_end);
             Assert.Equal("Estate", Com_partner_bannerDAO.getList(db, new SKSqlOptions { sqlFilter = " and [tb:com_partner_banner][fd:id = 1" }).Single().title);
+            Assert.Equal(1, Com_partner_bannerDAO.delete(db, b));
+            Assert.Null(Com_partner_bannerDAO.getItem(db, new Com_partner_banner_pkey(1)));
+        }
+
+        static SKFormInterface Holding(SKFormInterface form, SKBeanInterface item) { form.setItem(item); return form; }
+
+        [Fact]
+        public void FormsCopyValuesFromAnotherForm()
+        {
+            Com_partner_form partner = new Com_partner_form();
+            partner.copyValue(Holding(new Com_partner_form(), new Com_partner { name = "Rifugio Alpe" }));
+            Assert.Equal("Rifugio Alpe", partner.getCom_partner().name);
+            Com_partner_event_mobile_form ev = new Com_partner_event_mobile_form();
+            ev.copyValue(Holding(new Com_partner_event_mobile_form(), new Com_partner_event_mobile { title = "Sagra" }));
+            Assert.Equal("Sagra", ev.getCom_partner_event_mobile().title);
+            Com_partner_event_category_name_form cat = new Com_partner_event_category_name_form();
+            cat.copyValue(Holding(new Com_partner_event_category_name_form(), new Com_partner_event_category_name { title = "Feste" }));
+            Assert.Equal("Feste", cat.getCom_partner_event_category_name().title);
+            Dms_documents_form doc = new Dms_documents_form();
+            doc.copyValue(Holding(new Dms_documents_form(), new Dms_documents { title = "Mappa" }));
+            Assert.Equal("Mappa", doc.getDms_documents().title);
+            Dms_links_form link = new Dms_links_form();
+            link.copyValue(Holding(new Dms_links_form(), new Dms_links { path = "doc/a.pdf" }));
+            Assert.Equal("doc/a.pdf", link.getDms_links().path);
         }
 
         [Fact]
