@@ -60,7 +60,10 @@ namespace TaltaDex
 			{
 				string endpoint = string.Format("{2}/maps/api/geocode/xml?latlng={0},{1}&sensor=false", location.latitude.doubleToSql(), location.longitude.doubleToSql(), Environment.GetEnvironmentVariable("SK_GEOCODING_BASE_URL") ?? "http://maps.google.com");
 				MemoryStream stream;
-				stream = new MemoryStream(new WebClient().DownloadData(endpoint));
+				using (WebClient client = new WebClient())
+				{
+					stream = new MemoryStream(client.DownloadData(endpoint));
+				}
 
 
 				XmlSerializer serializer = new XmlSerializer(typeof(GoogleGeocodeResponse));
@@ -196,14 +199,14 @@ namespace TaltaDex
 		}
 
 		/// <summary>
-		/// Callbacks run while the listener lock is held, so a listener that adds or removes
-		/// listeners from a callback changes the list during enumeration.
+		/// Callbacks run while the listener lock is held, over a copy of the list, so a listener
+		/// may add or remove listeners from a callback.
 		/// </summary>
 		protected void notifyLocationManagerReady()
 		{
 			lock (_listeners)
 			{
-				foreach (WeakReference weakRef in _listeners)
+				foreach (WeakReference weakRef in _listeners.ToArray())
 				{
 					if (weakRef.IsAlive && weakRef.Target != null)
 					{
@@ -217,7 +220,7 @@ namespace TaltaDex
 		{
 			lock (_listeners)
 			{
-				foreach (WeakReference weakRef in _listeners)
+				foreach (WeakReference weakRef in _listeners.ToArray())
 				{
 					if (weakRef.IsAlive && weakRef.Target != null)
 					{
@@ -231,7 +234,7 @@ namespace TaltaDex
 		{
 			lock (_listeners)
 			{
-				foreach (WeakReference weakRef in _listeners)
+				foreach (WeakReference weakRef in _listeners.ToArray())
 				{
 					if (weakRef.IsAlive && weakRef.Target != null)
 					{
@@ -245,7 +248,7 @@ namespace TaltaDex
 		{
 			lock (_listeners)
 			{
-				foreach (WeakReference weakRef in _listeners)
+				foreach (WeakReference weakRef in _listeners.ToArray())
 				{
 					if (weakRef.IsAlive && weakRef.Target != null)
 					{

@@ -280,7 +280,7 @@ namespace TaltaDex
 					request.UserAgent = userAgent;
 				}
 				request.Method = "POST";
-				request.ContentType = "text/xml; charset=utf-8)";
+				request.ContentType = "text/xml; charset=utf-8";
 				request.ContentLength = postBytes.Length;
 
 				Stream requestStream = request.GetRequestStream();
@@ -334,9 +334,8 @@ namespace TaltaDex
 				logBuilder.AppendFormat("<country>{0}</country>", xmlEscape(log.country));
 				logBuilder.AppendFormat("<latitude>{0}</latitude> " +
 										   "<longitude>{1}</longitude>", log.latitude.doubleToSql(), log.longitude.doubleToSql());
-				// The time is formatted from DateTime.Now and a fixed +02:00 offset is added,
-				// whatever the device's time zone.
-				logBuilder.AppendFormat("<log_time>{0}+02:00</log_time>", log.logTime.Value.ToString("yyyy-MM-ddTHH:mm:ss.fff"));
+				// The time is formatted from DateTime.Now with the device's own offset from UTC.
+				logBuilder.AppendFormat("<log_time>{0}</log_time>", log.logTime.Value.ToString("yyyy-MM-ddTHH:mm:ss.fffzzz"));
 
 				logBuilder.AppendFormat("<service_name>{0}</service_name>", xmlEscape(log.serviceName));
 				logBuilder.AppendFormat("<service_param>{0}</service_param>", xmlEscape(log.serviceParam));

@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Threading.Tasks;
 using TaltaDex;
 using TaltaDex.Helpers;
 using Xunit;
@@ -51,6 +52,21 @@ namespace FormsApp.Tests
             Assert.Equal(date, SKProperties.GetDate("Last"));
             Assert.True(SKProperties.SetValue("TokenString", "def", null, true));
             Assert.Equal("def", SKProperties.GetValue("TokenString"));
+        }
+
+        [Fact]
+        public void Properties_SetOnOneThread_WhileAnotherSavesAndReads()
+        {
+            PropertiesFile.Use(Path.Combine(Path.GetTempPath(), "taltadex-props-" + Guid.NewGuid().ToString("N") + ".xml"));
+            Assert.True(SKProperties.SetValue("Start", "1"));
+            var writer = Task.Run(() => { for (int i = 0; i < 5000; i++) Assert.True(SKProperties.SetValue("Key" + i, "v" + i)); });
+            while (!writer.IsCompleted)
+            {
+                Assert.True(SKProperties.SaveChanges());
+                Assert.Equal("1", SKProperties.GetValue("Start"));
+            }
+            writer.Wait();
+            Assert.Equal("v4999", SKProperties.GetValue("Key4999"));
         }
 
         [Fact]

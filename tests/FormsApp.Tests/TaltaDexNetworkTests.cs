@@ -84,9 +84,14 @@ namespace FormsApp.Tests
         class Listener : SKLocationManagerListener
         {
             public readonly List<string> Events = new List<string>();
+            public bool LeavesOnUpdate;
             public void SKLocationManagerReady(SKLocationManager manager) { Events.Add("ready"); }
             public void SKLocationManagerAuthDenied(SKLocationManager manager) { Events.Add("denied"); }
-            public void SKLocationManagerUpdate(SKLocationManager manager, SKLocation location) { Events.Add(string.Format(CultureInfo.InvariantCulture, "{0},{1}", location.latitude, location.longitude)); }
+            public void SKLocationManagerUpdate(SKLocationManager manager, SKLocation location)
+            {
+                Events.Add(string.Format(CultureInfo.InvariantCulture, "{0},{1}", location.latitude, location.longitude));
+                if (LeavesOnUpdate) manager.removeListener(this);
+            }
             public void SKLocationManagerError(SKLocationManager manager, int code, string description) { Events.Add("error"); }
         }
 
@@ -279,6 +284,15 @@ namespace FormsApp.Tests
             Assert.InRange(new SKLocation(46.1, 9.4, 0).distanceFromLocation(gps.lastLocation), 36700, 36850);
             Assert.Equal(0, gps.lastLocation.distanceFromCoordinates(45.8, 9.2));
             Assert.Equal(double.MaxValue, SKLocationManager.distanceBetweenLocations(gps.lastLocation, null));
+
+            // A listener that leaves from its own update does not keep the next one from hearing it.
+            var leaving = new Listener { LeavesOnUpdate = true };
+            gps.addListener(leaving);
+            gps.addListener(listener);
+            gps.moveTo(45.9, 9.3);
+            gps.moveTo(46.0, 9.3);
+            Assert.Equal(new[] { "45.9,9.3" }, leaving.Events);
+            Assert.Equal(new[] { "ready", "46.1,9.4", "45.9,9.3", "46,9.3" }, listener.Events);
 
             var at = new SKLocation(45.93, 9.07, 0);
             SKGeoPosition place = SKLocationManager.reverseGeocode(at);

@@ -62,7 +62,10 @@ namespace TaltaDex.Helpers
             {
                 var ds = (System.Data.DataSet)ser.Deserialize(reader);
                 DataTable tmpTable = ds.Tables["appDataTable"];
-                dataTable.Merge(tmpTable);
+                lock (ser)
+                {
+                    dataTable.Merge(tmpTable);
+                }
                 reader.Close();
                 return true;
             }
@@ -105,7 +108,10 @@ namespace TaltaDex.Helpers
                 SKLog.debug("[SKProperties] Adding xml from file: " + xmlPath);
                 if (SKFSUtils.FileExistsAtPath(xmlPath))
                 {
-                    return addFromXmlStreamReader(new StreamReader(xmlPath));
+                    using (StreamReader reader = new StreamReader(xmlPath))
+                    {
+                        return addFromXmlStreamReader(reader);
+                    }
                 }
             }
             catch (Exception e)
@@ -149,7 +155,7 @@ namespace TaltaDex.Helpers
                         // The table name "appDataTable" must match the one written by SaveChanges.
                         // A file without it leaves dataTable null, and the call then reports
                         // success.
-                        TextReader reader = new StreamReader(filePath);
+                        using TextReader reader = new StreamReader(filePath);
                         dataSet = (DataSet)ser.Deserialize(reader);
                         dataTable = dataSet.Tables["appDataTable"];
                         reader.Close();
@@ -211,12 +217,15 @@ namespace TaltaDex.Helpers
             {
                 return defaultValue;
             }
-            DataRow row = GetRow(key);
-            if (row != null)
+            lock (ser)
             {
-                // Column 1 is "value". Column 0 is the key and column 2 is the description.
-                string value = (string)row[1];
-                return value;
+                DataRow row = GetRow(key);
+                if (row != null)
+                {
+                    // Column 1 is "value". Column 0 is the key and column 2 is the description.
+                    string value = (string)row[1];
+                    return value;
+                }
             }
             return defaultValue;
         }
@@ -238,39 +247,42 @@ namespace TaltaDex.Helpers
             }
             try
             {
-                DataRow row = GetRow(key);
-                bool insertedRow = false;
-                if (row == null)
+                lock (ser)
                 {
-                    row = dataTable.NewRow();
-                    insertedRow = true;
-                }
-                if (value != null)
-                {
-                    row[0] = key;
-                    row[1] = value;
-                    if (description == null)
+                    DataRow row = GetRow(key);
+                    bool insertedRow = false;
+                    if (row == null)
                     {
-                        // An empty string is stored instead of null, so every row written here has
-                        // a non-null description.
-                        description = "";
+                        row = dataTable.NewRow();
+                        insertedRow = true;
                     }
-                    row[2] = description;
-                    if (insertedRow)
+                    if (value != null)
                     {
-                        dataTable.Rows.Add(row);
+                        row[0] = key;
+                        row[1] = value;
+                        if (description == null)
+                        {
+                            // An empty string is stored instead of null, so every row written here has
+                            // a non-null description.
+                            description = "";
+                        }
+                        row[2] = description;
+                        if (insertedRow)
+                        {
+                            dataTable.Rows.Add(row);
+                        }
                     }
-                }
-                // Remove if value and description are nil
-                else if (!insertedRow)
-                {
-                    // Unless save is true, a removed row reappears after restart.
-                    dataTable.Rows.Remove(row);
-                }
-                // Should save?
-                if (save)
-                {
-                    return SaveChanges();
+                    // Remove if value and description are nil
+                    else if (!insertedRow)
+                    {
+                        // Unless save is true, a removed row reappears after restart.
+                        dataTable.Rows.Remove(row);
+                    }
+                    // Should save?
+                    if (save)
+                    {
+                        return SaveChanges();
+                    }
                 }
             }
             catch (Exception e)
