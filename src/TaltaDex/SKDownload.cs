@@ -234,13 +234,16 @@ namespace TaltaDex
 							SKLog.debug(ex);
 						}
 						analyzed = true;
-						// lancio il delegate e chiudo proprio la risposta
+						// lancio il delegate e chiudo proprio la risposta (il delegate puo' gia' avviare il GET)
+						HttpWebResponse headResponse = response;
 						if (headRequestDelegate != null) {
-							headRequestDelegate(this, response, null);
+							headRequestDelegate(this, headResponse, null);
 						}
-						response.Close();
+						headResponse.Close();
 					} else {
+						HttpWebResponse headResponse = response;
 						manageError(headRequest, responseDescription);
+						headResponse.Close();
 					}
 				}
 			} else {
@@ -305,8 +308,8 @@ namespace TaltaDex
 							// ora eseguo un repeat
 							downloadedBytes = 0;
 							// Stops once ContentLength bytes have arrived; with an unknown length
-							// of -1 nothing is read.
-							while (fileSizeBytes > downloadedBytes) {
+							// of -1 it reads until the body ends.
+							while (fileSizeBytes < 0 || fileSizeBytes > downloadedBytes) {
 								int readed = streamResponse.Read(bufferRead, 0, BUFFER_SIZE);
 								if (readed <= 0) {
 									break;
@@ -329,6 +332,11 @@ namespace TaltaDex
 								// aggiungo in scrittura
 								streamOut.Write(bufferRead, 0, readed);
 							}
+
+							// Rewinds so the caller reads the body from the start.
+							if (streamOut.CanSeek) {
+								streamOut.Seek(0, SeekOrigin.Begin);
+							}
 						}
 
 						// Also returned on a non-200 answer, without an error callback and without
@@ -342,6 +350,13 @@ namespace TaltaDex
 				{
 					SKLog.log(ex);
 					manageError(request, ex.Message);
+				}
+				finally
+				{
+					// Closed once the body is read, or when a failure leaves it unread, so its connection is let go.
+					if (response != null) {
+						response.Close();
+					}
 				}
 			} else {
 				manageError("Invalid request", false);

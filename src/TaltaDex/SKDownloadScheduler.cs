@@ -142,9 +142,12 @@ namespace TaltaDex {
 		public void unregisterDelegate(SKDownloadTaskDelegate target) {
 			if (target != null) {
 				lock (stack) {
-					foreach (SKDownloadTask task in stack) {
-						if (task.taskHandler == target) {
-							task.taskHandler = null;
+					// Also the tasks waiting, analyzed, for the download pass.
+					lock (analyzedTasks) {
+						foreach (SKDownloadTask task in stack.Concat(analyzedTasks)) {
+							if (task.taskHandler == target) {
+								task.taskHandler = null;
+							}
 						}
 					}
 				}
@@ -329,9 +332,9 @@ namespace TaltaDex {
 			if (this.listener != null) {
 				double overallProgress = 0;
 				// In sized mode, progress is bytes done over the total size found during analysis.
-				// For example, 30 MB finished plus 10 MB in flight out of 80 MB gives 50. If every
-				// size was 0, this divides by zero.
-				if (analyzedAll) {
+				// For example, 30 MB finished plus 10 MB in flight out of 80 MB gives 50. If no size
+				// was found, progress is counted by tasks as below.
+				if (analyzedAll && this.totalDownloadSize > 0) {
 					ulong totalDownloadedBytes = this.downloadedSize;
 					lock (stack) {
 						foreach (SKDownloadTask task in stack) {

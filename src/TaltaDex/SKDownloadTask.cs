@@ -522,6 +522,8 @@ namespace TaltaDex {
 		public void stopDownload() {
 			this.taskOperation = SK_TASK_OPERATION.SK_TASK_NOP;
 			this.download.abortDownload();
+			// As after a failure, the partial temporary file is closed and removed.
+			if (this.tmpFileStream != null) { this.tmpFileStream.Close(); this.tmpFileStream = null; SKFSUtils.DeleteFileAtPath(this.getTempFilePath()); }
 		}
 
 		/// <summary>
@@ -531,6 +533,7 @@ namespace TaltaDex {
 			this.taskOperation = SK_TASK_OPERATION.SK_TASK_NOP;
 			this.taskHandler = null;
 			this.download.abortDownload();
+			if (this.tmpFileStream != null) { this.tmpFileStream.Close(); this.tmpFileStream = null; SKFSUtils.DeleteFileAtPath(this.getTempFilePath()); }
 		}
 
 		/// <summary>
@@ -538,9 +541,10 @@ namespace TaltaDex {
 		/// (su file temporaneo se la cache e' abilitata)
 		/// </summary>
 		protected void checkAndStartDownload() {
-			// The cached file is reused only when it exists, is not stale and the download is not
-			// forced. Otherwise it is fetched again into the temporary file.
-			if(this.fileExistsInCache() && !this.isFileOutOfdate() && !this.forceDownload) {
+			// The cached file is reused only when it exists, an analysis that succeeded found it
+			// not stale and the download is not forced. Otherwise it is fetched again into the
+			// temporary file.
+			if(this.fileExistsInCache() && this.validateFileInCache() && !this.forceDownload) {
 				this.isFromCache = true;
 				if (this.taskHandler != null) {
 					this.taskHandler.SKDownloadTaskCompleted(this, this.getFilePath(), null);
@@ -548,6 +552,8 @@ namespace TaltaDex {
 				if (this.taskDelegate != null) {
 					this.taskDelegate.SKDownloadTaskCompleted(this, this.getFilePath(), null);
 				}
+				// Idle again, as at the end of a download.
+				this.taskOperation = SK_TASK_OPERATION.SK_TASK_NOP;
 			} else {
 				if (this.isCacheEnabled()) {
 					// Any leftover temporary file is deleted first, so the new download starts
@@ -574,6 +580,7 @@ namespace TaltaDex {
 				if (this.taskDelegate != null) {
 					this.taskDelegate.SKDownloadTaskCompleted(this, this.getFilePath(), null);
 				}
+				this.taskOperation = SK_TASK_OPERATION.SK_TASK_NOP;
 			} else {
 				if (this.isCacheEnabled()) {
 					SKFSUtils.DeleteFileAtPath(this.getTempFilePath());
@@ -581,6 +588,10 @@ namespace TaltaDex {
 					this.download.streamOut = this.tmpFileStream;
 				}
 				Stream stream = this.download.startSyncDownload();
+				// A failed download has already been reported as failed through finishDelegate.
+				if (stream == null) {
+					return;
+				}
 				if (this.isCacheEnabled()) {
 					// stream is set to null because the data is now in the cached file, and
 					// callers read it by path.

@@ -44,6 +44,7 @@ namespace FormsApp.Tests
             public readonly ConcurrentQueue<double> Overall = new ConcurrentQueue<double>();
             public List<SKDownloadTask> Tasks;
             public SKDownloadTask AbortOnStart;
+            public Downloads UnregisterOnAnalyze;
             public int MostActive;
 
             int active;
@@ -61,7 +62,11 @@ namespace FormsApp.Tests
             public void SKDownloadTaskProgress(SKDownloadTask task, long total, long done, double pct, double rate) { Events.Enqueue("progress " + task.fileName + " " + done + "/" + total); }
             public void SKDownloadTaskCompleted(SKDownloadTask task, string path, Stream data) { Interlocked.Decrement(ref active); Events.Enqueue("completed " + task.fileName + " " + (path == task.getFilePath())); }
             public void SKDownloadTaskFailed(SKDownloadTask task, string error) { Interlocked.Decrement(ref active); Events.Enqueue("failed " + task.fileName); }
-            public void SKDownloadTaskFinishedAnalyze(SKDownloadTask task, DateTime at, string error) { Events.Enqueue("analyzed " + task.fileName); }
+            public void SKDownloadTaskFinishedAnalyze(SKDownloadTask task, DateTime at, string error)
+            {
+                Events.Enqueue("analyzed " + task.fileName);
+                if (UnregisterOnAnalyze != null) ((SKDownloadScheduler)task.taskDelegate).unregisterDelegate(UnregisterOnAnalyze);
+            }
             public void SKDownloadTaskStartedDownload(SKDownloadTask task, DateTime at) { Events.Enqueue("started " + task.fileName); }
 
             public void Run(SKDownloadScheduler scheduler, bool analyzeAllFirst)
@@ -175,11 +180,70 @@ namespace FormsApp.Tests
             Assert.DoesNotContain(caller.Overall, double.IsNaN);
             // Half-way through its body: the queued task takes its place.
             scheduler.abortTask(caller.Tasks[1]);
+            Assert.Null(scheduler.getFullCachePathForFile(".TMPhalf.bin", folder));
             Assert.True(SpinWait.SpinUntil(() => caller.Events.Contains("completed 1011.gpx True"), 10000), string.Join(";", caller.Events));
             // Before its server answers: its cancelled request ends it once.
             scheduler.abortTask(caller.Tasks[0]);
             Assert.True(SpinWait.SpinUntil(() => caller.Events.Contains("finished silent.bin"), 10000), string.Join(";", caller.Events));
             Assert.Equal(0, scheduler.Active);
+        }
+
+        // A server that answers one request with the given head and body and then waits; hungUp is set when the client closes the connection.
+        string Answering(string head, byte[] body, ManualResetEventSlim hungUp = null)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            stalled.Add(listener);
+            Task.Run(() =>
+            {
+                TcpClient client = listener.AcceptTcpClient();
+                stalled.Add(client);
+                client.GetStream().Read(new byte[4096]);
+                client.GetStream().Write(Encoding.ASCII.GetBytes(head + "\r\n\r\n"));
+                client.GetStream().Write(body);
+                if (client.GetStream().Read(new byte[1]) == 0) hungUp?.Set();
+            });
+            return "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/file";
+        }
+
+        [Fact]
+        public void Download_Blocking_ReturnsTheWholeBodyFromItsStart_WithOrWithoutALength_AndHangsUpWhenItFails()
+        {
+            Assert.Equal(ServerFile("1011.gpx"), ReadAll(new SKDownload(server + "/files/gpx/1011.gpx").startSyncDownload()));
+            // No length given: the body comes in chunks.
+            byte[] chunks = Encoding.ASCII.GetBytes(ServerFile("1011.gpx").Length.ToString("X") + "\r\n").Concat(ServerFile("1011.gpx")).Concat(Encoding.ASCII.GetBytes("\r\n0\r\n\r\n")).ToArray();
+            Assert.Equal(ServerFile("1011.gpx"), ReadAll(new SKDownload(Answering("HTTP/1.1 200 OK\r\nTransfer-Encoding: chunked", chunks)).startSyncDownload()));
+
+            // The body stops half-way: the download gives up and lets the connection go.
+            var hungUp = new ManualResetEventSlim();
+            var download = new SKDownload(Answering("HTTP/1.1 200 OK\r\nContent-Length: 20000", new byte[8000], hungUp)) { timeout = 500 };
+            Assert.Null(download.startSyncDownload());
+            Assert.True(hungUp.Wait(5000));
+        }
+
+        static byte[] ReadAll(Stream stream)
+        {
+            var copy = new MemoryStream();
+            stream.CopyTo(copy);
+            return copy.ToArray();
+        }
+
+        [Fact]
+        public void Scheduler_UnregisteringAHandlerDuringTheAnalysis_KeepsTheDownloadsFromIt()
+        {
+            var scheduler = new SKDownloadScheduler { maxDownloads = 1 };
+            var first = new Downloads();
+            var second = new Downloads { UnregisterOnAnalyze = first };
+            second.Tasks = new List<SKDownloadTask>
+            {
+                scheduler.createUrlTask(server + "/files/gpx/1011.gpx", "1011.gpx", folder, first),
+                scheduler.createUrlTask(server + "/files/gpx/1012.gpx", "1012.gpx", folder, second)
+            };
+            second.Run(scheduler, true);
+
+            Assert.Equal(new[] { "analyzed 1011.gpx" }, first.Events);
+            Assert.Contains("completed 1012.gpx True", second.Events);
+            Assert.Contains("finished 1011.gpx", second.Events);
         }
 
         [Fact]
@@ -205,14 +269,39 @@ namespace FormsApp.Tests
             File.WriteAllBytes(fresh, new byte[ServerFile("1011.gpx").Length]);
             File.SetLastWriteTime(fresh, freshDate);
             File.SetLastWriteTime(stale, staleDate.AddDays(-1));
+            // A service that answers no HEAD gives no size or date to check its cached answer by: fetched again.
+            string answer = Path.Combine(SKCostants.CachePath, folder, "category.json");
+            File.WriteAllText(answer, "{}");
             var again = new Downloads();
             var second = new SKDownloadScheduler();
             again.Tasks = new[] { "1011.gpx", "1012.gpx" }.Select(n => second.createUrlTask(server + "/files/gpx/" + n, n, folder, again)).ToList();
+            again.Tasks.Add(second.createUrlTask(server + "/api/it/category", "category.json", folder, again));
             again.Run(second, false);
 
             Assert.Equal(new byte[ServerFile("1011.gpx").Length], File.ReadAllBytes(fresh));
             Assert.Equal(ServerFile("1012.gpx"), File.ReadAllBytes(stale));
             Assert.Equal(staleDate, File.GetLastWriteTime(stale));
+            Assert.StartsWith("{\"Result\":true", File.ReadAllText(answer));
+            // The task that kept its fresh file can run again.
+            second.pushTask(again.Tasks[0]);
+            Assert.Equal(2, again.Events.Count(e => e == "finished 1011.gpx"));
+        }
+
+        [Fact]
+        public void DownloadTask_BlockingStart_ReportsAFailureAsSuch_AndHandsAFreshFileOverEachTime()
+        {
+            string cache = Path.Combine(SKCostants.CachePath, folder);
+            Directory.CreateDirectory(cache);
+            var caller = new Downloads();
+            new SKDownloadTask(server + "/files/gpx/none.gpx", caller, null, cache, true, "none.gpx").startSyncDownload();
+            Assert.Equal(new[] { "failed none.gpx" }, caller.Events);
+
+            // A forced download puts a fresh copy in the cache; a task that checks it first hands it over at each start.
+            new SKDownloadTask(server + "/files/gpx/1011.gpx", caller, null, cache, true, "1011.gpx").startSyncDownload();
+            var task = new SKDownloadTask(server + "/files/gpx/1011.gpx", caller, null, cache, false, "1011.gpx");
+            for (int i = 0; i < 3; i++) task.startSyncDownload();
+            Assert.Equal(ServerFile("1011.gpx"), File.ReadAllBytes(task.getFilePath()));
+            Assert.Equal(4, caller.Events.Count(e => e == "completed 1011.gpx True"));
         }
 
         [Fact]
