@@ -87,9 +87,9 @@ namespace DorviNor
                         RemovePage(MainNavigationPage, MainNavigationPage.Navigation.NavigationStack[0]);
                     }
                 }
-                // When more steps are requested than the inner stack holds, the excess is counted
-                // against the main stack and navigation falls back to it.
-                if (CurrentNavigationPage != MainNavigationPage && numberOfSteps > CurrentNavigationPage.Navigation.NavigationStack.Count)
+                // When as many steps as the inner stack holds or more are requested (it keeps its top
+                // page), the excess is counted against the main stack and navigation falls back to it.
+                if (CurrentNavigationPage != MainNavigationPage && numberOfSteps >= CurrentNavigationPage.Navigation.NavigationStack.Count)
                 {
                     numberOfSteps = numberOfSteps - CurrentNavigationPage.Navigation.NavigationStack.Count;
                     CurrentNavigationPage = MainNavigationPage;
@@ -197,12 +197,15 @@ namespace DorviNor
 
         /// <summary>
         /// The outgoing page is captured before the pop so both sides can be notified afterwards.
-        /// Going back onto a side-menu page makes its detail navigation current again.
+        /// Going back onto a side-menu page makes its detail navigation current again. A detail
+        /// stack with only its root leaves the back step to the main stack, as CanGoBack does.
         /// </summary>
         protected async void DoGoBack()
         {
             logger.idebug("GOING BACK");
             this.PrintStack();
+            if (CurrentNavigationPage != MainNavigationPage && CurrentNavigationPage.Navigation.NavigationStack.Count <= 1)
+                CurrentNavigationPage = MainNavigationPage;
             Page outgoingPage = CurrentNavigationPage.CurrentPage;
 
             this.UnBindPage(this.CurrentNavigationPage.CurrentPage);
@@ -274,7 +277,8 @@ namespace DorviNor
         /// <summary>
         /// Brings a tagged group to the top while keeping its order: all group pages are removed,
         /// the last one is pushed, then the others are inserted below it. Example: A,x1,B,x2 with
-        /// tag x gives A,B,x1,x2.
+        /// tag x gives A,B,x1,x2. The pages go back onto the stack they came from, which becomes
+        /// current.
         /// </summary>
         protected async void MoveOnTopAllPagesWithTag(NavigationPage navigation, int navigationTag)
         {
@@ -293,6 +297,7 @@ namespace DorviNor
                 navigation.Navigation.RemovePage(p);
             }
             SKContentPageBase lastPage = pagesToMove.Last();
+            this.CurrentNavigationPage = navigation;
             await this.DoPushPage(lastPage,true);
             pagesToMove.Remove(lastPage);
             foreach (SKContentPageBase p in pagesToMove)

@@ -37,7 +37,9 @@ namespace DorviNor
 			get {
 					if (entry != null)
 					{
-						return Convert.ToDouble(entry.Text);
+						// Blank or unparsable text reads as the stepper's value, the last number entered.
+						double value;
+						return double.TryParse(entry.Text, out value) ? value : stepper.Value;
 					}
 					else
 					{

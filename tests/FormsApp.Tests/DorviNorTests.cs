@@ -44,6 +44,7 @@ namespace FormsApp.Tests
     public class PageB : PageA { }
     public class PageC : PageA { }
     public class PageD : PageA { }
+    public class MenuPage : MasterDetailPage { public MenuPage() { Master = new ContentPage { Title = "Menu" }; Detail = new NavigationPage(new PageA()); } }
 
     // The app's side, as MainActivity and App do it: Forms.Init, the singleton with its navigation page, the first page.
     public class DorviNorActivity : FormsAppCompatActivity
@@ -206,6 +207,34 @@ namespace FormsApp.Tests
             app.Do(() => app.Service.ClearBackStack());
             Assert.Equal(new[] { typeof(PageD) }, app.Stack);
         }
+
+        [Fact]
+        public void SideMenuDetailStack_GoesBackToTheMainStack_AndPopsAndClearsWithinItsOwnPages()
+        {
+            var app = DorviNorActivity.Start();
+            var service = (GarveVelNavigationService)app.Service;
+            app.Do(() => { service.Navigate(typeof(PageB), null, true); service.Navigate<PageC>(); service.Navigate<MenuPage>(); });
+            var detail = (NavigationPage)((MenuPage)app.Nav.CurrentPage).Detail;
+            Assert.Same(detail.RootPage, service.CurrentPage);
+
+            // The detail stack holds only its root: back leaves the side menu.
+            app.Do(() => service.GoBack());
+            Assert.Equal(new[] { typeof(PageA), typeof(PageB), typeof(PageC) }, app.Stack);
+
+            app.Do(() => service.Navigate<MenuPage>());
+            detail = (NavigationPage)((MenuPage)app.Nav.CurrentPage).Detail;
+            app.Do(() => { service.Navigate<PageC>(); service.Navigate<PageD>(); });
+            app.Do(() => service.PopToRoot());
+            Assert.Equal(new[] { typeof(PageA), typeof(PageC) }, detail.Navigation.NavigationStack.Select(p => p.GetType()));
+            app.Do(() => service.ClearBackStack(2));
+            Assert.Equal(2, detail.Navigation.NavigationStack.Count);
+
+            // From a side menu's detail, the group found in the main stack comes back on top of it, in its order.
+            app.Do(() => service.Navigate<MenuPage>());
+            service.AllowDuplicatesInNavigation = false;
+            app.Do(() => service.Navigate(typeof(PageB), null, true));
+            Assert.Equal(new[] { typeof(PageA), typeof(MenuPage), typeof(MenuPage), typeof(PageB), typeof(PageC) }, app.Stack);
+        }
     }
 
     [Collection("Forms")]
@@ -224,6 +253,7 @@ namespace FormsApp.Tests
         [Fact]
         public void PageBackButtons_GoToTheViewModelOfThePageShown()
         {
+            DorviNorActivity.Start();
             var tabs = new SKTabbedPageBase();
             var tab = new PageA();
             tabs.Children.Add(tab);
@@ -436,6 +466,13 @@ namespace FormsApp.Tests
 
             paginator = new GarveVelPaginator { PageNumber = 3 };
             Assert.Equal(new[] { "1", "2", "3" }, paginator.Children.Cast<Button>().Select(b => b.Text));
+
+            // Few pages all show whatever the page; fewer pages than the current one still show.
+            paginator = new GarveVelPaginator { actualItemIndex = 3, PageNumber = 5 };
+            Assert.Equal(new[] { "1", "2", "3", "4", "5" }, paginator.Children.Cast<Button>().Select(b => b.Text));
+            paginator = new GarveVelPaginator { actualItemIndex = 7, PageNumber = 12 };
+            paginator.PageNumber = 4;
+            Assert.Equal(new[] { "1", "2", "3", "4" }, paginator.Children.Cast<Button>().Select(b => b.Text));
         }
 
         [Fact]
@@ -457,6 +494,9 @@ namespace FormsApp.Tests
             entry.Text = "sei";
             Assert.Equal(6, stepper.Value);
             Assert.Equal(2, changes);
+            Assert.Equal(6, numeric.entryValue);
+            entry.Text = "";
+            Assert.Equal(6, numeric.entryValue);
         }
 
         [Fact]
