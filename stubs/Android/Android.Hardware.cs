@@ -1,8 +1,9 @@
 // Stand-in for the Android host (plain): the back camera and the texture view its preview is shown in. The camera sees
 // the picture in the file that the setting ANDROID_CAMERA_IMAGE names, as the sensor gives it (before the display's
-// rotation); with no picture set the device has no camera (Open gives null, as Android does). The preview draws the
-// picture at the preview size, turned for the display, on its surface; a texture view shows its surface stretched to
-// the view, and makes the surface once it has a size on the screen.
+// rotation); with no picture set the device has no camera (Open gives null, as Android does). One camera can be open at
+// a time (Open fails until it is released). The preview draws the picture at the preview size, turned for the display,
+// on its surface, which must not be released; a texture view shows its surface stretched to the view, makes the surface
+// once it has a size on the screen, and destroys it when the view leaves its parent.
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -13,6 +14,7 @@ namespace Android.Hardware
 {
     public class Camera : Java.Lang.Object
     {
+        static Camera open;
         readonly Bitmap picture;
         Parameters parameters;
         SurfaceTexture texture;
@@ -28,12 +30,19 @@ namespace Android.Hardware
         {
             string path = Environment.GetEnvironmentVariable("ANDROID_CAMERA_IMAGE");
             var picture = string.IsNullOrEmpty(path) ? null : BitmapFactory.DecodeFile(path, null);
-            return picture == null ? null : new Camera(picture);
+            if (picture != null && open != null)
+                throw new Java.Lang.RuntimeException("Fail to connect to camera service");
+            return picture == null ? null : open = new Camera(picture);
         }
 
         public Parameters GetParameters() { return parameters; }
         public void SetParameters(Parameters parameters) { this.parameters = parameters; }
-        public void SetPreviewTexture(SurfaceTexture surfaceTexture) { texture = surfaceTexture; }
+        public void SetPreviewTexture(SurfaceTexture surfaceTexture)
+        {
+            if (surfaceTexture != null && surfaceTexture.Released)
+                throw new Java.Lang.RuntimeException("SurfaceTexture already released in setPreviewTexture");
+            texture = surfaceTexture;
+        }
         public void SetDisplayOrientation(int degrees) { orientation = degrees; }
 
         public void StartPreview()
@@ -50,7 +59,12 @@ namespace Android.Hardware
         // The last frame stays on the surface.
         public void StopPreview() { }
 
-        public void Release() { texture = null; }
+        public void Release()
+        {
+            texture = null;
+            if (open == this)
+                open = null;
+        }
 
         public class Parameters : Java.Lang.Object
         {
@@ -82,6 +96,9 @@ namespace Android.Graphics
     {
         // What was last drawn on the surface.
         internal Bitmap Frame { get; set; }
+        internal bool Released { get; private set; }
+
+        public void Release() { Released = true; }
 
         internal static Bitmap Scaled(Bitmap bitmap, int width, int height)
         {
@@ -121,6 +138,14 @@ namespace Android.Views
             }
             else if (changed && surface != null)
                 SurfaceTextureListener?.OnSurfaceTextureSizeChanged(surface, Width, Height);
+        }
+
+        // The listener is told; unless it keeps the surface, the view releases it.
+        internal override void OnDetachedFromWindow()
+        {
+            if (surface != null && (SurfaceTextureListener == null || SurfaceTextureListener.OnSurfaceTextureDestroyed(surface)))
+                surface.Release();
+            surface = null;
         }
 
         public interface ISurfaceTextureListener

@@ -1,5 +1,5 @@
-// Stand-in for the Android host (plain): views and view groups, keeping their state; the host lays them out and taps them;
-// the window manager and its display.
+// Stand-in for the Android host (plain): views and view groups, keeping their state (a view is told when it leaves its
+// parent); the host lays them out and taps them; the window manager and its display.
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -52,6 +52,9 @@ namespace Android.Views
 
         protected virtual void OnLayout(bool changed, int l, int t, int r, int b) { }
 
+        // Called when the view leaves its parent.
+        internal virtual void OnDetachedFromWindow() { }
+
         public interface IOnTouchListener
         {
             bool OnTouch(View v, MotionEvent e);
@@ -77,13 +80,19 @@ namespace Android.Views
         public virtual void RemoveView(View child)
         {
             if (children.Remove(child))
+            {
                 child.Parent = null;
+                child.OnDetachedFromWindow();
+            }
         }
 
         public virtual void RemoveAllViews()
         {
             foreach (var child in children)
+            {
                 child.Parent = null;
+                child.OnDetachedFromWindow();
+            }
             children.Clear();
         }
     }

@@ -1,8 +1,8 @@
 // Stand-in for the Android host (plain): the Forms platform for Android. FormsAppCompatActivity shows the app's pages:
 // for each element shown whose type has a registered renderer it creates that renderer and sets its element, lays the
 // pages out on the screen, raises appearing/disappearing, and shows the Forms alerts and action sheets as dialogs. The
-// renderer bases create their native control and copy the element's plain values (text, colours, font size, enabled,
-// visibility) to it.
+// renderer bases create their native control and copy the element's plain values (text, colours, font size, an entry's
+// input type, enabled, visibility) to it.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -502,6 +502,10 @@ namespace Xamarin.Forms.Platform.Android
             NativeValues.Text(Control, p, Entry.TextProperty, Element.Text, Entry.TextColorProperty, Element.TextColor, Entry.FontSizeProperty, Element.FontSize);
             if (NativeValues.Changed(p, Entry.PlaceholderProperty))
                 Control.Hint = Element.Placeholder;
+            // The keyboard's class; a password's text is hidden.
+            if (NativeValues.Changed(p, InputView.KeyboardProperty, Entry.IsPasswordProperty))
+                Control.InputType = Element.Keyboard == Keyboard.Numeric ? global::Android.Text.InputTypes.ClassNumber
+                    : global::Android.Text.InputTypes.ClassText | (Element.IsPassword ? global::Android.Text.InputTypes.TextVariationPassword : 0);
         }
     }
 

@@ -125,13 +125,17 @@ namespace FormsApp.Tests
             var entry = new GarveVelEntry { Text = "Trento", NoBorders = false };
             var borderless = new GarveVelEntry();
             var editor = new GarveVelEditor();
-            RendererActivity.Show(entry, borderless, editor);
+            var password = new GarveVelEntry { IsPassword = true };
+            var number = new GarveVelEntry { Keyboard = Keyboard.Numeric };
+            RendererActivity.Show(entry, borderless, editor, password, number);
 
             var edit = RendererActivity.Native<EditText>(entry);
             Assert.Equal(Android.Graphics.Color.Transparent.ToArgb(), ((ColorDrawable)edit.Background).Color.ToArgb());
             Assert.Equal((10, 2, 10, 0), (edit.PaddingLeft, edit.PaddingTop, edit.PaddingRight, edit.PaddingBottom));
             Assert.Equal(GravityFlags.CenterVertical, edit.Gravity);
-            Assert.Equal(Android.Text.InputTypes.TextFlagNoSuggestions, edit.InputType);
+            Assert.Equal(Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextFlagNoSuggestions, edit.InputType);
+            Assert.Equal(Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextVariationPassword | Android.Text.InputTypes.TextFlagNoSuggestions, RendererActivity.Native<EditText>(password).InputType);
+            Assert.Equal(Android.Text.InputTypes.ClassNumber | Android.Text.InputTypes.TextFlagNoSuggestions, RendererActivity.Native<EditText>(number).InputType);
             Assert.Null(RendererActivity.Native<EditText>(borderless).Background);
             Assert.Equal(Android.Graphics.Color.Transparent.ToArgb(), ((ColorDrawable)RendererActivity.Native<EditText>(editor).Background).Color.ToArgb());
 
@@ -270,8 +274,8 @@ namespace FormsApp.Tests
             }
         }
 
-        [Fact]
-        public void CameraView_PreviewsTheCameraPicture_TakesAJpegOfTheView_BackCancels_AndTheShutterDraws()
+        // The picture the back camera sees: its left half red, its right half blue.
+        static string CameraPicture()
         {
             string picture = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "camera-" + Guid.NewGuid() + ".png");
             using (var bitmap = new SKBitmap(400, 300))
@@ -283,9 +287,16 @@ namespace FormsApp.Tests
                     bitmap.Encode(file, SKEncodedImageFormat.Png, 100);
             }
             Environment.SetEnvironmentVariable("ANDROID_CAMERA_IMAGE", picture);
+            return picture;
+        }
+
+        [Fact]
+        public void CameraView_PreviewsTheCameraPicture_TakesAJpegOfTheView_BackCancels_AndTheShutterDraws()
+        {
+            string picture = CameraPicture();
+            var camera = new GarveVelCameraView { HeightRequest = 360 };
             try
             {
-                var camera = new GarveVelCameraView { HeightRequest = 360 };
                 PhotoResultEventArgs result = null;
                 camera.OnPhotoResult += r => result = r;
                 RendererActivity.Show(camera);
@@ -315,9 +326,50 @@ namespace FormsApp.Tests
                 Assert.Equal(-1, drawn.GetPixel(60, 60));
                 Assert.Equal(0, drawn.GetPixel(2, 2));
                 Assert.Contains(Enumerable.Range(0, 3), y => (drawn.GetPixel(60, y) & 0xFF) < 0x80 && (drawn.GetPixel(60, y) >> 24 & 0xFF) > 0x80);
+
+                // Placed away from its parent's corner, it draws in its own bounds all the same.
+                shutter.Layout(300, 500, 420, 620);
+                drawn = Bitmap.CreateBitmap(120, 120, Bitmap.Config.Argb8888);
+                shutter.Draw(new Canvas(drawn));
+                Assert.Equal((-1, 0), (drawn.GetPixel(60, 60), drawn.GetPixel(2, 2)));
             }
             finally
             {
+                MainLoop.Run(() => camera.StopPreview());
+                Environment.SetEnvironmentVariable("ANDROID_CAMERA_IMAGE", null);
+                File.Delete(picture);
+            }
+        }
+
+        [Fact]
+        public void CameraView_StartsAgainOnTheOpenCameraOrANewSurface_AndReportsThePhotoItTook()
+        {
+            string picture = CameraPicture();
+            var camera = new GarveVelCameraView { HeightRequest = 250 };
+            try
+            {
+                PhotoResultEventArgs result = null;
+                camera.OnPhotoResult += r => result = r;
+                RendererActivity.Show(camera);
+                var renderer = (ViewGroup)Platform.GetRenderer(camera);
+                var layout = (ViewGroup)renderer.GetChildAt(0);
+                var live = (TextureView)layout.GetChildAt(0);
+
+                RendererActivity.Do(() => camera.StartPreview());
+                MainLoop.Run(() => camera.TakePhoto());
+                Assert.True(MainLoop.RunUntil(() => result != null));
+                var photo = BitmapFactory.DecodeStream(new MemoryStream(result.Image), null, null);
+                Assert.Equal((photo.Width, photo.Height), (result.Width, result.Height));
+
+                // The view leaves the screen and its surface goes; a start asked for meanwhile shows on the next surface.
+                RendererActivity.Do(() => layout.RemoveView(live));
+                RendererActivity.Do(() => camera.StartPreview());
+                RendererActivity.Do(() => { layout.AddView(live); live.Layout(0, 0, renderer.Width, renderer.Height); });
+                Assert.Equal(unchecked((int)0xFFFF0000), live.Bitmap.GetPixel(live.Width / 2, live.Height / 8));
+            }
+            finally
+            {
+                MainLoop.Run(() => camera.StopPreview());
                 Environment.SetEnvironmentVariable("ANDROID_CAMERA_IMAGE", null);
                 File.Delete(picture);
             }

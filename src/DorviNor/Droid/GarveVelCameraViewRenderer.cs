@@ -104,7 +104,8 @@ namespace DorviNor.Droid
 
 		protected async void TakePhotoAsync() {
 			var data = await TakePhoto();
-			(Element as GarveVelCameraView).SetPhotoResult(data, liveView.Bitmap.Width, liveView.Bitmap.Height);
+			// The height of the photo as TakePhoto crops it.
+			(Element as GarveVelCameraView).SetPhotoResult(data, liveView.Bitmap.Width, (int)((decimal)liveView.Bitmap.Width * ((decimal)Height / (decimal)Width)));
 		}
 
 		public override bool OnKeyDown(Keycode keyCode, KeyEvent e)
@@ -157,6 +158,8 @@ namespace DorviNor.Droid
 
 		void StartCamera()
 		{
+			// A camera already open is released first, as another Open fails while it is in use.
+			StopCamera();
 			AcquireCamera();
 
 			// Without a surface the camera is opened but the preview is not started.
@@ -193,7 +196,9 @@ namespace DorviNor.Droid
 		public bool OnSurfaceTextureDestroyed(SurfaceTexture surface)
 		{
 			StopCamera();
-			// Returning true lets the TextureView release the surface texture itself.
+			// Returning true lets the TextureView release the surface texture itself, so it is
+			// not used again.
+			Surface = null;
 			return true;
 		}
 

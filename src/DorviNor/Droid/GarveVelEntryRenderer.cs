@@ -29,7 +29,7 @@ namespace DorviNor.Droid
 					Control.SetBackgroundColor(Android.Graphics.Color.Transparent);
 					Control.Gravity = GravityFlags.CenterVertical;
 					Control.SetPadding(10, 2, 10, 0);
-					Control.InputType = InputTypes.TextFlagNoSuggestions;
+					Control.InputType |= InputTypes.TextFlagNoSuggestions;
 				}
 
 				// An as-cast with no null check, so the element must be an GarveVelEntry.

@@ -18,8 +18,9 @@ namespace DorviNor.Droid
         public PaintCodeButton(Context context) : base(context)
         {
             // Hiding the default background this way keeps its padding and state handling while
-            // leaving the drawing to OnDraw.
-            Background.Alpha = 0;
+            // leaving the drawing to OnDraw. Mutated first, so buttons whose background shares its
+            // state keep theirs visible.
+            Background.Mutate().Alpha = 0;
         }
 
         /// <summary>
@@ -28,7 +29,7 @@ namespace DorviNor.Droid
         /// </summary>
         protected override void OnDraw(Canvas canvas) {
             // draw path
-            Rect frame = new Rect(Left, Top, Right, Bottom);
+            Rect frame = new Rect(0, 0, Width, Height);
             Paint paint;
             Android.Graphics.Color color = Android.Graphics.Color.White;
             // Centers a 120-unit square in the frame with rounding, e.g. width 200 gives left
