@@ -342,6 +342,16 @@ namespace FormsApp.Tests
         }
 
         [Fact]
+        public void CameraView_OnAPhoneWithoutACamera_ShowsNoPreview()
+        {
+            var camera = new GarveVelCameraView { HeightRequest = 250 };
+            RendererActivity.Show(camera);
+            RendererActivity.Do(() => camera.StartPreview());
+            var live = (TextureView)((ViewGroup)((ViewGroup)Platform.GetRenderer(camera)).GetChildAt(0)).GetChildAt(0);
+            Assert.Equal(0, live.Bitmap.GetPixel(live.Width / 2, live.Height / 2));
+        }
+
+        [Fact]
         public void CameraView_StartsAgainOnTheOpenCameraOrANewSurface_AndReportsThePhotoItTook()
         {
             string picture = CameraPicture();

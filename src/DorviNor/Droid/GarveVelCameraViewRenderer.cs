@@ -183,6 +183,11 @@ namespace DorviNor.Droid
 		protected void AcquireCamera()
 		{
 			camera = Android.Hardware.Camera.Open();
+			// A phone without a back camera gets none, and no preview is started.
+			if (camera == null)
+			{
+				return;
+			}
 			var cp = camera.GetParameters();
 
 			// Picks the supported size whose width/height is closest to SurfaceAspect. A 1080x1920
