@@ -60,7 +60,7 @@ namespace FormsApp
 			{
 				try
 				{
-					Login(username, password);
+					Login(username, password).ContinueWith(t => SKLog.log(t.Exception), TaskContinuationOptions.OnlyOnFaulted);
 				}
 				catch (Exception exc)
 				{
@@ -154,7 +154,7 @@ namespace FormsApp
             if(string.IsNullOrEmpty(TokenString))
             {
                 var result = await new Users(apiClient).LoginAsync(lc, username, password, deviceId, deviceOS);
-                TokenString = result.ResponseData.TokenString;
+                TokenString = result.ResponseData?.TokenString;
             }
             return TokenString;
         }

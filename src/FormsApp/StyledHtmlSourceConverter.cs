@@ -13,7 +13,7 @@ namespace FormsApp
 		}
         public override object Convert(object value, Type targetType, object parameter, string language)
         {
-            return GetStyledSourceForHtml(value as string, parameter as string);
+            return GetStyledSourceForHtml(value != null ? GetHtmlFromValue(value) : null, parameter as string);
         }
 
         public override object ConvertBack(object value, Type targetType, object parameter, string language)

@@ -32,7 +32,10 @@ namespace dependencyServices
 			{
 				player.Start();
 			};
+			// The player is released once the file has played.
+			player.Completion += (s, e) => player.Release();
 			player.SetDataSource(afd.FileDescriptor, afd.StartOffset, afd.Length);
+			afd.Close();
 			player.Prepare();
         }
     }

@@ -28,6 +28,9 @@ namespace Android.Content.Res
         public Java.IO.FileDescriptor FileDescriptor { get; }
         public long StartOffset { get; }
         public long Length { get; }
+
+        // The host keeps no file open for it.
+        public void Close() { }
     }
 }
 

@@ -1,6 +1,7 @@
 // Stand-in for the Android host (plain): the media player. It plays part of a file (an asset in the app package) on the
 // host's speaker: the host prints what plays and keeps the list of what was started. Preparing reads the source; the
-// Prepared listener hears of it on the main loop.
+// Prepared listener hears of it on the main loop, and the Completion listener of the end of playback (at once), after
+// which the player can be released.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,6 +19,7 @@ namespace Android.Media
         public static IReadOnlyList<string> Played { get { return played; } }
 
         public event EventHandler Prepared;
+        public event EventHandler Completion;
 
         public bool IsPlaying { get; private set; }
 
@@ -40,6 +42,9 @@ namespace Android.Media
             IsPlaying = true;
             Console.WriteLine("[android] plays " + source);
             played.Add(source);
+            MainLoop.Post(() => { IsPlaying = false; Completion?.Invoke(this, EventArgs.Empty); });
         }
+
+        public void Release() { source = null; prepared = false; IsPlaying = false; }
     }
 }

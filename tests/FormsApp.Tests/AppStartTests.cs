@@ -162,7 +162,7 @@ namespace FormsApp.Tests
         [InlineData("SIGNIN_FACEBOOK_ACCOUNT")]
         public void SignIn_WithANewAccount_OpensTheRegistrationFilledWithIt(string setting)
         {
-            Environment.SetEnvironmentVariable(setting, "id-7,mario.rossi@app.example,Mario,Rossi");
+            Environment.SetEnvironmentVariable(setting, "id-7,mario.rossi@app.example,Mario,Rossi,https://pics.example/mario.jpg");
             var activity = OpenAccess();
             var access = (AppUserAccessViewModel)activity.CurrentPage.BindingContext;
 
@@ -170,7 +170,23 @@ namespace FormsApp.Tests
 
             Assert.True(MainLoop.RunUntil(() => activity.CurrentPage is AppUserRegistrationPage));
             var user = ((AppUserRegistrationViewModel)activity.CurrentPage.BindingContext).UserDetail;
-            Assert.Equal(new[] { "Mario", "Rossi", "mario.rossi@app.example" }, new[] { user.FirstName, user.LastName, user.Email });
+            Assert.Equal(new[] { "Mario", "Rossi", "mario.rossi@app.example", "https://pics.example/mario.jpg" }, new[] { user.FirstName, user.LastName, user.Email, user.UrlAvatar });
+        }
+
+        [Theory]
+        [InlineData("SIGNIN_GOOGLE_ACCOUNT")]
+        [InlineData("SIGNIN_FACEBOOK_ACCOUNT")]
+        public void SignIn_WithTheServerGone_TellsTheError(string setting)
+        {
+            Environment.SetEnvironmentVariable(setting, "id-7,mario.rossi@app.example,Mario,Rossi");
+            var activity = OpenAccess();
+            var access = (AppUserAccessViewModel)activity.CurrentPage.BindingContext;
+            servers[0].StopAsync().Wait();
+
+            MainLoop.Run(() => (setting == "SIGNIN_GOOGLE_ACCOUNT" ? access.GoogleCommand : access.FacebookCommand).Execute(null));
+
+            Assert.Equal("Errore", WaitForAlert()?.Title);
+            Assert.IsType<AppUserAccessPage>(activity.CurrentPage);
         }
 
         [Fact]

@@ -134,6 +134,12 @@ namespace FormsApp.Tests
             map.SelectedPin = map.Pins[0];
             map.SelectedPin = map.Pins[4];
             Assert.Equal(new object[] { 2 }, selected);
+
+            // A form assigned in code loads the map once.
+            int added = 0;
+            ((System.Collections.Specialized.INotifyCollectionChanged)map.Pins).CollectionChanged += (s, e) => added += e.NewItems?.Count ?? 0;
+            view.MapForm = new AppNavigatorForm(null, true, new List<Route> { route }, false, pois);
+            Assert.Equal(2, added);
         }
 
         [Fact]

@@ -3,6 +3,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net.Http;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Input;
 using Android.App;
 using Android.OS;
@@ -216,7 +219,23 @@ namespace FormsApp.Tests
         }
 
         [Fact]
-        public void MapButtonOfTheRoadmapList_OpensMapPage_WithTheFirstRoadmapsTrackAndItsEnds()
+        public void Navigator_WithTheServerGone_GoesOnAndBack()
+        {
+            Environment.SetEnvironmentVariable("ANDROID_PERMISSIONS_GRANTED", "true");
+            Environment.SetEnvironmentVariable("ANDROID_LOCATION", "46.105,9.41");
+            Start("walker.test@app.example");
+            OpenRoute();
+            Do(() => Click(Vm<AppRouteDetailViewModel>().NavigatorCommand), () => Page is AppNavigatorPage);
+            server.StopAsync().Wait();
+
+            Environment.SetEnvironmentVariable("ANDROID_LOCATION", "46.11,9.42");
+            var device = (Android.Locations.LocationManager)Android.App.Application.Context.GetSystemService(Android.Content.Context.LocationService);
+            Do(() => device.PositionChanged(), () => true);
+            Do(() => Click(Vm<AppNavigatorViewModel>().BackCommand), () => Page is AppRouteDetailPage);
+        }
+
+        [Fact]
+        public void MapButtonOfTheRoadmapList_OpensMapPage_WithTheFirstRoadmapsTrackAndItsEnds_TheUserStaysSignedOut()
         {
             Start();
             OpenRoadmaps();
@@ -227,6 +246,70 @@ namespace FormsApp.Tests
             Assert.True(track.Count > 2);
             Assert.Equal(new[] { "START", "END" }, map.Pins.Select(p => p.Label));
             Assert.Equal(new[] { track[0], track[track.Count - 1] }, map.Pins.Select(p => p.Position));
+            Assert.False(AppSingleton.Instance.IsSessionValid());
+        }
+
+        // The server goes away once the list is shown: the roadmap detail tells it and its routes tab counts none, the map
+        // page tells it too.
+        [Fact]
+        public void ServerGone_RoadmapDetailAndMapPageTellTheError()
+        {
+            Start();
+            OpenRoadmaps();
+            server.StopAsync().Wait();
+            var list = Descendants(Page).OfType<ListView>().Single();
+
+            MainLoop.Run(() => list.SelectedItem = Vm<AppRoadmapViewModel>().DataSource[0]);
+            var alert = AppStartTests.WaitForAlert();
+            MainLoop.Run(() => alert.Choose(0));
+            Click(Vm<AppRoadmapDetailViewModel>().TabSelectCommand, "0");
+            Assert.Contains("0 tappe", Labels());
+
+            Do(() => Click(Vm<AppBaseViewModel>().BackCommand), () => Page is AppRoadmapPage);
+            Click(Vm<AppRoadmapViewModel>().ShowMapCommand);
+            Assert.Equal("Errore", AppStartTests.WaitForAlert()?.Title);
+            Assert.IsType<MapPage>(Page);
+        }
+
+        class HeldClient : LorvelordelloSpirito
+        {
+            public HeldClient(Func<HttpRequestMessage, Task> hold) { HttpClient = new HttpClient(new HoldingHandler(hold)); }
+        }
+
+        class HoldingHandler : DelegatingHandler
+        {
+            readonly Func<HttpRequestMessage, Task> hold;
+            public HoldingHandler(Func<HttpRequestMessage, Task> hold) : base(new HttpClientHandler()) { this.hold = hold; }
+            protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken token)
+            {
+                return hold(request).ContinueWith(t => base.SendAsync(request, token)).Unwrap();
+            }
+        }
+
+        // Two filter changes in a row, their answers in either order: the list shows the second one's, busy until it came.
+        [Theory]
+        [InlineData(0)]
+        [InlineData(1)]
+        public void FilterChangesInARow_ShowTheLastOnesResult(int answeredFirst)
+        {
+            Start();
+            OpenRoadmaps();
+            var vm = Vm<AppRoadmapViewModel>();
+            var pickers = Descendants(Page).OfType<Picker>().ToList();
+            var answers = new[] { new TaskCompletionSource<bool>(), new TaskCompletionSource<bool>() };
+            int searches = 0;
+            AppSingleton.Instance.apiClient = new HeldClient(r => r.RequestUri.AbsolutePath.EndsWith("/roadmap/search") ? answers[Interlocked.Increment(ref searches) - 1].Task : Task.CompletedTask);
+
+            MainLoop.Run(() => pickers[2].SelectedIndex = 2);
+            MainLoop.Run(() => pickers[0].SelectedIndex = 1);
+            answers[answeredFirst].SetResult(true);
+            MainLoop.RunUntilIdle();
+            Assert.Equal(answeredFirst == 0, vm.IsBusy);
+            answers[1 - answeredFirst].SetResult(true);
+            MainLoop.RunUntilIdle();
+
+            Assert.Empty(vm.DataSource);
+            Assert.False(vm.IsBusy);
         }
     }
 }

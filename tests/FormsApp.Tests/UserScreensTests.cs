@@ -126,6 +126,17 @@ namespace FormsApp.Tests
         }
 
         [Fact]
+        public void ValidLogin_WithCredentialsTheServerRejects_GivesNoSession()
+        {
+            Start();
+            appI.username = Email;
+            appI.password = "wrong";
+
+            Assert.Null(Await(() => appI.ValidLogin()));
+            Assert.False(appI.IsSessionValid());
+        }
+
+        [Fact]
         public void Register_WithANewEmail_CreatesTheUserOnTheServerAndSignsIn()
         {
             Start();
@@ -199,7 +210,7 @@ namespace FormsApp.Tests
         [InlineData("SIGNIN_FACEBOOK_ACCOUNT")]
         public void SignIn_WithAnAccountOnTheServer_SignsInAndGoesBack(string setting)
         {
-            Environment.SetEnvironmentVariable(setting, "id-1," + Email + ",Walter,Test");
+            Environment.SetEnvironmentVariable(setting, "id-1," + Email + ",Walter,Test,https://pics.example/walter.jpg");
             bool google = setting == "SIGNIN_GOOGLE_ACCOUNT";
             Start();
             for (int time = 0; time < 2; time++)
@@ -213,6 +224,7 @@ namespace FormsApp.Tests
                 Assert.Equal(Email, appI.LorvelorUser.Email);
                 User user = Users.GetAsync("it", Email).Result.ResponseData;
                 Assert.Equal("id-1", google ? user.GoogleToken : user.FbToken);
+                Assert.Equal("https://pics.example/walter.jpg", user.UrlAvatar);
                 MainLoop.Run(() => appI.Logout());
             }
         }

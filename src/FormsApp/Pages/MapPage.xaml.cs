@@ -26,15 +26,7 @@ namespace FormsApp.Pages
         {
 			InitializeComponent();
 
-            // Test login 
-            string username = "walker.test@app.example";
-            string password = "<PASSWORD>";
-
-
-            // These are set before loadGoogleMap is called, because that method starts the login.
-            appI.username = username;
-            appI.password = password;
-
+            // The login that loadGoogleMap starts uses the user's own stored account, if any.
 			loadGoogleMap();
         }
 
@@ -47,104 +39,113 @@ namespace FormsApp.Pages
 			// while the network calls run.
 			Content = map;
 
-            // Login
-            await appI.ValidLogin();
-                
-            var roadmapSearch = new RoadmapSearch();
-
-            // Get roadmaps
-            SKLog.debug($"PostRoadmapSearch");
-            SKLog.debug("appI.lc: " + appI.lc);
-            SKLog.debug("appI.TokenString set: " + !string.IsNullOrEmpty(appI.TokenString));
-            SKLog.debug("filters: " + Newtonsoft.Json.JsonConvert.SerializeObject(roadmapSearch));
-
-            RoadmapListResponse roadmapResult = await new RoadmapOperations(appI.apiClient)
-                                                  .SearchAsync(appI.lc, roadmapSearch, appI.TokenString);
-
-
-            // Check for result
-            SKLog.debug(Newtonsoft.Json.JsonConvert.SerializeObject(roadmapResult));
-
-            // Only the first roadmap and its first route are drawn; any others are ignored.
-            if(roadmapResult.ResponseData.Count > 0) 
+            try
             {
-                Roadmap roadmap = roadmapResult.ResponseData[0];
+                // Login
+                await appI.ValidLogin();
+                
+                var roadmapSearch = new RoadmapSearch();
 
-                if(roadmap.Routes.Count > 0) 
+                // Get roadmaps
+                SKLog.debug($"PostRoadmapSearch");
+                SKLog.debug("appI.lc: " + appI.lc);
+                SKLog.debug("appI.TokenString set: " + !string.IsNullOrEmpty(appI.TokenString));
+                SKLog.debug("filters: " + Newtonsoft.Json.JsonConvert.SerializeObject(roadmapSearch));
+
+                RoadmapListResponse roadmapResult = await new RoadmapOperations(appI.apiClient)
+                                                      .SearchAsync(appI.lc, roadmapSearch, appI.TokenString);
+
+
+                // Check for result
+                SKLog.debug(Newtonsoft.Json.JsonConvert.SerializeObject(roadmapResult));
+
+                // Only the first roadmap and its first route are drawn; any others are ignored.
+                if(roadmapResult.ResponseData.Count > 0) 
                 {
-                    String trackFilePath = roadmap.Routes[0].MapGpx;
+                    Roadmap roadmap = roadmapResult.ResponseData[0];
 
-                    // Load Routes
-                    GPXLoader parser = new GPXLoader();
-
-					List<GPXTrack> tracks = parser.LoadGPXTracksList(trackFilePath);
-
-                    Polyline polyline = new Polyline();
-                    polyline.StrokeColor = Color.Red;
-                    polyline.StrokeWidth = 2;
-
-                    foreach (GPXTrack track in tracks)
+                    if(roadmap.Routes.Count > 0) 
                     {
-                        Position p = new Position(track.getPosition().Latitude, track.getPosition().Longitude);
-                        polyline.Positions.Add(p);
+                        String trackFilePath = roadmap.Routes[0].MapGpx;
 
-                    }
+                        // Load Routes
+                        GPXLoader parser = new GPXLoader();
 
+    					List<GPXTrack> tracks = parser.LoadGPXTracksList(trackFilePath);
 
+                        Polyline polyline = new Polyline();
+                        polyline.StrokeColor = Color.Red;
+                        polyline.StrokeWidth = 2;
 
-                    // An empty track still adds a polyline, one with no positions.
-                    map.Polylines.Add(polyline);
+                        foreach (GPXTrack track in tracks)
+                        {
+                            Position p = new Position(track.getPosition().Latitude, track.getPosition().Longitude);
+                            polyline.Positions.Add(p);
 
-
-                    if(tracks.Count > 0) {
-                        GPXTrack aTrack = tracks[0];
-                        // The first track point is centred with a one-mile radius, and the move is
-                        // animated.
-                        map.MoveToRegion(MapSpan.FromCenterAndRadius(
-                                        new Position(aTrack.getPosition().Latitude, 
-                                                    aTrack.getPosition().Longitude), 
-                                                Distance.FromMiles(1)),true);
-
-
-                        Pin pinStart = new Pin { Type = PinType.SavedPin,
-                                    Position = new Position(aTrack.getPosition().Latitude, 
-                                                            aTrack.getPosition().Longitude),
-                                    Label="START", 
-                                    Icon=DescriptorForIcon("Images.Pois.stop_from.png"),
-                                                 Tag="START"
-                        };
-
-                        map.Pins.Add(pinStart);
-
-                        // A single-point track gets only the START pin, so two pins never sit on
-                        // the same spot.
-                        if(tracks.Count > 1) {
-                            GPXTrack aTrackEnd = tracks[tracks.Count-1];
-
-                            Pin pinEnd = new Pin { Type = PinType.SavedPin,
-                                    Position = new Position(aTrackEnd.getPosition().Latitude, 
-                                                            aTrackEnd.getPosition().Longitude),
-                                    Label="END", 
-                                    Icon=DescriptorForIcon("Images.Pois.stop_to.png"),
-                                Tag="END"
-                            };
-
-                        map.Pins.Add(pinEnd);
                         }
 
-                        
-                    } else {
 
-                        // This fallback runs only when the GPX holds no points; with no last
-                        // location, the camera stays where it was.
-                        if(loc.lastLocation != null)
-                        {
+
+                        // An empty track still adds a polyline, one with no positions.
+                        map.Polylines.Add(polyline);
+
+
+                        if(tracks.Count > 0) {
+                            GPXTrack aTrack = tracks[0];
+                            // The first track point is centred with a one-mile radius, and the move is
+                            // animated.
                             map.MoveToRegion(MapSpan.FromCenterAndRadius(
-                                        new Position(loc.lastLocation.latitude, loc.lastLocation.longitude), 
+                                            new Position(aTrack.getPosition().Latitude, 
+                                                        aTrack.getPosition().Longitude), 
                                                     Distance.FromMiles(1)),true);
+
+
+                            Pin pinStart = new Pin { Type = PinType.SavedPin,
+                                        Position = new Position(aTrack.getPosition().Latitude, 
+                                                                aTrack.getPosition().Longitude),
+                                        Label="START", 
+                                        Icon=DescriptorForIcon("Images.Pois.stop_from.png"),
+                                                     Tag="START"
+                            };
+
+                            map.Pins.Add(pinStart);
+
+                            // A single-point track gets only the START pin, so two pins never sit on
+                            // the same spot.
+                            if(tracks.Count > 1) {
+                                GPXTrack aTrackEnd = tracks[tracks.Count-1];
+
+                                Pin pinEnd = new Pin { Type = PinType.SavedPin,
+                                        Position = new Position(aTrackEnd.getPosition().Latitude, 
+                                                                aTrackEnd.getPosition().Longitude),
+                                        Label="END", 
+                                        Icon=DescriptorForIcon("Images.Pois.stop_to.png"),
+                                    Tag="END"
+                                };
+
+                            map.Pins.Add(pinEnd);
+                            }
+
+                        
+                        } else {
+
+                            // This fallback runs only when the GPX holds no points; with no last
+                            // location, the camera stays where it was.
+                            if(loc.lastLocation != null)
+                            {
+                                map.MoveToRegion(MapSpan.FromCenterAndRadius(
+                                            new Position(loc.lastLocation.latitude, loc.lastLocation.longitude), 
+                                                        Distance.FromMiles(1)),true);
+                            }
                         }
                     }
                 }
+            }
+            catch (Exception e)
+            {
+                // A failed login, search or track load is told to the user; the map stays as it is.
+                SKLog.log(e);
+                DisplayAlert(SKLocalization.Instance.localizedString("alert.error"), e.Message, SKLocalization.Instance.localizedString("alert.close"));
             }
 
         }

@@ -157,14 +157,29 @@ namespace FormsApp.ViewModels
             appI.LorvelorUser.Latitude = latitude;
             appI.LorvelorUser.Longitude = longitude;
             // Argument order is longitude then latitude, the reverse of this method's parameters.
-            var xa = await UsersExtensions.SavePositionAsync(new Users(appI.apiClient), appI.lc, appI.TokenString, RouteID, longitude, latitude);
+            try
+            {
+                var xa = await UsersExtensions.SavePositionAsync(new Users(appI.apiClient), appI.lc, appI.TokenString, RouteID, longitude, latitude);
+            }
+            catch (Exception e)
+            {
+                // A position that cannot be sent is logged; the next update sends a new one.
+                log.ilog(e);
+            }
         }
 
         private async void ResetUserPosition()
         {
             appI.LorvelorUser.Latitude = 0;
             appI.LorvelorUser.Longitude = 0;
-            var xa = await UsersExtensions.SavePositionAsync(new Users(appI.apiClient), appI.lc, appI.TokenString, 0, 0, 0);
+            try
+            {
+                var xa = await UsersExtensions.SavePositionAsync(new Users(appI.apiClient), appI.lc, appI.TokenString, 0, 0, 0);
+            }
+            catch (Exception e)
+            {
+                log.ilog(e);
+            }
         }
 
         public void SKLocationManagerReady(SKLocationManager locationManager)

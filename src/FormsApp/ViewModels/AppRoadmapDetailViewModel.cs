@@ -131,9 +131,9 @@ namespace FormsApp.ViewModels
                     case RoadmapSelectedView.ROUTE:
                         IsDatasourceContentVariable = false;
                         // Routes stays null until init has loaded it, so selecting this tab
-                        // earlier leaves DataSource null and the Count in the next line throws.
+                        // earlier leaves DataSource null and the header counts no routes.
                         DataSource = (ICollection)Routes;
-                        HeaderMessage = string.Format("{0} {1}", DataSource.Count, Translate["routes"]);
+                        HeaderMessage = string.Format("{0} {1}", DataSource?.Count ?? 0, Translate["routes"]);
                         break;
 
                     case RoadmapSelectedView.SEE:

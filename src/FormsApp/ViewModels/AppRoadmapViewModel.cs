@@ -28,6 +28,7 @@ namespace FormsApp.ViewModels
         //*********************************************************
         protected IList<Roadmap> dataSource;
         protected bool searchDisabled;
+        int searchCount;
 
         protected List<string> durationList;
         int selectedDurationIndex;
@@ -325,6 +326,8 @@ namespace FormsApp.ViewModels
             // Filter setters always call this; when a fixed list was passed in, the call is
             // ignored so that list is kept.
             if (SearchDisabled) return;
+            // Only the latest search shows its result and ends the busy state.
+            int search = ++searchCount;
             IsBusy = true;
             RoadmapListResponse response;
             try
@@ -342,6 +345,7 @@ namespace FormsApp.ViewModels
                 if (response == null)
                     response = new RoadmapListResponse() { ErrorMessage = e.Message };
             }
+            if (search != searchCount) return;
             if (response != null && string.IsNullOrEmpty(response.ErrorMessage))
                 DataSource = response.ResponseData;
             else

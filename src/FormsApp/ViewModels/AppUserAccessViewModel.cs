@@ -91,7 +91,17 @@ namespace FormsApp.ViewModels
             {
                 GoogleUser = googleUser;
                 NeedsLogin = false;
-                var ur = await UsersExtensions.GetAsync(new Users(appI.apiClient), appI.lc, googleUser.Email);
+                UserResponse ur;
+                try
+                {
+                    ur = await UsersExtensions.GetAsync(new Users(appI.apiClient), appI.lc, googleUser.Email);
+                }
+                catch (Exception ex)
+                {
+                    log.ilog(ex);
+                    ShowErrorAlert(ex.Message, "alert.close");
+                    return;
+                }
                 if (ur != null && ur.ResponseData != null && ur.ResponseData.ID != null && ur.ResponseData.ID > 0)
                 {
                     var u = ur.ResponseData;
@@ -159,7 +169,17 @@ namespace FormsApp.ViewModels
             {
                 FacebookUser = facebookUser;
                 NeedsLogin = false;
-                var ur = await UsersExtensions.GetAsync(new Users(appI.apiClient), appI.lc, facebookUser.Email);
+                UserResponse ur;
+                try
+                {
+                    ur = await UsersExtensions.GetAsync(new Users(appI.apiClient), appI.lc, facebookUser.Email);
+                }
+                catch (Exception ex)
+                {
+                    log.ilog(ex);
+                    ShowErrorAlert(ex.Message, "alert.close");
+                    return;
+                }
                 if (ur != null && ur.ResponseData != null && ur.ResponseData.ID != null && ur.ResponseData.ID > 0)
                 {
                     var u = ur.ResponseData;

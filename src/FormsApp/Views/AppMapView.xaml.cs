@@ -27,7 +27,6 @@ namespace FormsApp.Views
             set
             {
                 SetValue(MapFormProperty, value);
-                loadMap();
             }
         }
 
@@ -36,13 +35,12 @@ namespace FormsApp.Views
                                 BindingMode.TwoWay, null, MapFormChanged);
 
         /// <summary>
-        /// Writes back through MapForm so a binding update also runs loadMap; the repeated SetValue
-        /// carries an equal value and does not fire this callback again.
+        /// Runs loadMap once for each new form, whether it comes from a binding or from the setter.
         /// </summary>
         private static void MapFormChanged(BindableObject bindable, object oldValue,
                                                   object newValue)
         {
-            ((AppMapView)bindable).MapForm = (AppNavigatorForm)newValue;
+            ((AppMapView)bindable).loadMap();
         }
 
 
@@ -337,8 +335,7 @@ namespace FormsApp.Views
         }
 
         /// <summary>
-        /// Matches by position only, so pins sharing coordinates resolve to the first one added:
-        /// route pins, then users, then POIs.
+        /// Matches the pin itself, so pins sharing coordinates still resolve to their own CustomPin.
         /// </summary>
         CustomPin GetCustomPin(Pin selectedPin) 
         {
@@ -346,7 +343,7 @@ namespace FormsApp.Views
             {
                 foreach (var cp in customMap.CustomPins) 
                 {
-                    if (cp.Pin.Position == selectedPin.Position)
+                    if (cp.Pin == selectedPin)
                         return cp;
                 }
             }
