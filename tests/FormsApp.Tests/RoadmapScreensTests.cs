@@ -271,7 +271,7 @@ namespace FormsApp.Tests
             Assert.IsType<MapPage>(Page);
         }
 
-        class HeldClient : LorvelordelloSpirito
+        internal class HeldClient : LorvelordelloSpirito
         {
             public HeldClient(Func<HttpRequestMessage, Task> hold) { HttpClient = new HttpClient(new HoldingHandler(hold)); }
         }

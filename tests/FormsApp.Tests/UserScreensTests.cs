@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net.Http;
+using System.Threading.Tasks;
 using Android.App;
 using Android.OS;
 using com.braratro.lorvelor;
@@ -227,6 +229,23 @@ namespace FormsApp.Tests
                 Assert.Equal("https://pics.example/walter.jpg", user.UrlAvatar);
                 MainLoop.Run(() => appI.Logout());
             }
+        }
+
+        // The server goes away once the account is found: the sign-in tells the error and stays on the access page.
+        [Theory]
+        [InlineData("SIGNIN_GOOGLE_ACCOUNT")]
+        [InlineData("SIGNIN_FACEBOOK_ACCOUNT")]
+        public void SignIn_WithAnAccountOnTheServer_TheServerGoneAfterTheLookup_TellsTheError(string setting)
+        {
+            Environment.SetEnvironmentVariable(setting, "id-1," + Email + ",Walter,Test");
+            Start();
+            appI.apiClient = new RoadmapScreensTests.HeldClient(r => r.Method == HttpMethod.Post ? server.StopAsync() : Task.CompletedTask);
+            Do<AppHomeViewModel>(vm => vm.UserCommand);
+            Shows<AppUserAccessPage>();
+            Do<AppUserAccessViewModel>(vm => setting == "SIGNIN_GOOGLE_ACCOUNT" ? vm.GoogleCommand : vm.FacebookCommand);
+
+            Assert.Equal("Errore", AppStartTests.WaitForAlert()?.Title);
+            Assert.IsType<AppUserAccessPage>(Current);
         }
 
         [Fact]

@@ -104,38 +104,46 @@ namespace FormsApp.ViewModels
                 }
                 if (ur != null && ur.ResponseData != null && ur.ResponseData.ID != null && ur.ResponseData.ID > 0)
                 {
-                    var u = ur.ResponseData;
-                    if (string.IsNullOrEmpty(u.GoogleToken))
+                    try
                     {
-                        u.GoogleToken = googleUser.UserID;
-                        if (googleUser.Picture != null)
+                        var u = ur.ResponseData;
+                        if (string.IsNullOrEmpty(u.GoogleToken))
                         {
-                            u.UrlAvatar = googleUser.Picture.AbsoluteUri;
+                            u.GoogleToken = googleUser.UserID;
+                            if (googleUser.Picture != null)
+                            {
+                                u.UrlAvatar = googleUser.Picture.AbsoluteUri;
+                            }
+                            if (await AppSingleton.Instance.Registration(u))
+                            {
+                                AppSingleton.Instance.NavigationService.GoBack();
+                            }
+                            else
+                            {
+                                ShowErrorAlert(Translate["Login_invalid"], "alert.close");
+                            }
                         }
-                        if (await AppSingleton.Instance.Registration(u))
+                        else if (u.GoogleToken.Trim().Equals(googleUser.UserID.Trim()))
                         {
-                            AppSingleton.Instance.NavigationService.GoBack();
+                            //try sign in
+                            if (await AppSingleton.Instance.Login(u.Email, u.GoogleToken))
+                            {
+                                AppSingleton.Instance.NavigationService.GoBack();
+                            }
+                            else
+                            {
+                                ShowErrorAlert(Translate["Login_invalid"], "alert.close");
+                            }
                         }
                         else
                         {
                             ShowErrorAlert(Translate["Login_invalid"], "alert.close");
                         }
                     }
-                    else if (u.GoogleToken.Trim().Equals(googleUser.UserID.Trim()))
+                    catch (Exception ex)
                     {
-                        //try sign in
-                        if (await AppSingleton.Instance.Login(u.Email, u.GoogleToken))
-                        {
-                            AppSingleton.Instance.NavigationService.GoBack();
-                        }
-                        else
-                        {
-                            ShowErrorAlert(Translate["Login_invalid"], "alert.close");
-                        }
-                    }
-                    else
-                    {
-                        ShowErrorAlert(Translate["Login_invalid"], "alert.close");
+                        log.ilog(ex);
+                        ShowErrorAlert(ex.Message, "alert.close");
                     }
                 }
                 else
@@ -182,35 +190,43 @@ namespace FormsApp.ViewModels
                 }
                 if (ur != null && ur.ResponseData != null && ur.ResponseData.ID != null && ur.ResponseData.ID > 0)
                 {
-                    var u = ur.ResponseData;
-                    if (string.IsNullOrEmpty(u.FbToken))
+                    try
                     {
-                        u.FbToken = facebookUser.Id;
-                        u.UrlAvatar = facebookUser.Picture;
-                        if (await AppSingleton.Instance.Registration(u))
+                        var u = ur.ResponseData;
+                        if (string.IsNullOrEmpty(u.FbToken))
                         {
-                            AppSingleton.Instance.NavigationService.GoBack();
+                            u.FbToken = facebookUser.Id;
+                            u.UrlAvatar = facebookUser.Picture;
+                            if (await AppSingleton.Instance.Registration(u))
+                            {
+                                AppSingleton.Instance.NavigationService.GoBack();
+                            }
+                            else
+                            {
+                                ShowErrorAlert(Translate["Login_invalid"], "alert.close");
+                            }
+                        }
+                        else if (u.FbToken.Trim().Equals(facebookUser.Id.Trim()))
+                        {
+                            //try sign in
+                            if (await AppSingleton.Instance.Login(u.Email, u.FbToken))
+                            {
+                                AppSingleton.Instance.NavigationService.GoBack();
+                            }
+                            else
+                            {
+                                ShowErrorAlert(Translate["Login_invalid"], "alert.close");
+                            }
                         }
                         else
                         {
                             ShowErrorAlert(Translate["Login_invalid"], "alert.close");
                         }
                     }
-                    else if (u.FbToken.Trim().Equals(facebookUser.Id.Trim()))
+                    catch (Exception ex)
                     {
-                        //try sign in
-                        if (await AppSingleton.Instance.Login(u.Email, u.FbToken))
-                        {
-                            AppSingleton.Instance.NavigationService.GoBack();
-                        }
-                        else
-                        {
-                            ShowErrorAlert(Translate["Login_invalid"], "alert.close");
-                        }
-                    }
-                    else
-                    {
-                        ShowErrorAlert(Translate["Login_invalid"], "alert.close");
+                        log.ilog(ex);
+                        ShowErrorAlert(ex.Message, "alert.close");
                     }
                 }
                 else
