@@ -337,10 +337,12 @@ namespace TaltaDex
 							if (streamOut.CanSeek) {
 								streamOut.Seek(0, SeekOrigin.Begin);
 							}
+						} else {
+							// A 2xx answer other than 200 fails as on the asynchronous path.
+							manageError(request, responseDescription);
+							return null;
 						}
 
-						// Also returned on a non-200 answer, without an error callback and without
-						// a body.
 						return streamOut;
 					}
 
@@ -349,6 +351,8 @@ namespace TaltaDex
 				catch (Exception ex)
 				{
 					SKLog.log(ex);
+					// An error answer (4xx/5xx) comes with the exception and holds its connection too.
+					(ex as WebException)?.Response?.Close();
 					manageError(request, ex.Message);
 				}
 				finally
@@ -366,13 +370,17 @@ namespace TaltaDex
 		}
 
 		/// <summary>
-		/// Changing status first makes a ReadCallback already in flight return without writing.
+		/// Changing status first makes a ReadCallback already in flight return without writing. A
+		/// HEAD still waiting is cancelled too, and reports its end as a failed HEAD does.
 		/// </summary>
 		public void abortDownload()
 		{
 			status = SK_DOWNLOAD_STATUS.SK_DOWNLOAD_ABORT;
 			if (request != null) {
 				request.Abort();
+			}
+			if (headRequest != null) {
+				headRequest.Abort();
 			}
 			downloadedBytes = 0;
 		}
@@ -454,6 +462,7 @@ namespace TaltaDex
 			catch (Exception ex)
 			{
 				log.ilog(ex);
+				(ex as WebException)?.Response?.Close();
 				responseDescription = ex.Message;
 				manageError(req, ex.Message);
 			}

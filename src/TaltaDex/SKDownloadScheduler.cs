@@ -156,7 +156,8 @@ namespace TaltaDex {
 
 		/// <summary>
 		/// Only an active task still in the stack lowers activeDownloads; its place goes to the
-		/// next queued task.
+		/// next queued task. An analyzed task leaves the list of those waiting for the download
+		/// pass, and one being analyzed gives its place back when its HEAD ends.
 		/// </summary>
 		public bool abortTask(SKDownloadTask task) {
 			log.idebug("Task Aborted");
@@ -168,6 +169,7 @@ namespace TaltaDex {
 						if (task.isActive()) { this.activeDownloads--; freed = true; }
 					}
 				}
+				lock (analyzedTasks) { analyzedTasks.Remove(task); }
 				task.abortDownload();
 				if (freed) { this.checkDownloads(); }
 				return true;
@@ -246,7 +248,8 @@ namespace TaltaDex {
 			this.removeTask(task);
 			lock (stack) { this.activeDownloads -= 1; }
 			lock (analyzedTasks) {
-				analyzedTasks.Add(task);
+				// An aborted task is not downloaded.
+				if (task.status != SKDownloadTaskStatus.DownloadStatusError) { analyzedTasks.Add(task); }
 			}
 			this.checkDownloads();
 		}
@@ -369,7 +372,7 @@ namespace TaltaDex {
 			if(this.analyzeAllFirst && this.analyzedAll) {
 				// downloadedSize only adds up during the download pass in sized mode, because that
 				// is the only place the sized progress reads it.
-				lock (stack) { this.downloadedSize += (ulong)downloadTask.getFileSizeBytes(); }
+				lock (stack) { this.downloadedSize += (ulong)Math.Max(0, downloadTask.getFileSizeBytes()); }
 			}
 			this.taskFinished(downloadTask);
 		}
@@ -377,7 +380,7 @@ namespace TaltaDex {
 		public void SKDownloadTaskFailed(SKDownloadTask downloadTask, string error) {
 			log.idebug("SKDownloadTaskFailed");
 			// A failure during the analysis pass is not counted as an error. The task still moves
-			// to the analyzed list, so it gets downloaded later.
+			// to the analyzed list, so it gets downloaded later, unless it was aborted.
 			if (analyzeAllFirst && !analyzedAll) {
 				this.taskAnalyzed(downloadTask);
 			} else {
@@ -389,9 +392,9 @@ namespace TaltaDex {
 		public void SKDownloadTaskFinishedAnalyze(SKDownloadTask downloadTask, DateTime atTime, string error) {
 			log.idebug("SKDownloadTaskFinishedAnalyze");
 			if (this.analyzeAllFirst && !this.analyzedAll) {
-				// Adds the size reported by the server for this task. A failed HEAD request may
-				// add 0 here.
-				lock (stack) { this.totalDownloadSize += (ulong)downloadTask.getFileSizeBytes(); }
+				// Adds the size reported by the server for this task. A failed HEAD request, or one
+				// with no length, adds 0 here.
+				lock (stack) { this.totalDownloadSize += (ulong)Math.Max(0, downloadTask.getFileSizeBytes()); }
 				this.taskAnalyzed(downloadTask);
 			}
 		}

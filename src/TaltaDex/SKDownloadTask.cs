@@ -444,6 +444,8 @@ namespace TaltaDex {
 		/// </summary>
 		public void analyze() {
 			this.downloadAfterAnalyze = false;
+			// No result yet: an abort during the analysis marks it as an error.
+			this.status = SKDownloadTaskStatus.DownloadStatusUndefined;
 			this.download.analyzeDownload();
 		}
 
@@ -532,6 +534,9 @@ namespace TaltaDex {
 		public void abortDownload() {
 			this.taskOperation = SK_TASK_OPERATION.SK_TASK_NOP;
 			this.taskHandler = null;
+			// Set before the abort, so that a scheduler told of the analysis it cuts short keeps
+			// the task out of its download pass.
+			this.status = SKDownloadTaskStatus.DownloadStatusError;
 			this.download.abortDownload();
 			if (this.tmpFileStream != null) { this.tmpFileStream.Close(); this.tmpFileStream = null; SKFSUtils.DeleteFileAtPath(this.getTempFilePath()); }
 		}

@@ -224,6 +224,10 @@ namespace FormsApp.Tests
             var download = new SKDownload(Answering("HTTP/1.1 200 OK\r\nContent-Length: 20000", new byte[8000], hungUp)) { timeout = 500 };
             Assert.Null(download.startSyncDownload());
             Assert.True(hungUp.Wait(5000));
+            // So does an error answer with a body.
+            var refused = new ManualResetEventSlim();
+            Assert.Null(new SKDownload(Answering("HTTP/1.1 404 Not Found\r\nContent-Length: 20000", new byte[8000], refused)).startSyncDownload());
+            Assert.True(refused.Wait(5000));
         }
 
         static byte[] ReadAll(Stream stream)
@@ -249,6 +253,27 @@ namespace FormsApp.Tests
             Assert.Equal(new[] { "analyzed 1011.gpx" }, first.Events);
             Assert.Contains("completed 1012.gpx True", second.Events);
             Assert.Contains("finished 1011.gpx", second.Events);
+        }
+
+        [Fact]
+        public void Scheduler_AbortingTasksWhileTheyAreSized_EndsThePassWithoutDownloadingThem()
+        {
+            var scheduler = new CountingScheduler { maxDownloads = 1 };
+            var caller = new Downloads();
+            caller.Tasks = new List<SKDownloadTask>
+            {
+                scheduler.createUrlTask(server + "/files/gpx/1011.gpx", "1011.gpx", folder, caller),
+                scheduler.createUrlTask(Stalling(0), "silent.bin", folder, caller)
+            };
+            scheduler.listener = caller;
+            scheduler.downloadAll(caller.Tasks, true);
+            // The first one sized and waiting, the second one's HEAD still unanswered.
+            Assert.True(SpinWait.SpinUntil(() => !scheduler.isDownloading(), 10000), string.Join(";", caller.Events));
+            scheduler.abortTask(caller.Tasks[0]);
+            scheduler.abortTask(caller.Tasks[1]);
+            Assert.True(caller.AllDone.Wait(10000), string.Join(";", caller.Events));
+            Assert.Equal(new[] { "analyzed 1011.gpx" }, caller.Events);
+            Assert.Equal(0, scheduler.Active);
         }
 
         [Fact]
@@ -290,6 +315,16 @@ namespace FormsApp.Tests
             // The task that kept its fresh file can run again.
             second.pushTask(again.Tasks[0]);
             Assert.Equal(2, again.Events.Count(e => e == "finished 1011.gpx"));
+
+            // A HEAD that gives no length adds no size.
+            var third = new SKDownloadScheduler();
+            var unsized = new Downloads();
+            unsized.Tasks = new List<SKDownloadTask> { third.createUrlTask(server + "/files/gpx/1011.gpx", "1011.gpx", folder, unsized, false), third.createUrlTask(Answering("HTTP/1.1 200 OK", new byte[0]), "unsized.bin", folder, unsized, false) };
+            third.listener = unsized;
+            third.downloadAll(unsized.Tasks, true);
+            Assert.True(SpinWait.SpinUntil(() => unsized.Events.Contains("completed 1011.gpx True"), 10000), string.Join(";", unsized.Events));
+            Assert.Equal((ulong)ServerFile("1011.gpx").Length, third.totalDownloadSize);
+            third.abortTask(unsized.Tasks[1]);
         }
 
         [Fact]
@@ -305,8 +340,11 @@ namespace FormsApp.Tests
             new SKDownloadTask(server + "/files/gpx/1011.gpx", caller, null, cache, true, "1011.gpx").startSyncDownload();
             var task = new SKDownloadTask(server + "/files/gpx/1011.gpx", caller, null, cache, false, "1011.gpx");
             for (int i = 0; i < 3; i++) task.startSyncDownload();
+            // A success with no content brings no file: a failure, and the cached copy stays.
+            new SKDownloadTask(Answering("HTTP/1.1 204 No Content", new byte[0]), caller, null, cache, true, "1011.gpx").startSyncDownload();
             Assert.Equal(ServerFile("1011.gpx"), File.ReadAllBytes(task.getFilePath()));
             Assert.Equal(4, caller.Events.Count(e => e == "completed 1011.gpx True"));
+            Assert.Equal("failed 1011.gpx", caller.Events.Last());
         }
 
         [Fact]
