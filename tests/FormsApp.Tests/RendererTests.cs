@@ -513,8 +513,7 @@ namespace FormsApp.Tests
             // Off: the request to turn it on goes to the activity, and its answer (none here) completes the task.
             Environment.SetEnvironmentVariable("ANDROID_BLUETOOTH", "off");
             var off = bluetooth.EnableBluetooth();
-            MainLoop.RunUntilIdle();
-            Assert.True(off.Wait(5000));
+            Assert.True(MainLoop.RunUntil(() => off.IsCompleted));
             Assert.False(off.Result);
 
             string package = Android.Content.Res.AssetManager.PackagePath;
