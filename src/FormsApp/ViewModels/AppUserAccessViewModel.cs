@@ -91,20 +91,10 @@ namespace FormsApp.ViewModels
             {
                 GoogleUser = googleUser;
                 NeedsLogin = false;
-                UserResponse ur;
                 try
                 {
-                    ur = await UsersExtensions.GetAsync(new Users(appI.apiClient), appI.lc, googleUser.Email);
-                }
-                catch (Exception ex)
-                {
-                    log.ilog(ex);
-                    ShowErrorAlert(ex.Message, "alert.close");
-                    return;
-                }
-                if (ur != null && ur.ResponseData != null && ur.ResponseData.ID != null && ur.ResponseData.ID > 0)
-                {
-                    try
+                    var ur = await UsersExtensions.GetAsync(new Users(appI.apiClient), appI.lc, googleUser.Email);
+                    if (ur != null && ur.ResponseData != null && ur.ResponseData.ID != null && ur.ResponseData.ID > 0)
                     {
                         var u = ur.ResponseData;
                         if (string.IsNullOrEmpty(u.GoogleToken))
@@ -140,21 +130,22 @@ namespace FormsApp.ViewModels
                             ShowErrorAlert(Translate["Login_invalid"], "alert.close");
                         }
                     }
-                    catch (Exception ex)
+                    else
                     {
-                        log.ilog(ex);
-                        ShowErrorAlert(ex.Message, "alert.close");
+                        string avatar = "";
+                        if (googleUser.Picture != null)
+                        {
+                            avatar = googleUser.Picture.AbsoluteUri;
+                        }
+                        User m = new User(null, googleUser.FirstName, googleUser.LastName, googleUser.Email, null, googleUser.UserID, null, null, null, null, googleUser.UserID, avatar);
+                        AppSingleton.Instance.NavigationService.Navigate<AppUserRegistrationPage>(m);
                     }
                 }
-                else
+                catch (Exception ex)
                 {
-                    string avatar = "";
-                    if (googleUser.Picture != null)
-                    {
-                        avatar = googleUser.Picture.AbsoluteUri;
-                    }
-                    User m = new User(null, googleUser.FirstName, googleUser.LastName, googleUser.Email, null, googleUser.UserID, null, null, null, null, googleUser.UserID, avatar);
-                    AppSingleton.Instance.NavigationService.Navigate<AppUserRegistrationPage>(m);
+                    // A failed lookup, save or login is told to the user instead of ending the app.
+                    log.ilog(ex);
+                    ShowErrorAlert(ex.Message, "alert.close");
                 }
             }
             else
@@ -177,20 +168,10 @@ namespace FormsApp.ViewModels
             {
                 FacebookUser = facebookUser;
                 NeedsLogin = false;
-                UserResponse ur;
                 try
                 {
-                    ur = await UsersExtensions.GetAsync(new Users(appI.apiClient), appI.lc, facebookUser.Email);
-                }
-                catch (Exception ex)
-                {
-                    log.ilog(ex);
-                    ShowErrorAlert(ex.Message, "alert.close");
-                    return;
-                }
-                if (ur != null && ur.ResponseData != null && ur.ResponseData.ID != null && ur.ResponseData.ID > 0)
-                {
-                    try
+                    var ur = await UsersExtensions.GetAsync(new Users(appI.apiClient), appI.lc, facebookUser.Email);
+                    if (ur != null && ur.ResponseData != null && ur.ResponseData.ID != null && ur.ResponseData.ID > 0)
                     {
                         var u = ur.ResponseData;
                         if (string.IsNullOrEmpty(u.FbToken))
@@ -223,16 +204,17 @@ namespace FormsApp.ViewModels
                             ShowErrorAlert(Translate["Login_invalid"], "alert.close");
                         }
                     }
-                    catch (Exception ex)
+                    else
                     {
-                        log.ilog(ex);
-                        ShowErrorAlert(ex.Message, "alert.close");
+                        User m = new User(null, facebookUser.FirstName, facebookUser.LastName, facebookUser.Email, null, facebookUser.Id, null, null, null, facebookUser.Id, null, facebookUser.Picture);
+                        AppSingleton.Instance.NavigationService.Navigate<AppUserRegistrationPage>(m);
                     }
                 }
-                else
+                catch (Exception ex)
                 {
-                    User m = new User(null, facebookUser.FirstName, facebookUser.LastName, facebookUser.Email, null, facebookUser.Id, null, null, null, facebookUser.Id, null, facebookUser.Picture);
-                    AppSingleton.Instance.NavigationService.Navigate<AppUserRegistrationPage>(m);
+                    // A failed lookup, save or login is told to the user instead of ending the app.
+                    log.ilog(ex);
+                    ShowErrorAlert(ex.Message, "alert.close");
                 }
             }
             else
