@@ -221,6 +221,8 @@ namespace TaltaDex
 				// and reach the caller.
 				response = headRequest.GetResponse() as HttpWebResponse;
 				if (response != null) {
+					// Kept apart: the delegate, on success or error, may already start the GET.
+					HttpWebResponse headResponse = response;
 					string responseDescription = response.StatusDescription;
 					log.iinfo("RESPONSE: " + responseDescription + (response.IsFromCache ? " (cached)" : " (not cached)"));
 					if (response.StatusCode == HttpStatusCode.OK) { // 200
@@ -234,14 +236,12 @@ namespace TaltaDex
 							SKLog.debug(ex);
 						}
 						analyzed = true;
-						// lancio il delegate e chiudo proprio la risposta (il delegate puo' gia' avviare il GET)
-						HttpWebResponse headResponse = response;
+						// lancio il delegate e chiudo proprio la risposta
 						if (headRequestDelegate != null) {
 							headRequestDelegate(this, headResponse, null);
 						}
 						headResponse.Close();
 					} else {
-						HttpWebResponse headResponse = response;
 						manageError(headRequest, responseDescription);
 						headResponse.Close();
 					}
