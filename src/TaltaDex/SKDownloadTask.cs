@@ -273,7 +273,7 @@ namespace TaltaDex {
 				}
 			} else {
 				// Nothing of a failed download stays in the cache folder.
-				if (this.tmpFileStream != null) { this.tmpFileStream.Close(); this.tmpFileStream = null; SKFSUtils.DeleteFileAtPath(this.getTempFilePath()); }
+				this.discardTempFile();
 				if (this.taskHandler != null) {
 					this.status = SKDownloadTaskStatus.DownloadStatusError;
 					this.taskHandler.SKDownloadTaskFailed(this, error);
@@ -286,6 +286,13 @@ namespace TaltaDex {
 			// Idle only now: until the scheduler has taken the task off its stack, it must not
 			// look free to start again.
 			this.taskOperation = SK_TASK_OPERATION.SK_TASK_NOP;
+		}
+
+		/// <summary>
+		/// Closes and removes the partial temporary file, if one is open.
+		/// </summary>
+		protected void discardTempFile() {
+			if (this.tmpFileStream != null) { this.tmpFileStream.Close(); this.tmpFileStream = null; SKFSUtils.DeleteFileAtPath(this.getTempFilePath()); }
 		}
 
 		/// <summary>
@@ -525,7 +532,7 @@ namespace TaltaDex {
 			this.taskOperation = SK_TASK_OPERATION.SK_TASK_NOP;
 			this.download.abortDownload();
 			// As after a failure, the partial temporary file is closed and removed.
-			if (this.tmpFileStream != null) { this.tmpFileStream.Close(); this.tmpFileStream = null; SKFSUtils.DeleteFileAtPath(this.getTempFilePath()); }
+			this.discardTempFile();
 		}
 
 		/// <summary>
@@ -538,7 +545,7 @@ namespace TaltaDex {
 			// the task out of its download pass.
 			this.status = SKDownloadTaskStatus.DownloadStatusError;
 			this.download.abortDownload();
-			if (this.tmpFileStream != null) { this.tmpFileStream.Close(); this.tmpFileStream = null; SKFSUtils.DeleteFileAtPath(this.getTempFilePath()); }
+			this.discardTempFile();
 		}
 
 		/// <summary>
