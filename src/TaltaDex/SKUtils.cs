@@ -33,7 +33,7 @@ namespace TaltaDex
         /// <summary>
         /// Aspect-fits inner into outer and centres the result inside outer.
         /// </summary>
-        public static Xamarin.Forms.Rectangle AenteredAspectFit(Xamarin.Forms.Size inner, Xamarin.Forms.Size outer)
+        public static Xamarin.Forms.Rectangle CenteredAspectFit(Xamarin.Forms.Size inner, Xamarin.Forms.Size outer)
         {
             Xamarin.Forms.Size newSize = AspectFit(inner, outer);
             // Offsets are floored so the rectangle starts on a whole unit. A 100x50 fit in a
@@ -48,12 +48,12 @@ namespace TaltaDex
         public static String stringFromFormsColor(Xamarin.Forms.Color color)
         {
             int R = (int)(color.R * 255.0f);
-            int B = (int)(color.G * 255.0f);
-            int G = (int)(color.B * 255.0f);
+            int G = (int)(color.G * 255.0f);
+            int B = (int)(color.B * 255.0f);
             int A = (int)(color.A * 255.0f);
             // Output is alpha first, as #AARRGGBB, with each channel written as two upper-case hex
             // digits.
-            return String.Format("#{0:X2}{1:X2}{2:X2}{3:X2}", A, R, B, G);
+            return String.Format("#{0:X2}{1:X2}{2:X2}{3:X2}", A, R, G, B);
         }
 
         public static double DegreesToRadians(double angle)
@@ -218,14 +218,14 @@ namespace TaltaDex
         /// <summary>
         /// Parses both colours and mixes them. Alpha is ignored.
         /// </summary>
-        public static string mixHexColours(string hex1, string hex2, float percernt)
+        public static string mixHexColours(string hex1, string hex2, float percent)
         {
             int r1, g1, b1;
             int r2, g2, b2;
             int dummy;
             SKUtils.HexToRgba255(hex1, out r1, out g1, out b1, out dummy);
             SKUtils.HexToRgba255(hex2, out r2, out g2, out b2, out dummy);
-            return mixRgbColours(r1, g1, b1, r2, g2, b2, percernt);
+            return mixRgbColours(r1, g1, b1, r2, g2, b2, percent);
         }
 
         /// <summary>
@@ -736,7 +736,7 @@ namespace TaltaDex
         /// <summary>
         /// The formats are tried in order. The date-only forms give midnight.
         /// </summary>
-        public static string[] DATATIME_KNOWN_FORMATS = new string[] {
+        public static string[] DATETIME_KNOWN_FORMATS = new string[] {
             "yyyy-MM-dd' 'HH:mm:ss",
             "yyyy-MM-dd'T'HH:mm:ss",
             "yyyy/MM/dd' 'HH:mm:ss",
@@ -750,7 +750,7 @@ namespace TaltaDex
         /// </summary>
         public static DateTime? DateTimeGuessingFormat(string dateTime)
         {
-            if (DateTime.TryParseExact(dateTime, DATATIME_KNOWN_FORMATS, CultureInfo.InvariantCulture,
+            if (DateTime.TryParseExact(dateTime, DATETIME_KNOWN_FORMATS, CultureInfo.InvariantCulture,
                                         DateTimeStyles.AllowWhiteSpaces | DateTimeStyles.AssumeLocal, out DateTime outputDateTime))
             {
                 return outputDateTime;
