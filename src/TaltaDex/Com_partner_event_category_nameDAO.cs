@@ -244,8 +244,7 @@ namespace TaltaDex
 		String sql = Com_partner_event_category_nameDAO.getTableSelectString(sqlOptions);
 		SKLog.debug(sql);
         // Returns the single matching row, or whatever getGenericItem gives when no row matches.
-        Com_partner_event_category_name item = (Com_partner_event_category_name)SKDAOBase.getGenericItem(conn,new Com_partner_event_category_name(),sql);
-		return(item);
+        return (Com_partner_event_category_name)SKDAOBase.getGenericItem(conn,new Com_partner_event_category_name(),sql);
 	}
 
 

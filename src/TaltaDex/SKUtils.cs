@@ -59,12 +59,12 @@ namespace TaltaDex
         public static double DegreesToRadians(double angle)
         {
             // 180 degrees gives PI.
-            return (double)(angle / 180.0 * Math.PI);
+            return angle / 180.0 * Math.PI;
         }
 
         public static double RadiansToDegrees(double angle)
         {
-            return (double)(angle * (180.0 / Math.PI));
+            return angle * (180.0 / Math.PI);
         }
 
         /// <summary>

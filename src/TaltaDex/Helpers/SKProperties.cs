@@ -223,8 +223,7 @@ namespace TaltaDex.Helpers
                 if (row != null)
                 {
                     // Column 1 is "value". Column 0 is the key and column 2 is the description.
-                    string value = (string)row[1];
-                    return value;
+                    return (string)row[1];
                 }
             }
             return defaultValue;
