@@ -305,10 +305,10 @@ namespace TaltaDex.Helpers
             }
             // Dates are stored as "yyyy-MM-dd HH:mm:ss", for example "2020-03-05 14:07:09". A
             // value in another format makes ParseExact throw, and nothing here catches it.
-            string sql = SKProperties.GetValue(key);
-            if (sql != null)
+            string text = SKProperties.GetValue(key);
+            if (text != null)
             {
-                return DateTime.ParseExact(sql, "yyyy-MM-dd HH:mm:ss", null);
+                return DateTime.ParseExact(text, "yyyy-MM-dd HH:mm:ss", null);
             }
             return null;
         }
@@ -323,14 +323,14 @@ namespace TaltaDex.Helpers
         /// <param name="save">If set to <c>true</c> save.</param>
         public static bool SetDate(string key, DateTime? value, string description = null, bool save = false)
         {
-            string sql = null;
+            string text = null;
             if (value != null)
             {
                 // Must match the format GetDate parses. Seconds are kept and fractions of a second
                 // are dropped.
-                sql = ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss");
+                text = ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss");
             }
-            return SetValue(key, sql, description, save);
+            return SetValue(key, text, description, save);
         }
 
         /// <summary>
@@ -348,12 +348,12 @@ namespace TaltaDex.Helpers
             try
             {
                 // Convert string to int
-                string sql = SKProperties.GetValue(key);
-                if (sql != null)
+                string text = SKProperties.GetValue(key);
+                if (text != null)
                 {
                     // Non-numeric or out-of-range text falls back to defaultValue through the
                     // catch below.
-                    return Convert.ToInt32(sql);
+                    return Convert.ToInt32(text);
                 }
             }
             catch (Exception e)
@@ -372,8 +372,8 @@ namespace TaltaDex.Helpers
         /// <param name="save">If set to <c>true</c> save.</param>
         public static bool SetInt(string key, int value, string description = null, bool save = false)
         {
-            string sql = value.ToString();
-            return SKProperties.SetValue(key, sql, description, save);
+            string text = value.ToString();
+            return SKProperties.SetValue(key, text, description, save);
         }
 
         /// <summary>
