@@ -130,7 +130,7 @@ namespace TaltaDex
 		}
 
 		public virtual string getApplicationPreferredLocale() {
-			var saved = defaultLocale;
+			var cultureName = defaultLocale;
 
 			if (_persistentChanges) {
 				// A saved choice wins over the device culture, and is returned without checking
@@ -143,10 +143,10 @@ namespace TaltaDex
 	    
 			// Falls back to the .NET current culture name, e.g. "en-US"; an empty name means the
 			// invariant culture.
-			saved = System.Globalization.CultureInfo.CurrentCulture.Name;
+			cultureName = System.Globalization.CultureInfo.CurrentCulture.Name;
 
-			if (!String.IsNullOrEmpty(saved)) {
-				return saved;
+			if (!String.IsNullOrEmpty(cultureName)) {
+				return cultureName;
 			}
 	    
 			return defaultLocale;
@@ -294,22 +294,22 @@ namespace TaltaDex
 		public virtual string localizedString(string key, string defaultValue = null, string table = null)  {
 		  if (localizedValues != null) {
 			try {
-		    	string[] nkeys = key.Split('.');
+		    	string[] keyParts = key.Split('.');
 
-			    JsonValue valsi = localizedValues;
+			    JsonValue node = localizedValues;
 		      
 		    	// Segments that are missing are skipped rather than ending the walk, so "a.x.b"
 		    	// can still resolve to a.b.
-		    	foreach (string nkeyi in nkeys){
-		      	  if (valsi.ContainsKey(nkeyi)){
-		        	valsi = valsi[nkeyi];
+		    	foreach (string keyPart in keyParts){
+		      	  if (node.ContainsKey(keyPart)){
+		        	node = node[keyPart];
 		      	  }
 		    	}
 		    
 		    	// Only string leaves count; an object or number at the end is treated as not
 		    	// found.
-		    	if (valsi.JsonType == JsonType.String) {
-					return (string) valsi;
+		    	if (node.JsonType == JsonType.String) {
+					return (string) node;
 		    	} else
 		      	log.iwarning("[SKLocalization] Key not found: " + key);
 			} catch (Exception){
@@ -329,8 +329,8 @@ namespace TaltaDex
 			try {
 				// Throws for unknown culture names; the raw locale is then used as its display
 				// name.
-				CultureInfo taal = new CultureInfo (locale);
-		        return taal != null ? taal.NativeName : locale;
+				CultureInfo culture = new CultureInfo (locale);
+		        return culture != null ? culture.NativeName : locale;
 			} catch (Exception exc) {
 				log.ilog (exc);
 			}
