@@ -92,18 +92,18 @@ namespace TaltaDex
             {
 
                 Dictionary<int, SKTreeNode<Cms_menu>> nodeMap = new Dictionary<int, SKTreeNode<Cms_menu>>();     // mappa degli id di ogni nodo
-                Dictionary<int, int> nodeMap2 = new Dictionary<int, int>();  // mappa fra nodo ed il suo livello nell'albero
+                Dictionary<int, int> nodeLevels = new Dictionary<int, int>();  // mappa fra nodo ed il suo livello nell'albero
                 // The root holds an empty Cms_menu and is stored under key 0, so items with
                 // level_up 0 attach directly to it.
                 SKTreeNode<Cms_menu> root = new SKTreeNode<Cms_menu>(new Cms_menu());  // crea il nodo root  (livello -1)
                 nodeMap.Add(0, root);
 
-                List<Cms_menu> items2 = new List<Cms_menu>();
-                // items2 is a copy of items, so the removals below leave the caller's list as it was.
-                items2.AddRange(items);
+                List<Cms_menu> pending = new List<Cms_menu>();
+                // pending is a copy of items, so the removals below leave the caller's list as it was.
+                pending.AddRange(items);
 
                 Dictionary<int, Cms_menu> itemsMap = new Dictionary<int, Cms_menu>();   // mappa id e datarow
-                foreach (Cms_menu r in items2)
+                foreach (Cms_menu r in pending)
                 {
                     // Add throws on a duplicate id, so every id in the list must be unique.
                     itemsMap.Add(r.id, r);
@@ -112,7 +112,7 @@ namespace TaltaDex
                 int xloop = 0;
                 // Each pass places or moves exactly one item, then breaks out of the foreach
                 // before the list changes under the enumerator.
-                while (items2.Count > 0)
+                while (pending.Count > 0)
                 {             // ciclo fino a processare tutti i figli
 
                     // The pass counter stops the loop when level_up links form a cycle, since
@@ -123,50 +123,50 @@ namespace TaltaDex
                         throw new Exception("Generazione lista dms interrotta per possibile LOOP !!!!");
                     }
 
-                    foreach (Cms_menu direl in items2)
+                    foreach (Cms_menu menu in pending)
                     {
 
                         SKTreeNode<Cms_menu> nodeParent = null;
 
                         // The parent is already in the tree, so the item can be attached now.
-                        if (nodeMap.TryGetValue(direl.level_up, out nodeParent))
+                        if (nodeMap.TryGetValue(menu.level_up, out nodeParent))
                         {
-                            SKTreeNode<Cms_menu> newNode = new SKTreeNode<Cms_menu>(direl, nodeParent);
-                            nodeMap.Add(direl.id, newNode);
+                            SKTreeNode<Cms_menu> newNode = new SKTreeNode<Cms_menu>(menu, nodeParent);
+                            nodeMap.Add(menu.id, newNode);
                             int levelParentEl = 0;
                             // The parent's level is one less than the child's level. Root children
-                            // get level 0, because a parent missing from nodeMap2 (the root)
+                            // get level 0, because a parent missing from nodeLevels (the root)
                             // counts as -1.
-                            if (!nodeMap2.TryGetValue(direl.level_up, out levelParentEl))
+                            if (!nodeLevels.TryGetValue(menu.level_up, out levelParentEl))
                             {
                                 levelParentEl = -1;
                             }
                             levelParentEl++;
-                            nodeMap2.Add(direl.id, levelParentEl);
+                            nodeLevels.Add(menu.id, levelParentEl);
 
-                            items2.Remove(direl);
+                            pending.Remove(menu);
                         }
                         else
                         {
                             // verifica se padre figlio
-                            Cms_menu parentFile = null;
+                            Cms_menu parentItem = null;
                             // The parent is in the list but not yet placed, so this item waits at
                             // the end. For example, a child listed before its parent is placed
                             // after the parent.
-                            if (itemsMap.TryGetValue(direl.level_up, out parentFile))
+                            if (itemsMap.TryGetValue(menu.level_up, out parentItem))
                             {
                                 // mette in fondo alla lista
-                                items2.Remove(direl);
-                                items2.Add(direl);
+                                pending.Remove(menu);
+                                pending.Add(menu);
                             }
                             else
                             {
                                 // The parent is absent from the list entirely, so the item becomes
                                 // a top-level node under the root.
-                                SKTreeNode<Cms_menu> newNode = new SKTreeNode<Cms_menu>(direl, root);
-                                nodeMap.Add(direl.id, newNode);
-                                nodeMap2.Add(direl.id, 0);
-                                items2.Remove(direl);
+                                SKTreeNode<Cms_menu> newNode = new SKTreeNode<Cms_menu>(menu, root);
+                                nodeMap.Add(menu.id, newNode);
+                                nodeLevels.Add(menu.id, 0);
+                                pending.Remove(menu);
                             }
                         }
 
