@@ -127,22 +127,22 @@ namespace TaltaDex
 					gcResponseResult = getResultOfType("administrative_area_level_2");
 					if (gcResponseResult != null)
 					{
-						GeocodeResponseAddressComponent adma1 = gcResponseResult.getAddressOfType("administrative_area_level_2");
-						if (adma1 != null)
+						GeocodeResponseAddressComponent adminArea = gcResponseResult.getAddressOfType("administrative_area_level_2");
+						if (adminArea != null)
 						{
-							geoPos.district = adma1.LongName;
+							geoPos.district = adminArea.LongName;
 						}
 					}
 
 					gcResponseResult = getResultOfType("administrative_area_level_3");
 					if (gcResponseResult != null)
 					{
-						GeocodeResponseAddressComponent adma1 = gcResponseResult.getAddressOfType("administrative_area_level_3");
-						if (adma1 != null)
+						GeocodeResponseAddressComponent adminArea = gcResponseResult.getAddressOfType("administrative_area_level_3");
+						if (adminArea != null)
 						{
 							// On the fallback path, city is taken from
 							// administrative_area_level_3, not locality.
-							geoPos.city = adma1.LongName;
+							geoPos.city = adminArea.LongName;
 						}
 					}
 				}
