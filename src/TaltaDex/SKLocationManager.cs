@@ -174,12 +174,12 @@ namespace TaltaDex
 			WeakReference foundRef = null;
 			lock (_listeners)
 			{
-				List<WeakReference> deRef = new List<WeakReference>();
+				List<WeakReference> deadRefs = new List<WeakReference>();
 				foreach (WeakReference weakRef in _listeners)
 				{
 					if (!weakRef.IsAlive || weakRef.Target == null)
 					{
-						deRef.Add(weakRef);
+						deadRefs.Add(weakRef);
 					}
 					else
 					{
@@ -190,7 +190,7 @@ namespace TaltaDex
 					}
 				}
 
-				foreach (WeakReference weakRef in deRef)
+				foreach (WeakReference weakRef in deadRefs)
 				{
 					_listeners.Remove(weakRef);
 				}
