@@ -446,15 +446,15 @@ namespace TaltaDex
 			String sql=" select COALESCE(max(id), 0)   as ultimo from "+
 				tableName+";";
 
-			DbCommand cmd2 = conn.getSysConn().CreateCommand();
-			cmd2.CommandText = sql;
-			DbDataReader rs2 = cmd2.ExecuteReader ();
-			if (rs2.Read ()) {
-				next = SKUtils.getDBInteger (rs2, "ultimo", next);
+			DbCommand cmd = conn.getSysConn().CreateCommand();
+			cmd.CommandText = sql;
+			DbDataReader rs = cmd.ExecuteReader ();
+			if (rs.Read ()) {
+				next = SKUtils.getDBInteger (rs, "ultimo", next);
 			}
 			// The reader is closed and the command released here only when no exception was thrown.
-			rs2.Close ();
-			cmd2.Dispose ();
+			rs.Close ();
+			cmd.Dispose ();
 
 			if (next <= 0) {
 				next = 1;
