@@ -189,7 +189,7 @@ namespace FormsApp
 		protected string GetFullPathForCachedResponse(Type responseType, Type operationType, string lang, object param)
 		{
 			var folderPath = SKFSUtils.AppendPathComponent(SKCostants.CachePath, "services/");
-			SKFSUtils.CreateFordersAtPath(folderPath, false);
+			SKFSUtils.CreateFoldersAtPath(folderPath, false);
 			string paramEncoded = (param != null ? SafeJsonConvert.SerializeObject(param, new JsonSerializerSettings()) : "");
 			return SKFSUtils.AppendPathComponent(folderPath, SKUtils.md5(responseType.Name + "_" + operationType.Name + "_" + lang + "_" + paramEncoded));
 		}

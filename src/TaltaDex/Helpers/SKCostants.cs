@@ -38,7 +38,7 @@ namespace TaltaDex.Helpers
         private static string folderAtPath(string name)
         {
             string path = SKFSUtils.AppendPathComponent(BasePath, name);
-            SKFSUtils.CreateFordersAtPath(path, false);
+            SKFSUtils.CreateFoldersAtPath(path, false);
             return path;
         }
 

@@ -89,7 +89,7 @@ namespace TaltaDex.Helpers
         /// Creates the folder and its parents; with lastIsFile the last component is a file name
         /// and only its folder is created.
         /// </summary>
-        public static bool CreateFordersAtPath(string path, bool lastIsFile)
+        public static bool CreateFoldersAtPath(string path, bool lastIsFile)
         {
             try
             {
