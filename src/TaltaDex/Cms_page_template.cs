@@ -1,5 +1,4 @@
 using System.Data.Common;
-using System.Data.Common;
 
 namespace TaltaDex
 {

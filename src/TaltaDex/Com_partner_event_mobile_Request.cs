@@ -32,8 +32,8 @@ namespace TaltaDex
 		public Com_partner_event_mobile_Request():base()
 		{
 			this.command = Command;
-			setClass_name(dftClass_name);;
-			setClass_path(dftClass_path);;
+			setClass_name(dftClass_name);
+			setClass_path(dftClass_path);
 		} 
 
 		public Com_partner_event_mobile getItemTable(){return this.com_partner_event_mobile;}

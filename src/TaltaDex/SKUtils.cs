@@ -428,7 +428,7 @@ namespace TaltaDex
             {
                 return "null";
             }
-            return "'" + datetime.Value.ToString(format, CultureInfo.InvariantCulture) + "'"; ;
+            return "'" + datetime.Value.ToString(format, CultureInfo.InvariantCulture) + "'";
         }
 
         /// <summary>
