@@ -102,10 +102,10 @@ namespace DorviNor.Droid
 					for (int i = 0; i < cookies.Count; i++) {
 						// Each cookie is set as name=value under its own domain. Path, expiry and
 						// other attributes are not passed on.
-						var cookieName = cookies[i].Value;
+						var cookieValue = cookies[i].Value;
 						var cookieDomain = cookies[i].Domain;
-						var cookieKey = cookies[i].Name;
-						cookieManager.SetCookie(cookieDomain, cookieKey + "=" + cookieName);
+						var cookieName = cookies[i].Name;
+						cookieManager.SetCookie(cookieDomain, cookieName + "=" + cookieValue);
 					}
 				}
 			}
