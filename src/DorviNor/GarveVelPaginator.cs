@@ -52,23 +52,23 @@ namespace DorviNor
                 }
                 var needIndicators = OriginalDataSource.Count > limit;
                 var columns = Math.Min(limit, OriginalDataSource.Count);
-                var originalDataSource = new List<GarveVelSegmentItem>();
+                var windowItems = new List<GarveVelSegmentItem>();
                 // Arrow items carry the neighbouring page's Index, so clicking one selects that
                 // page. "<" is left out on page 1 and ">" on the last page.
                 if (needIndicators && actualItemIndex > 1)
-                    originalDataSource.Add(new GarveVelSegmentItem { Index = actualItemIndex - 1, Key = (actualItemIndex - 1).ToString() , Title = "<" });
+                    windowItems.Add(new GarveVelSegmentItem { Index = actualItemIndex - 1, Key = (actualItemIndex - 1).ToString() , Title = "<" });
                 // Centres the window, kept within the pages; the arrows take their columns. With limit
                 // 5 and current page 7, skip is 5, giving "<", 6, 7, 8, ">". On page 1 skip is 0, so
                 // pages 1 to 4 show; with no arrows all pages show.
                 var skip = actualItemIndex - limit / 2 > 0 ? actualItemIndex - limit / 2 : 0;
                 var arrows = needIndicators ? (actualItemIndex > 1 ? 1 : 0) + (actualItemIndex != OriginalDataSource.Count ? 1 : 0) : 0;
-                originalDataSource.AddRange(OriginalDataSource.Skip(Math.Min(skip, OriginalDataSource.Count - (columns - arrows))).Take(columns - arrows));
+                windowItems.AddRange(OriginalDataSource.Skip(Math.Min(skip, OriginalDataSource.Count - (columns - arrows))).Take(columns - arrows));
                 if (needIndicators && actualItemIndex != OriginalDataSource.Count)
-                    originalDataSource.Add(new GarveVelSegmentItem { Index = actualItemIndex + 1, Key = (actualItemIndex + 1).ToString() , Title = ">" });
+                    windowItems.Add(new GarveVelSegmentItem { Index = actualItemIndex + 1, Key = (actualItemIndex + 1).ToString() , Title = ">" });
 
                 // Assigning DataSource runs the base Redraw. Only a PageNumber change rebuilds
                 // this window; a click alone does not move it.
-                DataSource = originalDataSource;
+                DataSource = windowItems;
             }
             else
             {
