@@ -32,21 +32,21 @@ namespace DorviNor
 		public static void 
 		setProportionalDimensions (BindableObject bindable, double left, double top, double width, double height)
 		{
-			double xx = 0;
+			double proportionalX = 0;
 			// Proportional X places the child at x times (parent width minus child width), so
 			// dividing by (1 - width) puts its left edge at left: left 0.25, width 0.5 gives 0.5.
 			// Full width skips the zero division.
 			if (left != 0 && width != 1) {
-				xx = left / (1 - width);
+				proportionalX = left / (1 - width);
 			}
 
-			double yy = 0;
+			double proportionalY = 0;
 			// Same conversion for the vertical axis.
 			if (top != 0 && height != 1) {
-				yy = top / (1 - height);
+				proportionalY = top / (1 - height);
 			}
 
-			AbsoluteLayout.SetLayoutBounds (bindable, new Rectangle (xx, yy, width, height));
+			AbsoluteLayout.SetLayoutBounds (bindable, new Rectangle (proportionalX, proportionalY, width, height));
 			AbsoluteLayout.SetLayoutFlags (bindable, AbsoluteLayoutFlags.All);
 		}
 
