@@ -142,28 +142,28 @@ namespace DorviNor.Views
                 {
                     case GestureStatus.Running:
                         // Translate and ensure we don't pan beyond the wrapped user interface element bounds.
-                        double tmpTransForma = xOffset + e.TotalX;
+                        double translationX = xOffset + e.TotalX;
                         double widthT = Content.Width * (currentScale - 1);
-                        if (tmpTransForma > 0)
+                        if (translationX > 0)
                         {
-                            tmpTransForma = 0;
+                            translationX = 0;
                         }
-                        else if (tmpTransForma < -widthT)
+                        else if (translationX < -widthT)
                         {
-                            tmpTransForma = -widthT;
+                            translationX = -widthT;
                         }
-                        double tmpTransFormb = yOffset + e.TotalY;
+                        double translationY = yOffset + e.TotalY;
                         double heightT = Content.Height * (currentScale - 1);
-                        if (tmpTransFormb > 0)
+                        if (translationY > 0)
                         {
-                            tmpTransFormb = 0;
+                            translationY = 0;
                         }
-                        else if (tmpTransFormb < -heightT)
+                        else if (translationY < -heightT)
                         {
-                            tmpTransFormb = -heightT;
+                            translationY = -heightT;
                         }
-                        Content.TranslationX = tmpTransForma;
-                        Content.TranslationY = tmpTransFormb;
+                        Content.TranslationX = translationX;
+                        Content.TranslationY = translationY;
                         break;
 
                     case GestureStatus.Completed:
