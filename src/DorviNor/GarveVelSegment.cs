@@ -110,7 +110,7 @@ namespace DorviNor
         {
             get 
             {
-                return (DataSource != null && GetMaxColumns() < (DataSource as ICollection).Count);    
+                return (DataSource != null && GetMaxColumns() < DataSource.Count);    
             }
         }
 
