@@ -10,9 +10,7 @@ namespace DorviNor
 		/// </summary>
 		public override object Convert (object value, Type targetType, object parameter, string language)
 		{
-			var boolValue = (bool)value;
-
-			return !boolValue;
+			return !(bool)value;
 		}
 
 		public override object ConvertBack (object value, Type targetType, object parameter, string language)

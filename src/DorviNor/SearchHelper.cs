@@ -81,8 +81,7 @@ namespace DorviNor
 			var member = Expression.MakeMemberAccess(paramExpr, prop);
 			// Binds StringExtensions.Contains, so case is ignored and null property values never
 			// match.
-			var contains = Expression.Call(typeof(StringExtensions).GetRuntimeMethod("Contains", new[] { typeof(string), typeof(string) }), member, valueExpr);
-			return contains;
+			return Expression.Call(typeof(StringExtensions).GetRuntimeMethod("Contains", new[] { typeof(string), typeof(string) }), member, valueExpr);
 		}
 	}
 
