@@ -20,7 +20,7 @@ namespace DorviNor
 
 		/// <summary>
 		/// Always consumes the back press by returning true, so the navigation service decides what
-		/// happens. The cast throws if the app singleton is not an GarveVelSingleton.
+		/// happens. The cast throws if the app singleton is not a GarveVelSingleton.
 		/// </summary>
 		protected override bool OnBackButtonPressed ()
 		{

@@ -32,7 +32,7 @@ namespace DorviNor.Droid
 					Control.InputType |= InputTypes.TextFlagNoSuggestions;
 				}
 
-				// An as-cast with no null check, so the element must be an GarveVelEntry.
+				// An as-cast with no null check, so the element must be a GarveVelEntry.
 				if ((Element as GarveVelEntry).NoBorders)
 					Control.Background = null;
 			}

@@ -9,7 +9,7 @@ using Android.Graphics;
 namespace DorviNor.Droid
 {
 	/// <summary>
-	/// Tints the native progress drawable with the element's BarColor; the element must be an
+	/// Tints the native progress drawable with the element's BarColor; the element must be a
 	/// GarveVelProgressBar or the cast throws.
 	/// </summary>
 	public class GarveVelProgressBarRenderer : ProgressBarRenderer
