@@ -31,12 +31,12 @@ namespace DorviNor.Droid
 				// New behaviour treats LineHeight as a multiplier and applies it only when
 				// positive. Old behaviour adds it as extra pixels.
 				if (GarveVelLabel.HasNewBehaviour) {
-					var lineHeight = (float)(Element as GarveVelLabel).LineHeight;
+					var lineHeight = (float)Element.LineHeight;
 					if (lineHeight > 0) {
 						Control.SetLineSpacing(0, lineHeight);
 					}
 				} else {
-					Control.SetLineSpacing((float)(Element as GarveVelLabel).LineHeight, 1);
+					Control.SetLineSpacing((float)Element.LineHeight, 1);
 				}
 				setHtmlText();
 
@@ -58,8 +58,8 @@ namespace DorviNor.Droid
 		protected void setHtmlText() {
 				// HTML rendering happens when the renderer takes the element and on text changes, and
 				// only with no LineHeight set and no underline. Otherwise the text set by base stays.
-				if ((Element as GarveVelLabel).IsHtml && (Element as GarveVelLabel).LineHeight <= 0 && !(Element as GarveVelLabel).HasUnderline) {
-					if ((Element as GarveVelLabel).Text != null) {
+				if ((Element as GarveVelLabel).IsHtml && Element.LineHeight <= 0 && !(Element as GarveVelLabel).HasUnderline) {
+					if (Element.Text != null) {
 						string stringToSend = Element.Text;
 						if ((Element as GarveVelLabel).RemoveImagesFromHtml)
 							stringToSend = Regex.Replace(stringToSend, @"(<img\/?[^>]+>)", "", RegexOptions.IgnoreCase);

@@ -23,7 +23,7 @@ namespace DorviNor.Droid
 				if ((Element as GarveVelLabelWithLineHeight).Lines > 0)
 					Control.SetMaxLines((Element as GarveVelLabelWithLineHeight).Lines);
 				// LineHeight is added as extra pixels between lines, with multiplier 1.
-				Control.SetLineSpacing((float)(Element as GarveVelLabelWithLineHeight).LineHeight, 1);
+				Control.SetLineSpacing((float)Element.LineHeight, 1);
 			}
 		}
 			
