@@ -23,7 +23,7 @@ namespace DorviNor{
 
 			if (renderer != null && e.Action == MotionEventActions.Down) 
 			{				
-				((Android.Widget.TextView)renderer.Control).Text = renderer.Element.Text;
+				renderer.Control.Text = renderer.Element.Text;
 			}
 
 			// Returning false leaves the touch unconsumed, so normal press and click handling
