@@ -52,11 +52,11 @@ namespace DorviNor.Droid
 		}
 
 		protected void setFontSizeAgain() {
-			var label = Control;
+			var button = Control;
 			var element = Element;
-			if (label != null && element != null) {
+			if (button != null && element != null) {
 				var font = element.Font;
-				label.SetTextSize(Android.Util.ComplexUnitType.Dip, font.ToScaledPixel());
+				button.SetTextSize(Android.Util.ComplexUnitType.Dip, font.ToScaledPixel());
 			}
 		}
 

@@ -64,13 +64,13 @@ namespace DorviNor.Droid
 		}
 
 		protected void setFontSizeAgain() {
-			var label = (EntryEditText)Control;
+			var editText = (EntryEditText)Control;
 			var element = (GarveVelEntry)Element;
-			if (label != null && element != null) {
+			if (editText != null && element != null) {
 				var font = element.Font;
 				// Sizes the text in dip from the Forms font so this value replaces the one the
 				// base renderer set.
-				label.SetTextSize(Android.Util.ComplexUnitType.Dip, font.ToScaledPixel());
+				editText.SetTextSize(Android.Util.ComplexUnitType.Dip, font.ToScaledPixel());
 			}
 		}
 
