@@ -1,4 +1,4 @@
-// Stand-in for Plugin.Connectivity (not served here): CrossConnectivity.Current.IsConnected, as GarveVelViewModelBase reads it.
+// Stand-in for Plugin.Connectivity (not served here): CrossConnectivity.Current.IsConnected, as SKViewModelBase reads it.
 // Connected means a network interface other than loopback is up; the setting CONNECTIVITY_CONNECTED (true/false) overrides it.
 using System;
 using System.Net.NetworkInformation;
