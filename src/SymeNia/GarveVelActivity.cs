@@ -38,7 +38,7 @@ namespace SymeNia
 			base.OnActivityResult(requestCode, resultCode, data);
 
 			// Bluetooth enabling
-			if (requestCode == 3)
+			if (requestCode == DroidBluetoothServices.EnableBtCode)
 			{
 				DroidBluetoothServices.enabledBluetooth = resultCode == Result.Ok;
 				DroidBluetoothServices.stopWaitHandleForBluetooth.Set();

@@ -23,7 +23,7 @@ namespace SymeNia
         /// </summary>
         public void EvaluateJavascript(string script)
         {
-            if ((int)Build.VERSION.SdkInt >= 19)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Kitkat)
             {
                 base.EvaluateJavascript(script, null);
             }
