@@ -64,8 +64,7 @@ namespace SymeNia
         {
             long intColor = color.ToArgb();
             // Inverts RGB and keeps alpha. For example 0xFF102030 becomes 0xFFEFDFCF.
-            long val1 = (((16777215 - (intColor & 0xFFFFFF))) | (intColor & 0xFF000000));
-            return new Color((int)val1);
+            return new Color((int)((16777215 - (intColor & 0xFFFFFF)) | (intColor & 0xFF000000)));
         }
 
         /// <summary>
@@ -113,7 +112,7 @@ namespace SymeNia
 			{
                 try
 				{
-                    BitmapFactory.Options options = new BitmapFactory.Options();;
+                    BitmapFactory.Options options = new BitmapFactory.Options();
                     // InSampleSize 2 decodes at half width and half height, a quarter of the
                     // pixels. Zero or negative keeps the full size.
                     options.InPurgeable = true;
@@ -156,7 +155,7 @@ namespace SymeNia
                 FileInputStream attachmentInputStream = null;
                 try 
                 {
-                    BitmapFactory.Options options = new BitmapFactory.Options();;
+                    BitmapFactory.Options options = new BitmapFactory.Options();
                     options.InPurgeable = true;
                     options.InInputShareable = true;
 					if (reduceRatio > 0)
@@ -283,9 +282,7 @@ namespace SymeNia
                     fs = new Java.IO.FileInputStream(file);
                     if (fs != null)
                     {
-                        Task<Bitmap> decodeTask = BitmapFactory.DecodeFileDescriptorAsync(fs.FD, null, options);
-                        await decodeTask;
-						Bitmap bmp = decodeTask.Result;
+						Bitmap bmp = await BitmapFactory.DecodeFileDescriptorAsync(fs.FD, null, options);
 						if (bmp != null && refActivity.IsAlive && refActivity.Target is Activity)
 						{
 							((Activity)refActivity.Target).RunOnUiThread(() =>

@@ -311,8 +311,7 @@ namespace SymeNia
                     return null; // invisible
                 }
 
-                var convertView = listView.GetChildAt(childIndex);
-                return convertView;
+                return listView.GetChildAt(childIndex);
             }
 
             return null;
@@ -377,13 +376,7 @@ namespace SymeNia
         {
             var position = positionForIndexPath(indexPath);
 
-            var view = getCellAtPosition(position);
-            if (view != null)
-            {
-                return view;
-            }
-
-            return null;
+            return getCellAtPosition(position);
         }
 
         #endregion

@@ -93,8 +93,7 @@ namespace SymeNia.SymeNia.dependencyServices
         {
             // GetRemoteDevice requires a valid MAC address string and throws on a malformed one.
             // It does not check whether the device exists or is in range.
-            var result = new SKBluetoothDeviceAndroid(BluetoothAdapter.DefaultAdapter.GetRemoteDevice(address));
-            return result;
+            return new SKBluetoothDeviceAndroid(BluetoothAdapter.DefaultAdapter.GetRemoteDevice(address));
         }
 
     }

@@ -452,7 +452,7 @@ namespace SymeNia.SymeNia.dependencyServices
 
                 BitmapFactory.DecodeFile(imagePath, o);
 
-                return new System.Drawing.Size(o.OutWidth, (int)o.OutHeight);
+                return new System.Drawing.Size(o.OutWidth, o.OutHeight);
             }
             catch (Exception e)
             {
