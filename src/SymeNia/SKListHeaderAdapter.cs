@@ -220,18 +220,18 @@ namespace SymeNia
         /// </summary>
         protected bool isIndexHeader(int position)
         {
-            var headerCount = 0;
+            var sectionStart = 0;
             for (var section = 0; section < GetSectionsCount(); section++)
             {
                 var rows = GetCountInSection(section);
-                var sectionEnd = (rows + 1); // +1 is for header
+                var sectionLength = (rows + 1); // +1 is for header
 
-                if (position < (headerCount + sectionEnd))
+                if (position < (sectionStart + sectionLength))
                 {
-                    return position == headerCount;
+                    return position == sectionStart;
                 }
 
-                headerCount += sectionEnd;
+                sectionStart += sectionLength;
             }
 
             return false;
@@ -243,26 +243,26 @@ namespace SymeNia
         /// </summary>
         protected SKIndexPath indexPathForRow(int position)
         {
-            var headerCount = 0;
+            var sectionStart = 0;
 
             for (var section = 0; section < GetSectionsCount(); section++)
             {
                 var rows = GetCountInSection(section);
-                var sectionEnd = (rows + 1); // +1 is for header
+                var sectionLength = (rows + 1); // +1 is for header
 
-                if (position < (headerCount + sectionEnd))
+                if (position < (sectionStart + sectionLength))
                 {
-                    if (position == headerCount)
+                    if (position == sectionStart)
                     {
                         return new SKIndexPath(section); // This is a section header
                     }
 
-                    var row = position - 1 - headerCount;
+                    var row = position - 1 - sectionStart;
 
                     return new SKIndexPath(section, row); // This is a normal row
                 }
 
-                headerCount += sectionEnd;
+                sectionStart += sectionLength;
             }
 
             return default(SKIndexPath);
@@ -274,21 +274,21 @@ namespace SymeNia
         /// </summary>
         protected int positionForIndexPath(SKIndexPath indexPath)
         {
-            var headerCount = 0;
+            var sectionStart = 0;
 
             for (var section = 0; section < indexPath.section; section++)
             {
                 var rows = GetCountInSection(section);
-                var sectionEnd = (rows + 1); // +1 is for header
-                headerCount += sectionEnd;
+                var sectionLength = (rows + 1); // +1 is for header
+                sectionStart += sectionLength;
             }
 
             if (indexPath.isSection)
             {
-                return headerCount;
+                return sectionStart;
             }
 
-            return headerCount + indexPath.row + 1; // + 1 is for heading
+            return sectionStart + indexPath.row + 1; // + 1 is for heading
         }
 
         #endregion
