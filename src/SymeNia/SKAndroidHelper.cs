@@ -152,7 +152,7 @@ namespace SymeNia
             Bitmap bmp = null;
             if (!string.IsNullOrWhiteSpace (path))
             {
-                FileInputStream attachmentInputStream = null;
+                FileInputStream imageInputStream = null;
                 try 
                 {
                     BitmapFactory.Options options = new BitmapFactory.Options();
@@ -162,10 +162,10 @@ namespace SymeNia
 					{
 						options.InSampleSize = reduceRatio;
 					}
-                    attachmentInputStream = new FileInputStream(new Java.IO.File(path));
-                    if (attachmentInputStream != null)
+                    imageInputStream = new FileInputStream(new Java.IO.File(path));
+                    if (imageInputStream != null)
                     {
-                        bmp = BitmapFactory.DecodeFileDescriptor(attachmentInputStream.FD, null, options);
+                        bmp = BitmapFactory.DecodeFileDescriptor(imageInputStream.FD, null, options);
                         // Fix rotation for images taken from camera
                         if (bmp != null)
                         {
@@ -219,11 +219,11 @@ namespace SymeNia
                 // Close file descriptor
                 finally
                 {
-                    if (attachmentInputStream != null)
+                    if (imageInputStream != null)
                     {
                         try
                         {
-                            attachmentInputStream.Close();
+                            imageInputStream.Close();
                         }
                         catch (Exception ex)
                         {
@@ -350,10 +350,10 @@ namespace SymeNia
         }
 
         /// <summary>
-        /// Gets the display metrics.
+        /// Gets the display density.
         /// </summary>
-        /// <returns>The display metrics.</returns>
-        public static float getDisplayMetrics()
+        /// <returns>The display density.</returns>
+        public static float getDisplayDensity()
         {
             return Application.Context.Resources.DisplayMetrics.Density;
         }
