@@ -231,20 +231,20 @@ namespace SymeNia.SymeNia.dependencyServices
 
                     // RGB_565 halves the memory needed for the photo. The new canvas copies this
                     // config, so the output has no alpha channel.
-                    var mutableBitmap = BitmapFactory.DecodeFile(imagePath, o);
+                    var image = BitmapFactory.DecodeFile(imagePath, o);
 
-                    if (mutableBitmap != null && watermarkImage != null)
+                    if (image != null && watermarkImage != null)
                     {
                         var newMaxSize = new System.Drawing.SizeF(1024, 1024);
 
-                        var targetSize = TaltaDex.SKUtils.AspectFitF(new System.Drawing.SizeF(mutableBitmap.Width, mutableBitmap.Height), newMaxSize, false);
+                        var targetSize = TaltaDex.SKUtils.AspectFitF(new System.Drawing.SizeF(image.Width, image.Height), newMaxSize, false);
 
                         var newWidth = (int)Math.Floor(targetSize.Width);
                         var newHeight = (int)Math.Floor(targetSize.Height);
 
-                        var newCanvasBitmap = Bitmap.CreateBitmap(newWidth, newHeight, mutableBitmap.GetConfig());
+                        var newCanvasBitmap = Bitmap.CreateBitmap(newWidth, newHeight, image.GetConfig());
                         var newCanvas = new Canvas(newCanvasBitmap);
-                        newCanvas.DrawBitmap(mutableBitmap, null, new Rect(0, 0, newWidth, newHeight), null);
+                        newCanvas.DrawBitmap(image, null, new Rect(0, 0, newWidth, newHeight), null);
 
                         var watermarkPreferredSize = new System.Drawing.SizeF(watermarkImage.Width, watermarkImage.Height);
 
@@ -319,7 +319,7 @@ namespace SymeNia.SymeNia.dependencyServices
                         newCanvasBitmap.Compress(Bitmap.CompressFormat.Jpeg, 90, stream);
                         stream.Close();
 
-                        mutableBitmap.Recycle();
+                        image.Recycle();
                         watermarkImage.Recycle();
                         newCanvasBitmap.Recycle();
 
