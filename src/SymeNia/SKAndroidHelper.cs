@@ -64,8 +64,7 @@ namespace SymeNia
         {
             long intColor = color.ToArgb();
             // Inverts RGB and keeps alpha. For example 0xFF102030 becomes 0xFFEFDFCF.
-            long val1 = (((16777215 - (intColor & 0xFFFFFF))) | (intColor & 0xFF000000));
-            return new Color((int)val1);
+            return new Color((int)((16777215 - (intColor & 0xFFFFFF)) | (intColor & 0xFF000000)));
         }
 
         /// <summary>
@@ -113,7 +112,7 @@ namespace SymeNia
 			{
                 try
 				{
-                    BitmapFactory.Options options = new BitmapFactory.Options();;
+                    BitmapFactory.Options options = new BitmapFactory.Options();
                     // InSampleSize 2 decodes at half width and half height, a quarter of the
                     // pixels. Zero or negative keeps the full size.
                     options.InPurgeable = true;
@@ -153,20 +152,20 @@ namespace SymeNia
             Bitmap bmp = null;
             if (!string.IsNullOrWhiteSpace (path))
             {
-                FileInputStream attachmentInputStream = null;
+                FileInputStream imageInputStream = null;
                 try 
                 {
-                    BitmapFactory.Options options = new BitmapFactory.Options();;
+                    BitmapFactory.Options options = new BitmapFactory.Options();
                     options.InPurgeable = true;
                     options.InInputShareable = true;
 					if (reduceRatio > 0)
 					{
 						options.InSampleSize = reduceRatio;
 					}
-                    attachmentInputStream = new FileInputStream(new Java.IO.File(path));
-                    if (attachmentInputStream != null)
+                    imageInputStream = new FileInputStream(new Java.IO.File(path));
+                    if (imageInputStream != null)
                     {
-                        bmp = BitmapFactory.DecodeFileDescriptor(attachmentInputStream.FD, null, options);
+                        bmp = BitmapFactory.DecodeFileDescriptor(imageInputStream.FD, null, options);
                         // Fix rotation for images taken from camera
                         if (bmp != null)
                         {
@@ -220,11 +219,11 @@ namespace SymeNia
                 // Close file descriptor
                 finally
                 {
-                    if (attachmentInputStream != null)
+                    if (imageInputStream != null)
                     {
                         try
                         {
-                            attachmentInputStream.Close();
+                            imageInputStream.Close();
                         }
                         catch (Exception ex)
                         {
@@ -283,9 +282,7 @@ namespace SymeNia
                     fs = new Java.IO.FileInputStream(file);
                     if (fs != null)
                     {
-                        Task<Bitmap> decodeTask = BitmapFactory.DecodeFileDescriptorAsync(fs.FD, null, options);
-                        await decodeTask;
-						Bitmap bmp = decodeTask.Result;
+						Bitmap bmp = await BitmapFactory.DecodeFileDescriptorAsync(fs.FD, null, options);
 						if (bmp != null && refActivity.IsAlive && refActivity.Target is Activity)
 						{
 							((Activity)refActivity.Target).RunOnUiThread(() =>
@@ -353,10 +350,10 @@ namespace SymeNia
         }
 
         /// <summary>
-        /// Gets the display metrics.
+        /// Gets the display density.
         /// </summary>
-        /// <returns>The display metrics.</returns>
-        public static float getDisplayMetrics()
+        /// <returns>The display density.</returns>
+        public static float getDisplayDensity()
         {
             return Application.Context.Resources.DisplayMetrics.Density;
         }
