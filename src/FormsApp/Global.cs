@@ -17,7 +17,7 @@ namespace FormsApp
         /// source.
         /// </summary>
         public const int CategoryHomeMenuId = 55;
-        public const int CategoryRegionyMenuId = 56;
+        public const int CategoryRegionMenuId = 56;
         public const int CategoryMyBestId = 65;
 
         public const int DocumentProjectId = 2979;
