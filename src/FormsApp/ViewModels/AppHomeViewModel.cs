@@ -30,7 +30,7 @@ namespace FormsApp.ViewModels
         {
             InfoCommand = new Command(obj =>
             {
-                OpenDocument(2988);
+                OpenDocument(Global.DocumentInfoId);
             });
 
             UserCommand = new Command(obj =>
@@ -83,7 +83,7 @@ namespace FormsApp.ViewModels
 
                         //BestApp
                         case 4:
-                            OpenDocument(2979);
+                            OpenDocument(Global.DocumentProjectId);
                             break;
 
                         //MyBest

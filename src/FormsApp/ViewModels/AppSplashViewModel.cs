@@ -80,7 +80,7 @@ namespace FormsApp.ViewModels
             //aggiorno categoria per home
             if (string.IsNullOrEmpty(errorMessage))
             {
-                CategoryResponse response = await GetCategoryResponse(55);
+                CategoryResponse response = await GetCategoryResponse(Global.CategoryHomeMenuId);
                 AppSingleton.Instance.CategoryHome = response.ResponseData;
                 errorMessage = response.ErrorMessage;
             }
@@ -88,7 +88,7 @@ namespace FormsApp.ViewModels
             //aggiorno categoria per Regioni
             if (string.IsNullOrEmpty(errorMessage))
             {
-                CategoryResponse response = await GetCategoryResponse(56);
+                CategoryResponse response = await GetCategoryResponse(Global.CategoryRegionMenuId);
                 AppSingleton.Instance.CategoryRegion = response.ResponseData;
                 errorMessage = response.ErrorMessage;
             }
@@ -96,7 +96,7 @@ namespace FormsApp.ViewModels
             //aggiorno categoria per my best
             if (string.IsNullOrEmpty(errorMessage))
             {
-                CategoryResponse response = await GetCategoryResponse(65);
+                CategoryResponse response = await GetCategoryResponse(Global.CategoryMyBestId);
                 AppSingleton.Instance.CategoryMyBest = response.ResponseData;
                 errorMessage = response.ErrorMessage;
             }
