@@ -93,11 +93,11 @@ namespace FormsApp
 
 
         /// <summary>
-        /// Maps a feature name to its type id; "start" shares the main image type id.
+        /// Maps a feature name to its type id.
         /// </summary>
         public static readonly Dictionary<string, int> FeatureDecodeDictionary = new Dictionary<string, int>
         {
-            {"start", DocumentMainImageTypeId},
+            {"start", 13},
             {"stop", 31},
             {"region", 32},
             {"difficulty", 9},
