@@ -14,7 +14,7 @@ namespace FormsApp
             try
             { 
                 List<Feature> features = value as List<Feature>;
-                var feature = FeaturesListToValueConverter.GetFeatureWithId(features, (int)Global.FeatureDecodeDictionary["difficulty"]);
+                var feature = FeaturesListToValueConverter.GetFeatureWithId(features, Global.FeatureDecodeDictionary["difficulty"]);
                 return ImageResourceExtension.GetImageFromResource("Images.difficulty_" + feature.ValueLoc + ".png");
             }
             catch (Exception exc)

@@ -40,7 +40,7 @@ namespace FormsApp
 
         public static Feature GetFeatureWithKey(List<Feature> features, string key)
         {
-            return GetFeatureWithId(features, (int)Global.FeatureDecodeDictionary[key]);
+            return GetFeatureWithId(features, Global.FeatureDecodeDictionary[key]);
         }
 
         public static Feature GetFeatureWithId(List<Feature> features, int id)

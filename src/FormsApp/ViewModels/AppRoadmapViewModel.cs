@@ -257,13 +257,13 @@ namespace FormsApp.ViewModels
                     if (val == Global.distances.Length)
                     {
                         //caso >
-                        Filters.LengthFrom = (double) Global.distances[val - 1];
+                        Filters.LengthFrom = Global.distances[val - 1];
                     }
                     else
                     {
-                        Filters.LengthTo = (double)Global.distances[val];
+                        Filters.LengthTo = Global.distances[val];
                         if (val > 0)
-                            Filters.LengthFrom = (double)Global.distances[val - 1];
+                            Filters.LengthFrom = Global.distances[val - 1];
                     }
                 }
                 SearchAction(Filters);
