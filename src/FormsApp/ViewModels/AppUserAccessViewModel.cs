@@ -17,7 +17,7 @@ namespace FormsApp.ViewModels
         #region Attributi
         protected bool needsLogin;
         protected GoogleUser googleUser;
-        protected FacebookUser facebookeUser;
+        protected FacebookUser facebookUser;
         #endregion
 
         #region Proprietà
@@ -35,8 +35,8 @@ namespace FormsApp.ViewModels
 
         public FacebookUser FacebookUser
         {
-            get { return facebookeUser; }
-            set { SetProperty(ref facebookeUser, value); }
+            get { return facebookUser; }
+            set { SetProperty(ref facebookUser, value); }
         }
 
         public ICommand FacebookCommand { get; protected set; }
