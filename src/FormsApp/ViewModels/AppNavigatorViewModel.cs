@@ -159,7 +159,7 @@ namespace FormsApp.ViewModels
             // Argument order is longitude then latitude, the reverse of this method's parameters.
             try
             {
-                var xa = await UsersExtensions.SavePositionAsync(new Users(appI.apiClient), appI.lc, appI.TokenString, RouteID, longitude, latitude);
+                await UsersExtensions.SavePositionAsync(new Users(appI.apiClient), appI.lc, appI.TokenString, RouteID, longitude, latitude);
             }
             catch (Exception e)
             {
@@ -174,7 +174,7 @@ namespace FormsApp.ViewModels
             appI.LorvelorUser.Longitude = 0;
             try
             {
-                var xa = await UsersExtensions.SavePositionAsync(new Users(appI.apiClient), appI.lc, appI.TokenString, 0, 0, 0);
+                await UsersExtensions.SavePositionAsync(new Users(appI.apiClient), appI.lc, appI.TokenString, 0, 0, 0);
             }
             catch (Exception e)
             {

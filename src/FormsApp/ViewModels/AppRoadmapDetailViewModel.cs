@@ -515,9 +515,7 @@ namespace FormsApp.ViewModels
             }
 
             // MapForm is assigned only here, after every load; until then the map has no form.
-            AppNavigatorForm form = new FormsApp.Core.Command.AppNavigatorForm(this.RoadmapDetail, true, Routes, false, Pois, null, null, null, null, null);
-
-            MapForm = form;
+            MapForm = new FormsApp.Core.Command.AppNavigatorForm(this.RoadmapDetail, true, Routes, false, Pois, null, null, null, null, null);
         }
 
         public override void OnActivate()

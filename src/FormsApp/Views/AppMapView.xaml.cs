@@ -323,8 +323,7 @@ namespace FormsApp.Views
             try
             {
 				string iconPath = assembly.GetName().Name + ".Resources." + icon;
-                BitmapDescriptor bd = BitmapDescriptorFactory.FromStream(assembly.GetManifestResourceStream(iconPath), icon);
-                return bd;
+                return BitmapDescriptorFactory.FromStream(assembly.GetManifestResourceStream(iconPath), icon);
             }
             catch (Exception ex)
             {
