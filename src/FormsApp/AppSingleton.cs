@@ -218,14 +218,14 @@ namespace FormsApp
 		{
 			var path = GetFullPathForCachedResponse(typeof(T), operationType, lang, param);
 
-			T returObj = default(T);
+			T returnObj = default(T);
 
 			try
 			{
 				using (StreamReader file = File.OpenText(path))
 				{
 					JsonSerializer serializer = new JsonSerializer();
-					returObj = (T)serializer.Deserialize(file, typeof(T));
+					returnObj = (T)serializer.Deserialize(file, typeof(T));
 				}
 			}
 			catch (Exception exc)
@@ -233,7 +233,7 @@ namespace FormsApp
 				log.ilog(exc);
 			}
 
-			return returObj;
+			return returnObj;
 		}
     #endregion
 
