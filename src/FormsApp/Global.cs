@@ -57,8 +57,8 @@ namespace FormsApp
         };
 
         /// <summary>
-        /// The duration and distance steps, presumably in hours and km given the " H" and " Km"
-        /// suffixes applied below.
+        /// The duration steps in hours and the distance steps in km (the " H" and " Km" suffixes
+        /// below).
         /// </summary>
         public static readonly int[] durations = new int[] {
             2,
