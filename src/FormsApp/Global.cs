@@ -17,7 +17,7 @@ namespace FormsApp
         /// source.
         /// </summary>
         public const int CategoryHomeMenuId = 55;
-        public const int CategoryRegionyMenuId = 56;
+        public const int CategoryRegionMenuId = 56;
         public const int CategoryMyBestId = 65;
 
         public const int DocumentProjectId = 2979;
@@ -57,8 +57,8 @@ namespace FormsApp
         };
 
         /// <summary>
-        /// The duration and distance steps, presumably in hours and km given the " H" and " Km"
-        /// suffixes applied below.
+        /// The duration steps in hours and the distance steps in km (the " H" and " Km" suffixes
+        /// below).
         /// </summary>
         public static readonly int[] durations = new int[] {
             2,
@@ -93,11 +93,11 @@ namespace FormsApp
 
 
         /// <summary>
-        /// Maps a feature name to its type id; "start" shares the main image type id.
+        /// Maps a feature name to its type id.
         /// </summary>
         public static readonly Dictionary<string, int> FeatureDecodeDictionary = new Dictionary<string, int>
         {
-            {"start", DocumentMainImageTypeId},
+            {"start", 13},
             {"stop", 31},
             {"region", 32},
             {"difficulty", 9},
